@@ -1,0 +1,7 @@
+namespace Advanced.Communication.Service
+{
+    /// <summary>
+    /// e.Success reports whether the link opened.
+    /// </summary>
+    public delegate void ConnectionEventHandler(object sender, ConnectionEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace Advanced.Communication.Service
+{
+    /// <summary>
+    /// e carries the received identity.
+    /// </summary>
+    public delegate void IdentityReceivedEventHandler(object sender, IdentityReceivedEventArgs e);
+}

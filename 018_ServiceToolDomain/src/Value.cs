@@ -1,0 +1,9 @@
+namespace ServiceTool.Domain
+{
+    public class Value
+    {
+        public Value()
+        {
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using Advanced.Message;
+
+namespace ServiceTool.Domain
+{
+    public class VisibleState        
+    {
+
+        public VisibleState()
+        {
+        }
+
+
+        #region Properties
+
+        private string type;
+        private int value;
+        private string text;
+
+        public string Type
+        {
+            get { return type; }
+            set { type = value; }
+        }
+        public int Value
+        {
+            get { return value; }
+            set { this.value = value; }
+        }
+        public string Text
+        {
+            get { return text; }
+            set { text = value; }
+        }
+
+        #endregion Properties
+    }
+}

@@ -1,0 +1,12 @@
+using ServiceTool.TransferObjects;
+using ServiceTool.Controls;
+
+namespace ServiceTool.Services
+{
+    public class PanelSevices
+    {
+        public void StartPanelConversation()
+        {
+        }
+    }
+}

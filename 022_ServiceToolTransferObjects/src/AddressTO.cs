@@ -1,0 +1,9 @@
+namespace ServiceTool.TransferObjects
+{
+    public class AddressTO
+    {
+        public AddressTO()
+        {
+        }
+    }
+}

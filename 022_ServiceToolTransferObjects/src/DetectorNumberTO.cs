@@ -1,0 +1,10 @@
+namespace ServiceTool.TransferObjects
+{
+    public class DetectorNumberTO
+    {
+
+        public DetectorNumberTO()
+        {
+        }
+    }
+}

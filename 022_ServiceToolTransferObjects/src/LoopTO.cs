@@ -1,0 +1,10 @@
+namespace ServiceTool.TransferObjects
+{
+    public class LoopTO
+    {
+
+        public LoopTO()
+        {
+        }
+    }
+}

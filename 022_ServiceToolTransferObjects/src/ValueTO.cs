@@ -1,0 +1,8 @@
+using ServiceTool.TransferObjects;
+
+namespace ServiceTool.TransferObjects
+{
+    public class ValueTO
+    {
+    }
+}
