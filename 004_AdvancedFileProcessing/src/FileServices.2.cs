@@ -15,6 +15,9 @@ namespace Advanced.FileProcessing
     public enum FileCompression
     {
         None,
-        GZip
+        GZip,
+        NONE = None,
+        XML = None,
+        Deflate = GZip
     };
 }
