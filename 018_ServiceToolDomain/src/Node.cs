@@ -607,7 +607,7 @@ namespace ServiceTool.Domain
         {
             bool return_value = false;
             if ((message.Id == AdvancedBmsMessage.BMS_COMMAND) &&
-                (new AdvancedBmsMessage(message.ToMemoryStream()).SubCommand == BmsAck.BMS_ACK))
+                (new AdvancedBmsMessage(message.ToMemoryStream()).SubCommand == BmsAck.ResponseId))
             {
                 return_value = true;
             }
@@ -667,7 +667,7 @@ namespace ServiceTool.Domain
                     }
 
                     break;
-                case AdvancedPcMessage.PC_CAPABILITY:
+                case PanelCapability.ResponseId:
                     /* Process the capability.*/
                     return_value = ProcessCapabilityMessage(message);
                     if (return_value == MessageStatus.Ok)
@@ -686,14 +686,14 @@ namespace ServiceTool.Domain
                         }
                     }
                     break;
-                case PanelDetails.PANEL_SIMULATE_PANEL:
+                case PanelDetails.ResponseId:
                     /* This is a details message and is not very interesting in DownloadState terms
                      * so lets just change it to FINISHED */
                     parameters = new PanelDetails(message.Data);
                     download_state = DownloadStates.FINISHED;
                     break;
 
-                case AdvancedPcMessage.PC_START_SIMULATION:
+                case StartSimulation.ResponseId:
                     parameters = new StartSimulation(message.Data);
                     this.userLevel = (byte)((StartSimulation)parameters).UserLevel;
                     if (((StartSimulation)parameters).OK == false)
@@ -761,7 +761,7 @@ namespace ServiceTool.Domain
             int count;
             switch (bms_message.SubCommand)
             {
-                case BmsAck.BMS_ACK:
+                case BmsAck.ResponseId:
                     parameters = new BmsAck(message.Data);
                     if (((BmsAck)parameters).PacketOk == false)
                     {
@@ -772,38 +772,38 @@ namespace ServiceTool.Domain
                         return_value = MessageStatus.Ignore;
                     }
                     break;
-                case BmsPanelName.BMS_PANEL_NAME:
+                case BmsPanelName.ResponseId:
                     parameters = new BmsPanelName(message.Data);
                     SetPanelName(((BmsPanelName)parameters).PanelName);
                     break;
-                case BmsNodeOverview.BMS_NODE_IDENTITY:
+                case BmsNodeOverview.ResponseId:
                     parameters = new BmsNodeOverview(message.Data);
                     network_id = ((BmsNodeOverview)parameters).NodeId;
                     quantity_of_points.Value = (int)((BmsNodeOverview)parameters).QuantityPointsInUse;
                     product_code = ((BmsNodeOverview)parameters).ProductCode;
                     break;
-                case BmsProductVersion.BMS_PRODUCT_VERSION:
+                case BmsProductVersion.ResponseId:
                     parameters = new BmsProductVersion(message.Data);
                     product_version_message = (BmsProductVersion)parameters;
                     product_version = product_version_message.VersionString;
                     break;
-                case BmsPointCv.BMS_POINTCV:
+                case BmsPointCv.ResponseId:
                     parameters = new BmsPointCv(message.Data);
                     point = new Point((BmsPointCv)parameters);
-                    if (!((point.Address == Point.CONNECT_PRESSED) ||
-                          (point.Address == Point.DISCONNECT_PRESSED) ||
-                          (point.Address == Point.MAINTAIN_NODE_PRESSED) &&
+                    if (!((point.Address == (int)Point.PointAddresses.InternalLoopDrivers) ||
+                          (point.Address == (int)Point.PointAddresses.InternalControlPanel) ||
+                          (point.Address == (int)Point.PointAddresses.FrontPanelControls) &&
                           (point.Loop == 0)))
                     {
                         AddToZones(point.Zone);
                         points.Add(point);
                     }
                     break;
-                case BmsZoneText.BMS_2600_ZONE_TEXT:
+                case BmsZoneText.ResponseId:
                     parameters = new BmsZoneText(message.Data);
                     FindZone(((BmsZoneText)parameters).Number).Text = ((BmsZoneText)parameters).Text;
                     break;
-                case BmsEventLogSlots.BMS_EVENT_LOG_SLOTS:
+                case BmsEventLogSlots.ResponseId:
                     parameters = new BmsEventLogSlots(message.Data);
 
                     /* Process the log details */
@@ -861,7 +861,7 @@ namespace ServiceTool.Domain
                         got_log_details = true;
                     }
                     break;
-                case BmsPointHistory.BMS_POINT_HISTORY:
+                case BmsPointHistory.ResponseId:
                     parameters = new BmsPointHistory(message.Data);
                     /* Process the log details */
                     bms_point_history = (BmsPointHistory)parameters;
@@ -871,9 +871,9 @@ namespace ServiceTool.Domain
                         bms_point_history.GetEntry(ref save_data, i);
                         history_entry = new HistoryEntry((ushort)(bms_point_history.PointIndex + i), save_data);
                         /* Ignore 12, 13, and 15 */
-                        if (!((history_entry.Address == HistoryEntry.CONNECT_PRESSED) ||
-                              (history_entry.Address == HistoryEntry.DISCONNECT_PRESSED) ||
-                              (history_entry.Address == HistoryEntry.MAINTAIN_NODE_PRESSED) &&
+                        if (!((history_entry.Address == (int)Point.PointAddresses.InternalLoopDrivers) ||
+                              (history_entry.Address == (int)Point.PointAddresses.InternalControlPanel) ||
+                              (history_entry.Address == (int)Point.PointAddresses.FrontPanelControls) &&
                               (history_entry.Loop == 0)))
                         {
                             history_entries.Add(history_entry);
@@ -881,7 +881,7 @@ namespace ServiceTool.Domain
                     }
                     next_history_index.Value = Convert.ToUInt16(bms_point_history.PointIndex + bms_point_history.Count);
                     break;
-                case BmsPercentageDrift.BMS_PERCENTAGE_DRIFT:
+                case BmsPercentageDrift.ResponseId:
                     parameters = new BmsPercentageDrift(message.Data);
                     /* Process the drift details */
                     bms_percentage_drift = (BmsPercentageDrift)parameters;
@@ -897,7 +897,7 @@ namespace ServiceTool.Domain
                     }
                     next_drift_index.Value = Convert.ToUInt16(bms_percentage_drift.PointIndex + bms_percentage_drift.Count);
                     break;
-                case BmsWirelessPointParameters.BMS_WIRELESS_CONFIG_POINT:
+                case BmsWirelessPointParameters.RESPONSE_ID:
                     parameters = new BmsWirelessPointParameters(message.Data);
                     bms_wireless_point = (BmsWirelessPointParameters)parameters;
                     

@@ -328,21 +328,21 @@ namespace ServiceTool.FormFactory
 
             switch (action)
             {
-                case CategoryActions.Add:
+                case CategoryActions.INSERT:
 
                     // Add the category to the collection>
                     categoryto_list.Add(categoryto);
                     view.DataGrid.RefreshDataSource();
                     break;
 
-                case CategoryActions.Delete:
+                case CategoryActions.DELETE:
                     
                     // Delete the category from the collection.
                     categoryto_list.Remove(categoryto);
                     view.DataGrid.RefreshDataSource();
                     break;
 
-                case CategoryActions.Edit:
+                case CategoryActions.UPDATE:
 
                     CategoryTO categoryto_to_modify = categoryto_list.Find(
                         categoryto_to_find => categoryto_to_find.CategoryId == categoryto.CategoryId);

@@ -263,19 +263,19 @@ namespace ServiceTool.FormFactory
  
             switch (action)
             {
-                case FilterActions.Add:
+                case FilterActions.INSERT:
                     filter_list.Add(filterto);
                     view.DataGrid.RefreshDataSource();
                     break;
 
-                case FilterActions.Delete:
+                case FilterActions.DELETE:
                     // Remove matches by reference, so it only takes effect when the services pass
                     // the same FilterTO instance the grid holds.
                     filter_list.Remove(filterto);
                     view.DataGrid.RefreshDataSource();
                     break;
 
-                case FilterActions.Edit:
+                case FilterActions.UPDATE:
                     // Edits are matched by FilterId because the edited object may be a different
                     // instance; only Title and Description are copied.
                     FilterTO filterto_to_find = filter_list.Find(temp =>

@@ -1686,11 +1686,11 @@ namespace ServiceTool.Presenter
         {
             switch (action)
             {
-                case FilterActions.Add: AddFilterToGallery(filterto);
+                case FilterActions.INSERT: AddFilterToGallery(filterto);
                     break;
-                case FilterActions.Delete: RemoveFilterFromGallery(filterto);
+                case FilterActions.DELETE: RemoveFilterFromGallery(filterto);
                     break;
-                case FilterActions.Update: UpdateFilterInGallery(filterto);
+                case FilterActions.UPDATE: UpdateFilterInGallery(filterto);
                     break;
             }
         }

@@ -133,7 +133,7 @@ namespace ServiceTool.Services
                 application_data_path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\" + company + @"\ServiceTool\" + locale;
             }
 
-            repository = new Repository(Repository.Repositories.DATABASE, application_data_path + @"\DB");
+            repository = new Repository(Repository.Repositories.Database, application_data_path + @"\DB");
             panel_connection = new ServiceTool.Domain.Connection();
             if (locale == "")
             {
@@ -802,7 +802,7 @@ namespace ServiceTool.Services
                         filterto.FilterId = new_filter_identities[i++];
                         if (OnFilterChange != null)
                         {
-                            OnFilterChange(FilterActions.ADD, filterto);
+                            OnFilterChange(FilterActions.INSERT, filterto);
                         }
                     }
                 }
@@ -1880,7 +1880,7 @@ namespace ServiceTool.Services
             repository.CreateDataSet("MyPoints");
             repository.CreateDataAdapter("Points", "SELECT NetworkId FROM Nodes WHERE NetworkId = " + node.ToString(), databaseConnection);
             repository.FillAdapter("MyPoints", "Points");
-            repository.CreateDataAdapter("Point", "SELECT * FROM Points WHERE Node = " + node.ToString() + "ORDER BY PointIndex ASC", databaseConnection);
+            repository.CreateDataAdapter("Point", "SELECT * FROM Points WHERE Node = " + node.ToString() + " ORDER BY PointIndex ASC", databaseConnection);
             repository.FillAdapter("MyPoints", "Point");
             repository.CreateRelation("MyPoints", "Points", "Point", "NetworkId", "Node");
             repository.WriteXml("MyPoints", memory_stream);
@@ -2400,7 +2400,7 @@ namespace ServiceTool.Services
 
 			if (OnCategoryChange != null)
 			{
-				OnCategoryChange(CategoryActions.ADD, categoryto);
+				OnCategoryChange(CategoryActions.INSERT, categoryto);
 			}
 
 			return categoryto.CategoryId;
@@ -2447,7 +2447,7 @@ namespace ServiceTool.Services
 
 			if (OnCategoryChange != null)
 			{
-				OnCategoryChange(CategoryActions.MODIFY, categoryto);
+				OnCategoryChange(CategoryActions.UPDATE, categoryto);
 			}
 		}
 
@@ -2853,7 +2853,7 @@ namespace ServiceTool.Services
 
 			if (OnFilterChange != null)
 			{
-				OnFilterChange(FilterActions.ADD, filterto);
+				OnFilterChange(FilterActions.INSERT, filterto);
 			}
 
 			return filter_identity;
@@ -3101,7 +3101,7 @@ namespace ServiceTool.Services
             
 			if (OnFilterChange != null)
 			{
-				OnFilterChange(FilterActions.MODIFY, filterto);
+				OnFilterChange(FilterActions.UPDATE, filterto);
 			}
         }
 

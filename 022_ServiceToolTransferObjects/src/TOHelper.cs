@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Xml.Serialization;
 using System.IO;
 using ServiceTool.DataAccess;
-using Advanced.Types.Persistence;
 using System.Data;
 using System.Data.SqlClient;
 using System.Runtime.Serialization.Formatters.Binary;

@@ -17,6 +17,7 @@ namespace Advanced.Message.BMS
         }
 
         private const byte BMS_PACKET_ID = 0x80;
+        public const byte BMS_COMMAND = BMS_PACKET_ID;
         public const byte NO_MORE_MESSAGES = 240;
         private MemoryStream data = new MemoryStream();
         private byte to_address;

@@ -10,6 +10,11 @@ namespace Advanced.Message.PC
     public class AdvancedPcMessage : IAdvancedMessage
     {
         /// <summary>
+        /// The reply of a panel that has no capability report: it refuses the request as a failed packet.
+        /// </summary>
+        public const byte PC_DEFAULT_CAPABILITY = (byte)PacketType.FAILED;
+
+        /// <summary>
         /// Gets or sets Id.
         /// </summary>
         private byte id;

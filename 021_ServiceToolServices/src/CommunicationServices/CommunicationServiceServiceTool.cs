@@ -243,11 +243,11 @@ namespace ServiceTool.Services.CommunicationServices
                         }
                         else
                         {
-                            if (message_status == Node.MessageStatus.VersionMismatch)
+                            if (message_status == Node.MessageStatus.MessageNotRecognised)
                             {
                                 cancelationReason = CancelationReason.Error;
                             }
-                            else if (message_status == Node.MessageStatus.IncompatibleProduct)
+                            else if (message_status == Node.MessageStatus.Incompatible)
                             {
                                 cancelationReason = CancelationReason.IncompatibleProduct;
                             }
