@@ -1,4 +1,3 @@
-using FTD2XX_NET;
 using Renrozo;
 using System;
 using System.Collections.Concurrent;

@@ -3405,7 +3405,7 @@ namespace ServiceTool.Services
         /// <returns>true if user cancelled.</returns>
         public bool CommunicationUserCancelled()
         {
-            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.UserCancelled);
+            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.USER_CANCELLED);
         }
 
         /// <summary>
@@ -3414,7 +3414,7 @@ namespace ServiceTool.Services
         /// <returns>true if link lost.</returns>
         public bool CommunicationLost()
         {
-            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.LinkLost);
+            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.LOST);
         }
         /// <summary>
         /// Determines if communications have completed because the communications failed.
@@ -3422,7 +3422,7 @@ namespace ServiceTool.Services
         /// <returns>true if link failed.</returns>
         public bool CommunicationFailed()
         {
-            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.CommunicationsFailed);
+            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.FAILED);
         }
 
         /// <summary>
@@ -3431,7 +3431,7 @@ namespace ServiceTool.Services
         /// <returns>true if message not recognised.</returns>
         public bool CommunicationMessageNotRecognised()
         {
-            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.MessageNotRecognised);
+            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.MESSAGE_NOT_RECOGNISED);
         }
 
         /// <summary>
@@ -3440,7 +3440,7 @@ namespace ServiceTool.Services
         /// <returns>true if version is not compatible.</returns>
         public bool CommunicationIncompatibleProduct()
         {
-            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.IncorrectVersion);
+            return (communicationService.CancelationReason == Advanced.Communication.Service.CancelationReason.INCOMPATIBLE);
         }
 
         /// <summary>

@@ -4,4 +4,9 @@ namespace Advanced.Communication.Service
     /// e.Success reports whether the link opened.
     /// </summary>
     public delegate void ConnectionEventHandler(object sender, ConnectionEventArgs e);
+
+    public class ConnectionEventArgs : System.EventArgs
+    {
+        public bool Success { get; set; }
+    }
 }

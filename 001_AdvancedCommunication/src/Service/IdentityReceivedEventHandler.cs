@@ -4,4 +4,9 @@ namespace Advanced.Communication.Service
     /// e carries the received identity.
     /// </summary>
     public delegate void IdentityReceivedEventHandler(object sender, IdentityReceivedEventArgs e);
+
+    public class IdentityReceivedEventArgs : System.EventArgs
+    {
+        public int NetworkId { get; set; }
+    }
 }

@@ -82,7 +82,7 @@ namespace ServiceTool.Services.CommunicationServices
             this.repository = repository;
             this.site = site;
             this.registryServices = registryServices;
-            comms_channel = CommunicationRouter.GetChannel((string)registryServices.GetValue(@"ComPort"), TCommsChannel.CHANNEL_COM);
+            comms_channel = CommunicationRouter.GetChannel((string)registryServices.GetValue(@"ComPort"), TCommsChannel.RS232);
         }
 
         public void Connect()
@@ -102,7 +102,7 @@ namespace ServiceTool.Services.CommunicationServices
 
         public void Cancel()
         {
-            cancelationReason = CancelationReason.UserCancel;
+            cancelationReason = CancelationReason.USER_CANCELLED;
             backgroundWorker.CancelAsync();
         }
 
@@ -121,7 +121,7 @@ namespace ServiceTool.Services.CommunicationServices
             culture = Thread.CurrentThread.CurrentUICulture.Name;
 
             isDownloading = true;
-            cancelationReason = CancelationReason.Ok;
+            cancelationReason = CancelationReason.NONE;
 
             if (comms_channel != null)
             {
@@ -201,7 +201,7 @@ namespace ServiceTool.Services.CommunicationServices
                         }
                         else
                         {
-                            cancelationReason = CancelationReason.Error;
+                            cancelationReason = CancelationReason.FAILED;
                             worker.CancelAsync();
                             nextAction = DownloadActions.FINISHED;
                         }
@@ -245,11 +245,11 @@ namespace ServiceTool.Services.CommunicationServices
                         {
                             if (message_status == Node.MessageStatus.MessageNotRecognised)
                             {
-                                cancelationReason = CancelationReason.Error;
+                                cancelationReason = CancelationReason.FAILED;
                             }
                             else if (message_status == Node.MessageStatus.Incompatible)
                             {
-                                cancelationReason = CancelationReason.IncompatibleProduct;
+                                cancelationReason = CancelationReason.INCOMPATIBLE;
                             }
                             worker.CancelAsync();
                             nextAction = DownloadActions.FINISHED;
@@ -426,7 +426,7 @@ namespace ServiceTool.Services.CommunicationServices
             }
             else
             {
-                cancelationReason = CancelationReason.Disconnected;
+                cancelationReason = CancelationReason.LOST;
                 backgroundWorker.CancelAsync();
             }
         }

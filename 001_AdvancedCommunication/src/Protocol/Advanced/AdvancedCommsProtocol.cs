@@ -1,3 +1,6 @@
+using System.IO;
+using Advanced.Message;
+
 namespace Advanced.Communication.Protocol.Advanced
 {
     /// <summary>
@@ -18,5 +21,35 @@ namespace Advanced.Communication.Protocol.Advanced
     {
         qa_QUESTION,
         qa_ANSWER,
+    }
+
+    /// <summary>
+    /// The PC/BMS serial protocol of the download and of the simulation handshake. A packet is
+    /// SOM, then the message (id, three header bytes, data) followed by its CCITT CRC, high byte
+    /// first, stuffed as AdvancedNetworkProtocol stuffs (a byte at or above STUFF goes as STUFF and
+    /// the byte less 250), then EOQ, which is also BMS_EOM. A packet handed on keeps its two CRC
+    /// bytes. Whether a message waits for an answer, and for how long, is the message's own
+    /// ExpectResponse and Timeout.
+    /// </summary>
+    public class AdvancedCommsProtocol : AdvancedNetworkProtocol
+    {
+        public AdvancedCommsProtocol() : base(Framing.SOM)
+        {
+        }
+
+        public override void CreatePacket(object message, ref MemoryStream framed_buffer)
+        {
+            CreatePacket(((IAdvancedMessage)message).ToMemoryStream(), ref framed_buffer);
+        }
+
+        public override bool ExpectResponse(object packet)
+        {
+            return ((IAdvancedMessage)packet).ExpectResponse;
+        }
+
+        public override int GetPacketTimeout(object packet)
+        {
+            return ((IAdvancedMessage)packet).Timeout;
+        }
     }
 }

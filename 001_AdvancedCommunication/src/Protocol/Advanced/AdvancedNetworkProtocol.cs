@@ -18,9 +18,15 @@ namespace Advanced.Communication.Protocol.Advanced
 
         private CircularBuffer circular_buffer;
         private int messageCount;
+        private Framing start_of_frame;
 
-        public AdvancedNetworkProtocol()
+        public AdvancedNetworkProtocol() : this(Framing.SON)
         {
+        }
+
+        protected AdvancedNetworkProtocol(Framing start_of_frame)
+        {
+            this.start_of_frame = start_of_frame;
             circular_buffer = new CircularBuffer(PACKET_BUFFER_LENGTH);
             messageCount = 0;
         }
@@ -46,7 +52,7 @@ namespace Advanced.Communication.Protocol.Advanced
             int end = -1;
             // Bytes before the first SON are dropped by moving the tail up to it, so stray noise
             // cannot block the search for later packets.
-            hdr = circular_buffer.Find(Convert.ToByte(Framing.SON));
+            hdr = circular_buffer.Find(Convert.ToByte(start_of_frame));
             if (hdr != -1)
             {
                 if (hdr != circular_buffer.Tail.Value)
@@ -82,7 +88,7 @@ namespace Advanced.Communication.Protocol.Advanced
             System.IO.MemoryStream frame_memory = new System.IO.MemoryStream();
 
             //write start of frame
-            frame_memory.WriteByte(Convert.ToByte(Framing.SON));
+            frame_memory.WriteByte(Convert.ToByte(start_of_frame));
 
             //go through packet byte by byte
             for (i = 0; i < buffer.Length; i++)
@@ -137,7 +143,7 @@ namespace Advanced.Communication.Protocol.Advanced
             byte[] buff = un_framed.ToArray();
 
             //ensure correct start of frame
-            if (buff[0] == Convert.ToByte(Framing.SON))
+            if (buff[0] == Convert.ToByte(start_of_frame))
             {
                 //ensure correct end of frame
                 if (buff[buff.Length - 1] == Convert.ToByte(Framing.EOA)
@@ -255,7 +261,7 @@ namespace Advanced.Communication.Protocol.Advanced
         }
 
         //IProtocol virtual method
-        public void CreatePacket(object message, ref System.IO.MemoryStream framed_buffer)
+        public virtual void CreatePacket(object message, ref System.IO.MemoryStream framed_buffer)
         {
             System.IO.MemoryStream buffer;
 
@@ -295,13 +301,13 @@ namespace Advanced.Communication.Protocol.Advanced
         }
 
         //IProtocol virtual method
-        public bool ExpectResponse(object packet)
+        public virtual bool ExpectResponse(object packet)
         {
             return false;
         }
 
         //IProtocol virtual method
-        public int GetPacketTimeout(object packet)
+        public virtual int GetPacketTimeout(object packet)
         {
             // Packet timeout in milliseconds; the same 3000 ms applies to every packet.
             return 3000;
