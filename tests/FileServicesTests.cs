@@ -15,7 +15,7 @@ namespace ServiceTool.Tests
 
         [Theory]
         [InlineData(FileCompression.XML)]
-        [InlineData(FileCompression.Deflate)]
+        [InlineData(FileCompression.GZip)]
         public void AnObjectIsWrittenAndReadBack(FileCompression compression)
         {
             string file = Path.GetTempFileName();
@@ -23,7 +23,7 @@ namespace ServiceTool.Tests
             services.Save(file, typeof(Sample), compression, new Sample { Name = "Site A", Count = 3 });
 
             bool plain = File.ReadAllText(file).Contains("<Name>Site A</Name>");
-            Assert.Equal(compression == FileCompression.XML, plain);
+            Assert.Equal(compression != FileCompression.GZip, plain);
             Sample read = (Sample)services.Open(file, typeof(Sample), compression);
             Assert.Equal("Site A", read.Name);
             Assert.Equal(3, read.Count);

@@ -18,6 +18,7 @@ namespace Advanced.FileProcessing
         GZip,
         NONE = None,
         XML = None,
-        Deflate = GZip
+        // The support files read as Deflate are the ones the services read as XML.
+        Deflate = None
     };
 }

@@ -2,7 +2,6 @@ using Advanced.Communication;
 using Advanced.Data;
 using Advanced.Domain;
 using Advanced.FileProcessing;
-using Advanced.Message.V704.Message;
 using Advanced.Simulation.Site;
 using ServiceTool.DataAccess;
 using ServiceTool.Domain;

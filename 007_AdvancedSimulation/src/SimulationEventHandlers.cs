@@ -1,7 +1,3 @@
-using Advanced.Data.Logon;
-using Advanced.FileProcessing.NFPA;
-using Advanced.Types.Broadcast;
-using Advanced.Types.Generator;
 
 namespace Advanced.Simulation
 {

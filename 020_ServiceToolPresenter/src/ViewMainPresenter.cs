@@ -162,7 +162,7 @@ namespace ServiceTool.Presenter
                 {
                     case AdvancedErrorReason.InvalidUserLevel: message = resource_manager.GetString("Str_Invalid_User_Level") + " " + e.UserLevel.ToString();
                         break;
-                    case AdvancedErrorReason.ProductIncompatible: message = resource_manager.GetString("Str_Panel_Is_Incompatible");
+                    case AdvancedErrorReason.Incompatible: message = resource_manager.GetString("Str_Panel_Is_Incompatible");
                         break;
                     default: message = resource_manager.GetString("Str_General_Error");
                         break;               

@@ -33,12 +33,6 @@ namespace Advanced.Message.Network
         [XmlAttributeAttribute()]
         public networkMessageId Id { get; set; }
 
-        [XmlIgnoreAttribute()]
-        public bool IdSpecified { get; set; }
-
-        [XmlAttributeAttribute()]
-        public byte ParentId { get; set; }
-
         [XmlAttributeAttribute()]
         public byte Length { get; set; }
 

@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using Advanced.Data;
-using Advanced.Types.Collections;
-using Advanced.Types.MultiSite;
 
 namespace Advanced.Simulation.Site 
 {

@@ -20,6 +20,7 @@ using DevExpress.Xpo.DB;
 using ServiceTool.DataAccess;
 using ServiceTool.Domain;
 using Timer = System.Timers.Timer;
+using Node = ServiceTool.Domain.Node;
 
 namespace Advanced.Simulation.Site
 {
@@ -252,7 +253,7 @@ namespace Advanced.Simulation.Site
             int conditionLowerWord = (int)condition & 0xFFFF;
             int conditionUpperWord = (int)((condition & 0xFFFF0000) >> 16);
             XPQuery<PointDetail> querypointDetails = new XPQuery<PointDetail>(searchSession);
-            if (searchDirection == SearchDirection.up_up)
+            if (searchDirection == SearchDirection.Next)
             {
                 pointDetails = (from point in querypointDetails where point.Zone == zone && point.PointIndex >= startIndex && ((point.EquivalentZoneConditionLowerWord & conditionLowerWord | point.EquivalentZoneConditionUpperWord & conditionUpperWord) != 0) orderby point.PointIndex select point).Take(1);
             }
@@ -353,7 +354,7 @@ namespace Advanced.Simulation.Site
                                 calculatedZone.InPreAlarm = true;
                                 break;
                             }
-                        case Domain.Point.PointState.ActiveControl:
+                        case Domain.Point.PointState.Control:
                             {
                                 calculatedZone.InActiveControl = true;
                                 break;
@@ -548,7 +549,7 @@ namespace Advanced.Simulation.Site
                                     if (SimulationFailed != null)
                                     {
                                         AdvancedErrorEventArgs error = new AdvancedErrorEventArgs();
-                                        error.Reason = AdvancedErrorReason.SimulationNotSupported;
+                                        error.Reason = AdvancedErrorReason.Incompatible;
                                         error.UserLevel = (byte)0;
                                         SimulationFailed(this, error);
                                     }
@@ -560,7 +561,7 @@ namespace Advanced.Simulation.Site
                                 if (SimulationFailed != null)
                                 {
                                     AdvancedErrorEventArgs error = new AdvancedErrorEventArgs();
-                                    error.Reason = AdvancedErrorReason.IdentityNotVerified;
+                                    error.Reason = AdvancedErrorReason.InvalidUserLevel;
                                     error.UserLevel = node.UserLevel;
                                     SimulationFailed(this, error);
                                 }
@@ -605,7 +606,7 @@ namespace Advanced.Simulation.Site
                                 if (SimulationFailed != null)
                                 {
                                     AdvancedErrorEventArgs error = new AdvancedErrorEventArgs();
-                                    error.Reason = AdvancedErrorReason.IdentityNotVerified;
+                                    error.Reason = AdvancedErrorReason.InvalidUserLevel;
                                     error.UserLevel = connectedNode.UserLevel;
                                     SimulationFailed(this, error);
                                 }
@@ -712,10 +713,10 @@ namespace Advanced.Simulation.Site
                         UpdateZoneState(point.Zone);
                         SendZoneState(mainSession, point.Zone);
                         SendContainsNewPointAlarm(mainSession, point, point.NodeId);
-                        if (point.VisibleState == (byte) Domain.Point.VisibleState.ManualCall ||
-                            point.VisibleState == (byte) Domain.Point.VisibleState.DoorMagnetAlarm ||
-                            point.VisibleState == (byte) Domain.Point.VisibleState.Supervisory ||
-                            point.VisibleState == (byte) Domain.Point.VisibleState.Security)
+                        if (point.VisibleState == (byte) Domain.Point.VisibleState.FireAlarm ||
+                            point.VisibleState == (byte) Domain.Point.VisibleState.FSDDoorOpen ||
+                            point.VisibleState == (byte) Domain.Point.VisibleState.SupervisoryAlarm ||
+                            point.VisibleState == (byte) Domain.Point.VisibleState.SecurityAlert)
                         {
                             SendContainsControlKeys(mainSession, point, point.NodeId);
                         }
@@ -749,7 +750,7 @@ namespace Advanced.Simulation.Site
                 {
                     node = point.Item;
                     point.State = (byte) Domain.Point.PointState.Fault;
-                    point.VisibleState = (byte) Domain.Point.VisibleState.Fault;
+                    point.VisibleState = (byte) Domain.Point.VisibleState.DeviceFault;
                     point.EquivalentZoneCondition = ConstructEquivalentZoneCondition(point);
                     point.Save();
                     point.Reload();
@@ -885,7 +886,7 @@ namespace Advanced.Simulation.Site
         {
             List<ushort> zones = new List<ushort>();
             XPQuery<PointDetail> pointDetails = new XPQuery<PointDetail>(mainSession);
-            var clearActive = from point in pointDetails where point.NodeId != connectedNode.NodeId && (point.State != (byte)Domain.Point.PointState.Normal && point.VisibleState != (byte)Domain.Point.VisibleState.Fault && point.Enabled == true) select point;
+            var clearActive = from point in pointDetails where point.NodeId != connectedNode.NodeId && (point.State != (byte)Domain.Point.PointState.Normal && point.VisibleState != (byte)Domain.Point.VisibleState.DeviceFault && point.Enabled == true) select point;
             foreach (PointDetail point in clearActive)
             {
                 point.State = (byte)Domain.Point.PointState.Normal;
@@ -912,7 +913,7 @@ namespace Advanced.Simulation.Site
         {
             List<ushort> zones = new List<ushort>();
             XPQuery<PointDetail> pointDetails = new XPQuery<PointDetail>(mainSession);
-            var clearFault = from point in pointDetails where point.NodeId != connectedNode.NodeId && (point.State == (byte)Domain.Point.PointState.Fault && point.VisibleState == (byte)Domain.Point.VisibleState.Fault) select point;
+            var clearFault = from point in pointDetails where point.NodeId != connectedNode.NodeId && (point.State == (byte)Domain.Point.PointState.Fault && point.VisibleState == (byte)Domain.Point.VisibleState.DeviceFault) select point;
             foreach (PointDetail point in clearFault)
             {
                 point.State = (byte)Domain.Point.PointState.Normal;
@@ -1309,7 +1310,7 @@ namespace Advanced.Simulation.Site
         private NetworkFrame CreateNetworkFrame(int sendingNodeId, byte sendingSectorId)
         {
             NetworkFrame result = new NetworkFrame();
-            result.FrameType = frameType.NetworkMessage;
+            result.FrameType = frameType.BACNET_DATA_NOT_EXPECTING_REPLY;
             result.DestinationAddress = Convert.ToByte(connectedNode.NetworkId);
             result.ThisStation = Convert.ToByte(sendingNodeId);
             result.SequenceNumber = 0;
@@ -1464,18 +1465,18 @@ namespace Advanced.Simulation.Site
 
                 switch (messageId)
                 {
-                    case networkMessageId.eventReqd:
+                    case networkMessageId.contains_EVENT_REQD:
                     {
                         ContainsEventReqd containsEventRequired = new ContainsEventReqd(messageData);
                         SendContainsEventState(session, containsEventRequired);
                         break;
                     }
-                    case networkMessageId.noMoreMessages:
+                    case networkMessageId.contains_NO_MORE_MESSAGES:
                         {
                             receivedMessageFromPanel = true;
                             break;
                         }
-                    case networkMessageId.request:
+                    case networkMessageId.contains_REQUEST:
                         {
                             MemoryStream requestData = new MemoryStream();
                             // A request carries a two-byte header (id and length) before the
@@ -1484,15 +1485,15 @@ namespace Advanced.Simulation.Site
                             ProcessRequest(session, requestData);
                             break;
                         }
-                    case networkMessageId.containsEvent:
+                    case networkMessageId.contains_EVENT_STATE:
                         {
                             break;
                         }
-                    case networkMessageId.containsPointCommand:
+                    case networkMessageId.contains_OUTPUT_ACTIVATED_BY_BMS:
                         {
                             break;
                         }
-                    case networkMessageId.logReadAll:
+                    case networkMessageId.contains_APP_DATA:
                         {
                             break;
                         }
@@ -1512,7 +1513,7 @@ namespace Advanced.Simulation.Site
 
             switch (messageId)
             {
-                case requestMessageId.zoneText:
+                case requestMessageId.request_ZONE_TEXT:
                     {
                         RequestZoneText zoneText = new RequestZoneText(requestMessage);
                         // Zone 0 is never looked up.
@@ -1522,7 +1523,7 @@ namespace Advanced.Simulation.Site
                         }
                         break;
                     }
-                case requestMessageId.zonePointCvByIndex:
+                case requestMessageId.request_POINT_CV_BY_INDEX:
                     {
                         RequestPointCvByIndex pointSearch = new RequestPointCvByIndex(requestMessage);
                         System.Console.WriteLine("request_POINT_CV_BY_INDEX {0}, {1}", pointSearch.Zone, pointSearch.Index);
@@ -1535,7 +1536,7 @@ namespace Advanced.Simulation.Site
 
                         break;
                     }
-                case requestMessageId.searchForIndex:
+                case requestMessageId.request_SEARCH_FOR_INDEX:
                     {
                         RequestSearchForIndex pointSearch = new RequestSearchForIndex(requestMessage);
                         PointDetail pointDetail = SearchForPoint(session, pointSearch.Zone, pointSearch.StartIndex, pointSearch.Condition, pointSearch.SearchDirection);
