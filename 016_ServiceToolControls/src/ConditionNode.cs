@@ -18,7 +18,7 @@ namespace ServiceTool.Controls
     /// The button's images are the remove pair, but the panel wires the group button's click to add
     /// a condition; this node only passes itself so a handler can find the owning node.
     /// </summary>
-    private FilterButton button = new FilterButton(Resources.remove_enabled2, Resources.remove_disabled);
+    private FilterButton button = new FilterButton(Properties.Resources.remove_enabled2, Properties.Resources.remove_disabled);
     private FilterEdit column_edit = new FilterEdit();
     private FilterEdit operand_edit = new FilterEdit();
     private FilterValueEdit value_edit;

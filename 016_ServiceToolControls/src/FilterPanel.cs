@@ -347,12 +347,12 @@ namespace ServiceTool.Controls
     {
       FilterMenuItem item = new FilterMenuItem(resourceManager.GetString("Str_Add_Group"), GroupMenuItems.AddGroup);
       item.Click += new EventHandler(GroupMenuItem_Click);
-      item.Image = Resources.AddToTree;
+      item.Image = Properties.Resources.AddToTree;
       group_menu.MenuItems.Add(item);
 
       item = new FilterMenuItem(resourceManager.GetString("Str_Delete_Group"), GroupMenuItems.DeleteGroup);
       item.Click += new EventHandler(GroupMenuItem_Click);
-      item.Image = Resources.DeleteFromTree;
+      item.Image = Properties.Resources.DeleteFromTree;
       group_menu.MenuItems.Add(item);
 
       // An item with empty text and no value acts as a separator and has no click handler.
@@ -361,7 +361,7 @@ namespace ServiceTool.Controls
 
       item = new FilterMenuItem(resourceManager.GetString("Str_Add_Condition"), GroupMenuItems.AddCondition);
       item.Click += new EventHandler(GroupMenuItem_Click);
-      item.Image = Resources.Condition;
+      item.Image = Properties.Resources.Condition;
       group_menu.MenuItems.Add(item);
     }
 
