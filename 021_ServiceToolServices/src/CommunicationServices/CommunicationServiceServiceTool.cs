@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Advanced.Windows.CSharp;
 using Advanced.Message;
 using Advanced.Types;
 using Advanced.Data;
-using Advanced.Simulation.V4;
-using Advanced.Simulation.Gateway;
 using Advanced.Communication.Gateway;
 using Advanced.Communication.Protocol.Advanced;
 using Advanced.Communication.Service;
