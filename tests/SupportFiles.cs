@@ -1,11 +1,16 @@
 using System;
 using System.Reflection;
 
+// The program keeps process-wide state (XPO's default session, the registry, the support data),
+// so the test classes run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ServiceTool.Tests
 {
     /// <summary>
     /// The program reads its support files (.ssf) from beside its exe. Under the test host the exe
-    /// is the host's, so the support data is pointed at the files the build puts beside the tests.
+    /// is the host's: the files the build puts beside the tests are copied beside it, and the
+    /// support data, which may have been read before, is read again from them.
     /// </summary>
     public static class SupportFiles
     {
@@ -17,11 +22,19 @@ namespace ServiceTool.Tests
             {
                 if (!loaded)
                 {
-                    Type data = typeof(Advanced.Data.Data);
-                    data.GetField("applicationPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, AppDomain.CurrentDomain.BaseDirectory);
-                    foreach (string loader in new[] { "LoadMeasurements", "LoadBaseMeasurements", "LoadVisibleStates" })
+                    string host = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
+                    foreach (string file in System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.ssf"))
                     {
-                        data.GetMethod(loader, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                        System.IO.File.Copy(file, System.IO.Path.Combine(host, System.IO.Path.GetFileName(file)), true);
+                    }
+                    if (Advanced.Data.Data.Measurements.Count == 0)
+                    {
+                        Type data = typeof(Advanced.Data.Data);
+                        data.GetField("applicationPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, host);
+                        foreach (string loader in new[] { "LoadMeasurements", "LoadBaseMeasurements", "LoadVisibleStates" })
+                        {
+                            data.GetMethod(loader, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                        }
                     }
                     loaded = true;
                 }

@@ -3568,13 +3568,13 @@ namespace ServiceTool.Services
                 filter_column = new FilterColumn(resource_manager.GetString("Str_Category"), "CategoryId", typeof(CategoryTO), typeof(List<>), typeof(string));
                 filter_columns.Add(filter_column);
             }
-            filter_column = new FilterColumn(resource_manager.GetString("BatteryLevel"), "BatteryLevel", typeof(BatteryLevelTO), typeof(int));
+            filter_column = new FilterColumn(resource_manager.GetString("Str_BatteryLevel"), "BatteryLevel", typeof(BatteryLevelTO), typeof(int));
             filter_columns.Add(filter_column);
-            filter_column = new FilterColumn(resource_manager.GetString("PrimarySignalStrength"), "PrimarySignalStrength", typeof(PrimarySignalStrengthTO), typeof(int));
+            filter_column = new FilterColumn(resource_manager.GetString("Str_PrimarySignalStrength"), "PrimarySignalStrength", typeof(PrimarySignalStrengthTO), typeof(int));
             filter_columns.Add(filter_column);
-            filter_column = new FilterColumn(resource_manager.GetString("BackupSignalStrength"), "BackupSignalStrength", typeof(BackupSignalStrengthTO), typeof(int));
+            filter_column = new FilterColumn(resource_manager.GetString("Str_BackupSignalStrength"), "BackupSignalStrength", typeof(BackupSignalStrengthTO), typeof(int));
             filter_columns.Add(filter_column);
-            filter_column = new FilterColumn(resource_manager.GetString("BatteryEfficiency"), "BatteryEfficiency", typeof(BatteryEfficiencyTO), typeof(int));
+            filter_column = new FilterColumn(resource_manager.GetString("Str_BatteryEfficiency"), "BatteryEfficiency", typeof(BatteryEfficiencyTO), typeof(int));
             filter_columns.Add(filter_column);
 
             return filter_columns;

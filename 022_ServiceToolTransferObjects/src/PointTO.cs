@@ -474,7 +474,7 @@ namespace ServiceTool.TransferObjects
             ValueString = Convert.ToString(row["ValueString"]);
             VisibleState = Convert.ToByte(row["VisibleState"]);
             Enabled = Convert.ToBoolean(row["Enabled"]);
-            PercentageDrift = (sbyte)row["PercentageDrift"];
+            PercentageDrift = Convert.ToSByte(row["PercentageDrift"]);
             if (row.Table.Columns.Contains("PrimarySignalStrength"))
             {
                 PrimarySignalStrength = Convert.ToSByte(row["PrimarySignalStrength"]);

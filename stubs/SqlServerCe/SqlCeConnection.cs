@@ -7,7 +7,8 @@ using Mono.Data.Sqlite;
 namespace System.Data.SqlServerCe
 {
     /// <summary>
-    /// Creates the empty database file that a connection string names.
+    /// Creates the empty database file that a connection string names, and its folder where no
+    /// installer has made it.
     /// </summary>
     public class SqlCeEngine
     {
@@ -20,6 +21,7 @@ namespace System.Data.SqlServerCe
 
         public void CreateDatabase()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
             SqliteConnection.CreateFile(path);
         }
     }
