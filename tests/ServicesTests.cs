@@ -36,49 +36,10 @@ namespace ServiceTool.Tests
             Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(company);
         }
 
-        private static string Point(int index, int node, int zone, int address, string text)
-        {
-            return "<Point><PrimarySignalStrength>127</PrimarySignalStrength><BackupSignalStrength>127</BackupSignalStrength><BatteryLevel>127</BatteryLevel><BatteryEfficiency>127</BatteryEfficiency>"
-                + "<PointId>0</PointId><NodeId>0</NodeId><PointIndex>" + index + "</PointIndex><Node>" + node + "</Node><Zone>" + zone + "</Zone><Measurement>2</Measurement><BaseMeasurement>1</BaseMeasurement>"
-                + "<Properties>1</Properties><Loop>1</Loop><Address>" + address + "</Address><SubAddress>0</SubAddress><DetectorNumber>0</DetectorNumber><VisibleState>1</VisibleState><EngineeringValue>0</EngineeringValue>"
-                + "<StateCategory>0</StateCategory><Enabled>true</Enabled><SensitivityMode>0</SensitivityMode><Description>" + text + "</Description><ValueString /><UnitlessValue>0</UnitlessValue>"
-                + "<PercentageDrift>127</PercentageDrift><Expanded>false</Expanded><Selected>false</Selected><CategoryId>00000000-0000-0000-0000-000000000000</CategoryId><Handle>0</Handle><Colour>0</Colour><SelectionValue>0</SelectionValue></Point>";
-        }
-
-        private static string Node(int id, string name, string points, string logs, string histories)
-        {
-            return "<Node><NodeId>" + id + "</NodeId><SiteId>0</SiteId><NetworkId>" + id + "</NetworkId><Name>" + name + "</Name><ProductCode>7</ProductCode><ProductVersion>1.0</ProductVersion>"
-                + "<Points>" + points + "</Points><Expanded>false</Expanded><Timestamp /><Handle>0</Handle><LogEntries>" + logs + "</LogEntries><HistoryEntries>" + histories + "</HistoryEntries></Node>";
-        }
-
-        private string Site()
-        {
-            string file = Path.Combine(folder, "site.sif");
-            string log = "<LogEntry><LogId>0</LogId><NodeId>0</NodeId><Node>1</Node><Zone>1</Zone><Loop>1</Loop><Address>1</Address><SubAddress>0</SubAddress><DetectorNumber>0</DetectorNumber><VisibleState>34</VisibleState><AnalogueValue>0</AnalogueValue><AdvancedDateTime>86400</AdvancedDateTime></LogEntry>";
-            string history = "<HistoryEntry><HistoryId>0</HistoryId><NodeId>0</NodeId><InUse>true</InUse><PointIndex>1</PointIndex><Node>1</Node><Loop>1</Loop><Address>1</Address><SubAddress>0</SubAddress><Measurement>2</Measurement></HistoryEntry>";
-            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?><Site><SiteId>0</SiteId><Text /><Dirty>false</Dirty><Nodes>"
-                + Node(1, "Panel 1", Point(1, 1, 1, 1, "Hall") + Point(2, 1, 2, 2, "Stairs"), log, history) + Node(2, "Panel 2", Point(1, 2, 3, 1, "Office"), "", "")
-                + "</Nodes><Zones><Zone><ZoneId>0</ZoneId><SiteId>0</SiteId><NodeId>0</NodeId><NetworkId>1</NetworkId><Number>1</Number><Text>Zone 1</Text></Zone>"
-                + "<Zone><ZoneId>0</ZoneId><SiteId>0</SiteId><NodeId>0</NodeId><NetworkId>2</NetworkId><Number>3</Number><Text>Zone 3</Text></Zone></Zones></Site>");
-            return file;
-        }
-
-        private bool Open(string file)
-        {
-            bool ok = false;
-            ManualResetEvent done = new ManualResetEvent(false);
-            FileLoadCompleteEventHandler handler = (sender, e) => { ok = e.Ok; done.Set(); };
-            services.OnFileLoadComplete += handler;
-            services.OpenFile(file);
-            Assert.True(done.WaitOne(10000));
-            services.OnFileLoadComplete -= handler;
-            return ok;
-        }
-
         [Fact]
         public void ASiteIsOpenedSavedOpenedAgainAndANodeDeleted()
         {
-            Assert.True(Open(Site()));
+            Assert.True(SiteFiles.Open(services, SiteFiles.Write(folder)));
             Assert.Equal(3, services.GetPointsCount());
             Assert.Equal(new[] { "Hall", "Stairs" }, services.GetPointsForSite("").Where(p => p.Node == 1).Select(p => p.Description).OrderBy(d => d));
             Assert.Equal("Zone 3", services.GetZoneForSite(3).Text);
@@ -86,7 +47,7 @@ namespace ServiceTool.Tests
             string saved = Path.Combine(folder, "saved.sif");
             services.SaveToFile(saved);
             Assert.Contains("<Description>Office</Description>", File.ReadAllText(saved));
-            Assert.True(Open(saved));
+            Assert.True(SiteFiles.Open(services, saved));
             Assert.Equal(3, services.GetPointsCount());
 
             services.DeleteNode(services.GetNodesForSite().Single(n => n.NetworkId == 2));
@@ -94,7 +55,7 @@ namespace ServiceTool.Tests
 
             string notASite = Path.Combine(folder, "notes.sif");
             File.WriteAllText(notASite, "not a site");
-            Assert.False(Open(notASite));
+            Assert.False(SiteFiles.Open(services, notASite));
         }
 
         [Fact]
@@ -126,7 +87,7 @@ namespace ServiceTool.Tests
         [Fact]
         public void CategoriesAreAssignedToPointsAndRemoved()
         {
-            Assert.True(Open(Site()));
+            Assert.True(SiteFiles.Open(services, SiteFiles.Write(folder)));
             CategoryTO category = new CategoryTO { Title = "Kitchen", Description = "", Filename = "Categories", Colour = -256 };
             category.CategoryId = services.InsertCategory(category);
             Assert.False(services.IsCategoryAssigned(category.CategoryId));

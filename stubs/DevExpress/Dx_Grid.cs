@@ -70,9 +70,10 @@ namespace DevExpress.XtraGrid {
         if (group == null) { for (int i = 0; i < count; i++) { Handles.Add(i); GroupTexts.Add(null); } }
         else {
           int groupHandle = -1;
+          bool collapsed = view is DevExpress.XtraGrid.Views.Grid.GridView && ((DevExpress.XtraGrid.Views.Grid.GridView)view).GroupsCollapsed;
           foreach (var g in Enumerable.Range(0, count).GroupBy(i => Convert.ToString(view.GetRowCellValue(i, group.FieldName)))) {
             Handles.Add(groupHandle--); GroupTexts.Add((group.Caption ?? group.FieldName) + ": " + g.Key);
-            foreach (int i in g) { Handles.Add(i); GroupTexts.Add(null); }
+            if (!collapsed) foreach (int i in g) { Handles.Add(i); GroupTexts.Add(null); }
           }
         }
         ClearSelection();
@@ -212,7 +213,10 @@ namespace DevExpress.XtraGrid.Views.Grid {
         cell ? table.Handles[hit.RowIndex] : int.MinValue, hit.Type == DataGridViewHitTestType.ColumnHeader);
     }
     public event RowCellCustomDrawEventHandler CustomDrawCell;
-    public void ExpandAllGroups() { }
+    internal bool GroupsCollapsed;
+    /// <summary>Groups show their rows, or only their headings once collapsed.</summary>
+    public void ExpandAllGroups() { GroupsCollapsed = false; if (GridControl != null) GridControl.RefreshDataSource(); }
+    public void CollapseAllGroups() { GroupsCollapsed = true; if (GridControl != null) GridControl.RefreshDataSource(); }
     public int FooterPanelHeight {get;set;} public ScrollVisibility HorzScrollVisibility {get;set;} public object Images {get;set;}
     public GridOptionsBehavior OptionsBehavior {get;} = new GridOptionsBehavior(); public GridOptionsCustomization OptionsCustomization {get;} = new GridOptionsCustomization(); public GridOptionsDetail OptionsDetail {get;} = new GridOptionsDetail(); public GridOptionsEditForm OptionsEditForm {get;} = new GridOptionsEditForm(); public GridOptionsMenu OptionsMenu {get;} = new GridOptionsMenu();
     public GridOptionsNavigation OptionsNavigation {get;} = new GridOptionsNavigation(); public GridOptionsSelection OptionsSelection {get;} = new GridOptionsSelection(); public GridOptionsView OptionsView {get;} = new GridOptionsView();

@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using ServiceTool.Presenter;
+using ServiceTool.Services;
+using ServiceTool.TransferObjects;
+using ServiceTool.View;
+using Xunit;
+
+namespace ServiceTool.Tests
+{
+    /// <summary>
+    /// The real maintenance view in a shown form, driven through its presenter over the real
+    /// services, on the test's site of two nodes.
+    /// </summary>
+    public class MaintenanceTests : IDisposable
+    {
+        private readonly string company = "ServiceToolTest" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        private readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly ServiceToolServices services;
+        private readonly Form form = new Form();
+        private readonly ViewMaintenance view;
+        private readonly ViewMaintenancePresenter presenter;
+
+        public MaintenanceTests()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+            SupportFiles.Load();
+            Directory.CreateDirectory(folder);
+            services = new ServiceToolServices(company, "", false);
+            services.CreateNew();
+            view = new ViewMaintenance(form) { Dock = DockStyle.Fill };
+            form.Controls.Add(view);
+            presenter = new ViewMaintenancePresenter(view, services, company, "");
+            presenter.Initialise();
+            form.Show();
+            Assert.True(SiteFiles.Open(services, SiteFiles.Write(folder)));
+            presenter.UpdatePointEntries();
+            presenter.UpdateLogEntries();
+            presenter.UpdateHistoryEntries();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            form.Dispose();
+            services.Cleanup();
+            Directory.Delete(folder, true);
+            Directory.Delete(Path.GetDirectoryName(services.ApplicationDataPath.Replace('\\', '/')), true);
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(company);
+        }
+
+        private int SelectedDevices()
+        {
+            view.ViewTabControl.SelectedTabPage = view.DevicesTabPage;
+            presenter.SelectAll();
+            return view.MasterGridView.GetSelectedRows().Count(h => h >= 0);
+        }
+
+        [Fact]
+        public void TheGridsShowTheSitesRowsAndSelectAllSelectsThem()
+        {
+            Assert.Equal(3, SelectedDevices());
+            Assert.Equal(new[] { "Hall", "Office", "Stairs" }, view.MasterGridView.GetSelectedRows().Select(h => view.MasterGridView.GetRowCellValue(h, "Description")).OrderBy(d => d));
+            view.ViewTabControl.SelectedTabPage = view.LogsTabPage;
+            presenter.SelectAll();
+            Assert.Single(((DevExpress.XtraGrid.Views.Grid.GridView)view.LogGrid.MainView).GetSelectedRows());
+            view.ViewTabControl.SelectedTabPage = view.HistoryTabPage;
+            presenter.SelectAll();
+            Assert.Single(((DevExpress.XtraGrid.Views.Grid.GridView)view.HistoryGrid.MainView).GetSelectedRows());
+        }
+
+        [Fact]
+        public void ViewModesGroupTheDevicesAndGroupsCollapseAndExpand()
+        {
+            presenter.ViewByNode();
+            presenter.SelectAll();
+            Assert.Equal(2, view.MasterGridView.GetSelectedRows().Count(h => view.MasterGridView.IsGroupRow(h)));
+            presenter.ViewByZone();
+            presenter.CollapseAll();
+            presenter.SelectAll();
+            Assert.Equal(3, view.MasterGridView.GetSelectedRows().Count(h => view.MasterGridView.IsGroupRow(h)));
+            Assert.Equal(0, view.MasterGridView.GetSelectedRows().Count(h => h >= 0));
+            presenter.AutoExpandGroups(true);
+            Assert.True(presenter.AutoExpand);
+            Assert.Equal(3, SelectedDevices());
+            presenter.ViewAllDevices();
+            presenter.SelectAll();
+            Assert.DoesNotContain(view.MasterGridView.GetSelectedRows(), h => view.MasterGridView.IsGroupRow(h));
+        }
+
+        [Fact]
+        public void AFilterQueryNarrowsTheRowsAndAnEmptyOneRestoresThem()
+        {
+            presenter.ApplyFilterQueryToGrids("([Zone] >= 2 AND [Description] NOT LIKE 'Off%')");
+            Assert.Equal(1, SelectedDevices());
+            presenter.ApplyFilterQueryToGrids("");
+            Assert.Equal(3, SelectedDevices());
+        }
+
+        [Fact]
+        public void ACategoryIsAssignedToTheSelectedDevicesAndUnassigned()
+        {
+            CategoryTO category = new CategoryTO { Title = "Kitchen", Description = "", Filename = "Categories", Colour = -256 };
+            category.CategoryId = services.InsertCategory(category);
+            SelectedDevices();
+            Assert.True(presenter.CanAssignCategory());
+            Assert.False(presenter.CanUnassignCategory());
+            presenter.AssignCategories(category);
+            Assert.True(services.IsCategoryAssigned(category.CategoryId));
+            SelectedDevices();
+            Assert.True(presenter.CanUnassignCategory());
+            presenter.UnAssignCategories();
+            Assert.False(services.IsCategoryAssigned(category.CategoryId));
+        }
+
+        [Fact]
+        public void DeletingTheNodesPickedInTheNodesPanelRemovesTheirRows()
+        {
+            view.NodeListLayoutView.SelectAll();
+            Assert.Equal(2, view.NodeListLayoutView.SelectedRowsCount);
+            view.DeleteMenuItem.PerformClick();
+            Assert.Equal(0, SelectedDevices());
+            Assert.Empty(services.GetNodesForSite());
+        }
+    }
+}
