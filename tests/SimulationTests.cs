@@ -180,6 +180,9 @@ namespace ServiceTool.Tests
 
             simulation.SimulateDisable(new List<int> { Find("Lab").Oid });
             Assert.False(Find("Lab").Enabled);
+            byte[] cv = panel.AwaitMessage(2, networkMessageId.contains_POINT_CV);
+            Assert.Equal(Find("Lab").PointIndex, cv[2]);
+            Assert.Equal(1, cv[21]);
             simulation.SimulateEnable(new List<int> { Find("Lab").Oid });
             Assert.True(Find("Lab").Enabled);
 
