@@ -116,6 +116,68 @@ namespace ServiceTool.Tests
             Assert.False(services.IsCategoryAssigned(category.CategoryId));
         }
 
+        /// <summary>
+        /// Runs an export as the user does: the file is named in the save dialog it opens.
+        /// </summary>
+        private string Export(Action<string> save, string extension)
+        {
+            string file = Path.Combine(folder, "export" + extension);
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Save As");
+                if (dialog == null) return;
+                timer.Stop();
+                Control[] controls = All(dialog).ToArray();
+                controls.Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = file;
+                controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+            };
+            timer.Start();
+            save(" All");
+            timer.Dispose();
+            return file;
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandchild in All(child)) yield return grandchild;
+            }
+        }
+
+        [Fact]
+        public void ExportsWriteTheDevicesLogsAndHistoriesAndPrintsRunToTheirEnd()
+        {
+            services.SetOption("OpenFileAfterExport", "False");
+            services.SetOption("IncludeHistories", "False");
+
+            string html = File.ReadAllText(Export(presenter.SaveAsHtml, ".html"));
+            Assert.Contains("<td>Office</td>", html);
+            Assert.Contains("<h2>Logs</h2>", html);
+            Assert.DoesNotContain("<h2>History</h2>", html);
+
+            using (var xlsx = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(Export(presenter.SaveAsXlsx, ".xlsx"), false))
+            {
+                Assert.Equal(2, xlsx.WorkbookPart.WorksheetParts.Count());
+                Assert.Contains(xlsx.WorkbookPart.WorksheetParts.SelectMany(p => p.Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Text>()), t => t.Text == "Stairs");
+            }
+
+            using (var pdf = PdfSharp.Pdf.IO.PdfReader.Open(Export(presenter.SaveAsPdf, ".pdf"), PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
+            {
+                Assert.True(pdf.PageCount >= 1);
+            }
+
+            string printed = view.PrintingSystem.PrintFileName;
+            presenter.QuickPrint(" All");
+            Assert.True(File.Exists(printed));
+            File.Delete(printed);
+            presenter.SendToPrinter(" All");
+            Assert.True(File.Exists(printed));
+            File.Delete(printed);
+        }
+
         [Fact]
         public void DeletingTheNodesPickedInTheNodesPanelRemovesTheirRows()
         {

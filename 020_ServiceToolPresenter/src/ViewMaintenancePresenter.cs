@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -465,6 +466,81 @@ namespace ServiceTool.Presenter
                     grid.RefreshDataSource();
                 }
             }
+        }
+
+        bool Option(string option)
+        {
+            return Convert.ToBoolean(services.GetOption(option));
+        }
+
+        /// <summary>
+        /// Links the grids the options include to the view's printing system, under a title that
+        /// names the filter; the category column goes along only where the options say so.
+        /// </summary>
+        DevExpress.XtraPrinting.PrintingSystem PrintingSystemFor(string filterCaption)
+        {
+            DevExpress.XtraPrinting.PrintingSystem printingSystem = view.PrintingSystem;
+            printingSystem.Document.Name = resourceManager.GetString("Str_App_Name") + " - " + filterCaption.Trim();
+            printingSystem.Links.Clear();
+            view.MasterGridView.Columns["CategoryId"].Visible = Option("IncludeCategories");
+            foreach (var part in new[] { Tuple.Create("IncludeDevices", view.DataGrid), Tuple.Create("IncludeLogs", view.LogGrid), Tuple.Create("IncludeHistories", view.HistoryGrid) })
+            {
+                if (Option(part.Item1))
+                {
+                    part.Item2.RefreshDataSource();
+                    printingSystem.Links.Add(new DevExpress.XtraPrinting.PrintableComponentLink { Component = part.Item2, PrintingSystemBase = printingSystem, Landscape = true });
+                }
+            }
+            return printingSystem;
+        }
+
+        /// <summary>
+        /// Writes the document to the file the user picks, then opens it where the options ask.
+        /// </summary>
+        void Export(string filterCaption, string fileFilter, Action<DevExpress.XtraPrinting.PrintingSystem, string> export)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Title = resourceManager.GetString("Str_Save_As_Caption");
+                dialog.Filter = fileFilter;
+                if (dialog.ShowDialog(view.Parent) != DialogResult.OK)
+                {
+                    return;
+                }
+                export(PrintingSystemFor(filterCaption), dialog.FileName);
+                view.MasterGridView.Columns["CategoryId"].Visible = true;
+                if (Option("OpenFileAfterExport"))
+                {
+                    Process.Start(dialog.FileName);
+                }
+            }
+        }
+
+        public void SaveAsHtml(string filterCaption)
+        {
+            Export(filterCaption, "HTML (*.html)|*.html", (printingSystem, file) => printingSystem.ExportToHtml(file));
+        }
+
+        public void SaveAsPdf(string filterCaption)
+        {
+            Export(filterCaption, "PDF (*.pdf)|*.pdf", (printingSystem, file) => printingSystem.ExportToPdf(file));
+        }
+
+        public void SaveAsXlsx(string filterCaption)
+        {
+            Export(filterCaption, "Excel (*.xlsx)|*.xlsx", (printingSystem, file) => printingSystem.ExportToXlsx(file));
+        }
+
+        public void SendToPrinter(string filterCaption)
+        {
+            PrintingSystemFor(filterCaption).PrintDlg();
+            view.MasterGridView.Columns["CategoryId"].Visible = true;
+        }
+
+        public void QuickPrint(string filterCaption)
+        {
+            PrintingSystemFor(filterCaption).Print();
+            view.MasterGridView.Columns["CategoryId"].Visible = true;
         }
 
         public void SaveLayout(string fileName)

@@ -122,12 +122,12 @@ namespace DevExpress.XtraGrid {
 }
 namespace DevExpress.XtraGrid.Columns {
   public class GridColumn : Component {
-    private bool visible; private int visibleIndex = -1;
+    private bool visible; private int visibleIndex = -1, hiddenIndex = -1;
     public AppearanceObject AppearanceCell {get;} = new AppearanceObject(); public AppearanceObject AppearanceHeader {get;} = new AppearanceObject();
     public string Caption {get;set;} public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit {get;set;}
     public string FieldName {get;set;} public int ImageIndex {get;set;} public string Name {get;set;} public OptionsColumn OptionsColumn {get;} = new OptionsColumn(); public OptionsColumnFilter OptionsFilter {get;} = new OptionsColumnFilter();
-    /// <summary>Showing a column puts it last unless it has a place; a place of -1 hides it.</summary>
-    public bool Visible { get { return visible; } set { visible = value; if (value && visibleIndex < 0) visibleIndex = int.MaxValue / 2; if (!value) visibleIndex = -1; } }
+    /// <summary>Showing a column puts it back in its place, or last if it never had one; a place of -1 hides it.</summary>
+    public bool Visible { get { return visible; } set { if (!value && visibleIndex >= 0) hiddenIndex = visibleIndex; visible = value; if (value && visibleIndex < 0) visibleIndex = hiddenIndex >= 0 ? hiddenIndex : int.MaxValue / 2; if (!value) visibleIndex = -1; } }
     public int VisibleIndex { get { return visibleIndex; } set { visibleIndex = value; visible = value >= 0; } }
     public int Width {get;set;} public int GroupIndex {get;set;} = -1;
     public FormatInfo DisplayFormat {get;} = new FormatInfo(); }

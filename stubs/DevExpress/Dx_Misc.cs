@@ -88,14 +88,6 @@ namespace DevExpress.XtraTab {
 }
 namespace DevExpress.XtraLayout { public class NamespaceAnchor {} }
 namespace DevExpress.XtraLayout.Utils { public class NamespaceAnchor {} }
-namespace DevExpress.XtraPrinting {
-  public class LinkCollection : CollectionBase { public void AddRange(object[] links) { foreach (object link in links) List.Add(link); } }
-  public class PrintingSystemBase : Component, ISupportInitialize { void ISupportInitialize.BeginInit(){} void ISupportInitialize.EndInit(){} public LinkCollection Links {get;} = new LinkCollection(); }
-  public class PrintingSystem : PrintingSystemBase { public PrintingSystem(){} public PrintingSystem(IContainer c) { if (c != null) c.Add(this); } }
-  public class LinkBase : Component { public bool Landscape {get;set;} public PrintingSystemBase PrintingSystemBase {get;set;} }
-  public class Link : LinkBase { }
-  public class PrintableComponentLink : Link { public PrintableComponentLink(){} public PrintableComponentLink(IContainer c) { if (c != null) c.Add(this); } }
-}
 namespace DevExpress.XtraPrintingLinks { public class NamespaceAnchor {} }
 namespace DevExpress.XtraRichEdit { public class NamespaceAnchor {} }
 namespace DevExpress.Utils {
