@@ -73,7 +73,7 @@ namespace DevExpress.XtraBars {
     private object editValue;
     public BarItemLinkAlignment Alignment {get;set;} public DevExpress.XtraEditors.Repository.RepositoryItem Edit {get;set;} public int EditHeight {get;set;}
     public event EventHandler EditValueChanged;
-    public object EditValue { get { return editValue; } set { if (Equals(editValue, value)) return; editValue = value; Update(); if (EditValueChanged != null) EditValueChanged(this, EventArgs.Empty); } }
+    public object EditValue { get { return editValue; } set { if (Equals(editValue, value)) return; editValue = value; Update(); if (EditValueChanged != null) EditValueChanged(this, EventArgs.Empty); if (Edit != null) Edit.RaiseEditValueChanged(this); } }
     protected override ToolStripItem NewView() {
       var combo = Edit as DevExpress.XtraEditors.Repository.RepositoryItemComboBox;
       if (combo != null) { ToolStripComboBox box = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList }; box.DropDown += (s, e) => { box.Items.Clear(); foreach (object item in combo.Items) box.Items.Add(item); }; box.SelectedIndexChanged += (s, e) => EditValue = box.SelectedItem; return box; }
@@ -234,6 +234,8 @@ namespace DevExpress.XtraBars.Ribbon {
   public class BaseGallery {
     public GalleryItemGroupCollection Groups {get;} = new GalleryItemGroupCollection(); public int ColumnCount {get;set;} public bool ShowItemText {get;set;} public bool ShowGroupCaption {get;set;} public bool AllowFilter {get;set;}
     public GalleryAppearances Appearance {get;} = new GalleryAppearances(); public Size ImageSize {get;set;} = new Size(16, 16); public int MinimumColumnCount {get;set;} public event GalleryItemCustomDrawEventHandler CustomDrawItemImage;
+    /// <summary>An item of the gallery was clicked, wherever the gallery shows.</summary>
+    public event GalleryItemClickEventHandler ItemClick;
     internal void Fill(ToolStripItemCollection items, Action<GalleryItem> click, Action<GalleryItem, Point> rightClick) {
       items.Clear();
       foreach (GalleryItemGroup group in Groups) {
@@ -242,7 +244,7 @@ namespace DevExpress.XtraBars.Ribbon {
           GalleryItem target = item;
           ToolStripMenuItem view = new ToolStripMenuItem(item.Caption, Swatch(item)) { Checked = item.Checked, ToolTipText = item.Hint };
           view.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) rightClick(target, Cursor.Position); };
-          view.Click += (s, e) => click(target);
+          view.Click += (s, e) => { if (ItemClick != null) ItemClick(this, new GalleryItemClickEventArgs(target)); click(target); };
           items.Add(view);
         }
       }

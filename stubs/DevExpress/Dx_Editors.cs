@@ -209,7 +209,9 @@ namespace DevExpress.XtraEditors.Controls {
 }
 namespace DevExpress.XtraEditors.Repository {
   public class RepositoryItemCollection : CollectionBase { public int Add(RepositoryItem i) { return List.Add(i); } public void AddRange(RepositoryItem[] items) { foreach (RepositoryItem i in items) List.Add(i); } }
-  public class RepositoryItem : Component, ISupportInitialize { void ISupportInitialize.BeginInit(){} void ISupportInitialize.EndInit(){} public string Name {get;set;} public AppearanceObject Appearance {get;} = new AppearanceObject(); public bool ReadOnly {get;set;} }
+  /// <summary>The settings of an editor; EditValueChanged comes from the bar item that shows it.</summary>
+  public class RepositoryItem : Component, ISupportInitialize { void ISupportInitialize.BeginInit(){} void ISupportInitialize.EndInit(){} public string Name {get;set;} public AppearanceObject Appearance {get;} = new AppearanceObject(); public bool ReadOnly {get;set;}
+    public event EventHandler EditValueChanged; internal void RaiseEditValueChanged(object editor) { if (EditValueChanged != null) EditValueChanged(editor, EventArgs.Empty); } }
   public class RepositoryItemTextEdit : RepositoryItem { }
   public class RepositoryItemButtonEdit : RepositoryItemTextEdit { public EditorButtonCollection Buttons {get;} = new EditorButtonCollection(); public TextEditStyles TextEditStyle {get;set;} }
   public class RepositoryItemPopupBase : RepositoryItemButtonEdit { public PopupBorderStyles PopupBorderStyle {get;set;} public bool PopupSizeable {get;set;} }
