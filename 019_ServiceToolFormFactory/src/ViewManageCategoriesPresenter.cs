@@ -93,13 +93,13 @@ namespace ServiceTool.FormFactory
 
             switch (action)
             {
-            	case CategoryActions.Add:
+            	case CategoryActions.INSERT:
                 {
                     view.DataGrid.Rows.Add(valuearray);
                     break;
                 }
 
-                case CategoryActions.Delete:
+                case CategoryActions.DELETE:
                 {
                     DataGridViewRow row = FindRow(categoryto.CategoryId);
                     if (row != null)
@@ -107,7 +107,7 @@ namespace ServiceTool.FormFactory
                     break;
                 }
 
-                case CategoryActions.Edit:
+                case CategoryActions.UPDATE:
                 {
                     DataGridViewRow row = FindRow(categoryto.CategoryId);
                     if (row != null)

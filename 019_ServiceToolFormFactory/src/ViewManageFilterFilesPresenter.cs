@@ -498,7 +498,7 @@ namespace ServiceTool.FormFactory
 
 
                     imageBounds = new Rectangle(cellBounds.X, e.CellBounds.Y, e.CellBounds.Width, e.CellBounds.Height);
-                    e.Graphics.DrawImage(ServiceTool.FormFactory.Properties.Resources.Filter_2, imageBounds);
+                    e.Graphics.DrawImage(ServiceTool.Presenter.Properties.Resources.Filter_2, imageBounds);
                     e.Handled = true;
                 }
             }

@@ -1,0 +1,37 @@
+using System;
+using ServiceTool.Services;
+
+namespace ServiceTool.FormFactory
+{
+    /// <summary>
+    /// Lists the categories of the category files to add, edit, delete, import and export them.
+    /// </summary>
+    public class ViewManageCategoryFiles : ViewManageFiles, IViewManageCategoryFiles
+    {
+        private ViewManageCategoryFilesPresenter presenter;
+
+        public ViewManageCategoryFiles(IServiceToolServices services)
+        {
+            presenter = new ViewManageCategoryFilesPresenter(this);
+            presenter.Services = services;
+            presenter.Initialise();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && presenter != null)
+            {
+                presenter.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+
+    public class ManageCategoryFilesFactory : DialogFormFactory
+    {
+        public override DialogForm GetDialogForm(IServiceToolServices services)
+        {
+            return new ViewManageCategoryFiles(services);
+        }
+    }
+}
