@@ -122,29 +122,8 @@ namespace ServiceTool.Tests
         private string Export(Action<string> save, string extension)
         {
             string file = Path.Combine(folder, "export" + extension);
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Save As");
-                if (dialog == null) return;
-                timer.Stop();
-                Control[] controls = All(dialog).ToArray();
-                controls.Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = file;
-                controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
-            };
-            timer.Start();
-            save(" All");
-            timer.Dispose();
+            DialogDriver.Answering(() => save(" All"), DialogDriver.FileDialog("Save As", file));
             return file;
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandchild in All(child)) yield return grandchild;
-            }
         }
 
         [Fact]

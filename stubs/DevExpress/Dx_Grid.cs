@@ -150,7 +150,7 @@ namespace DevExpress.XtraGrid.Views.Base {
   /// list; group headings have negative handles.
   /// </summary>
   public class ColumnView : BaseView {
-    private int selectionLock;
+    private int selectionLock; private bool selectionChangedMeanwhile;
     public GridColumnCollection Columns {get;} = new GridColumnCollection();
     public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
     public event DevExpress.Data.SelectionChangedEventHandler SelectionChanged;
@@ -170,11 +170,12 @@ namespace DevExpress.XtraGrid.Views.Base {
     public void SelectAll() { if (Table != null) Table.SelectAll(); }
     public void ClearSelection() { if (Table != null) Table.ClearSelection(); }
     public void UnselectRow(int h) { int row = Table == null ? -1 : Table.RowOf(h); if (row >= 0) Table.Rows[row].Selected = false; }
+    /// <summary>While selecting is begun, changes raise SelectionChanged only once, at its end, and only if there were any.</summary>
     public void BeginSelection() { selectionLock++; }
-    public void EndSelection() { if (--selectionLock == 0) RaiseSelectionChanged(); }
+    public void EndSelection() { if (--selectionLock == 0 && selectionChangedMeanwhile) { selectionChangedMeanwhile = false; RaiseSelectionChanged(); } }
     public void BeginDataUpdate() { }
     public void EndDataUpdate() { if (GridControl != null) GridControl.RefreshDataSource(); }
-    internal void RaiseSelectionChanged() { if (selectionLock == 0 && SelectionChanged != null) SelectionChanged(this, new DevExpress.Data.SelectionChangedEventArgs(CollectionChangeAction.Refresh)); }
+    internal void RaiseSelectionChanged() { if (selectionLock > 0) selectionChangedMeanwhile = true; else if (SelectionChanged != null) SelectionChanged(this, new DevExpress.Data.SelectionChangedEventArgs(CollectionChangeAction.Refresh)); }
     internal void RaiseFocusedRowChanged(int handle) { if (FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(handle)); }
     internal string DisplayText(GridColumn column, int handle) {
       object value = GetRowCellValue(handle, column.FieldName);
