@@ -199,7 +199,7 @@ namespace ServiceTool.Presenter
                         new_view = true;    
                     }
                     view.DataPanel.Controls.Clear();
-                    view.DataPanel.Controls.Add(view.ViewMainenance);
+                    view.DataPanel.Controls.Add((Control)view.ViewMainenance);
                     view.DataPanel.Controls[0].Dock = DockStyle.Fill;                    
                     if (new_view)
                     {
@@ -214,7 +214,7 @@ namespace ServiceTool.Presenter
                         new_view = true;
                     }
                     view.DataPanel.Controls.Clear();                    
-                    view.DataPanel.Controls.Add(view.ViewSimulation);
+                    view.DataPanel.Controls.Add((Control)view.ViewSimulation);
                     view.DataPanel.Controls[0].Dock = DockStyle.Fill;                    
                     if (new_view)
                     {
