@@ -35,6 +35,9 @@ namespace ServiceTool.Tests
         /// <summary>Names the file in an open or save dialog and accepts it.</summary>
         public static Tuple<string, Action<Form>> FileDialog(string title, string file)
         {
+            // Mono's dialog opens in the last folder used, or the desktop where that is gone; a
+            // user's machine has one.
+            System.IO.Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             return Answer(title, dialog =>
             {
                 Controls(dialog).Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = file;

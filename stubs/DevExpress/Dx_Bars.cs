@@ -113,6 +113,7 @@ namespace DevExpress.XtraBars {
     protected virtual void Fill(ToolStripItemCollection items) { ItemLinks.Fill(items); }
     public void HidePopup() { Strip.Close(); }
     public BarItemLink AddItem(BarItem item) { return ItemLinks.Add(item); }
+    protected override void Dispose(bool disposing) { if (disposing) Strip.Dispose(); base.Dispose(disposing); }
   }
   public class PopupMenu : PopupMenuBase { public PopupMenu(){} public PopupMenu(IContainer c) { if (c != null) c.Add(this); } }
   public class BarItemLink { internal BarItemLink(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; } public BarItem Item {get;} public bool BeginGroup {get;} }

@@ -1,0 +1,195 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using ServiceTool.FormFactory;
+using ServiceTool.Presenter;
+using ServiceTool.View;
+using Xunit;
+
+namespace ServiceTool.Tests
+{
+    /// <summary>
+    /// The main window as Program starts it (its settings from the tests' App.config), driven by
+    /// its ribbon items; a filter file in the data folder gives the filter gallery one filter.
+    /// </summary>
+    public class MainFormTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "MainForm" + Guid.NewGuid().ToString("N"));
+        private readonly string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ServiceToolTests");
+        private readonly string site;
+        private readonly mainForm form;
+        private readonly IViewMain view;
+
+        public MainFormTests()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+            SupportFiles.Load();
+            Directory.CreateDirectory(folder);
+            site = SiteFiles.Write(folder);
+            Directory.CreateDirectory(Path.Combine(data, "ServiceTool", "Filters"));
+            File.WriteAllText(Path.Combine(data, "ServiceTool", "Filters", "Zones"), "<FilterFile><Filters><Filter><FilterId>0</FilterId><Title>Zone three</Title><Description/><Query>([Zone] = 3)</Query><Filename>Zones</Filename><Groups/><Operands/></Filter></Filters></FilterFile>");
+            form = new mainForm("");
+            view = form;
+            form.Show();
+            Idle();
+        }
+
+        public void Dispose()
+        {
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+            {
+                open.Dispose();
+            }
+            Directory.Delete(folder, true);
+            Directory.Delete(data, true);
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree("ServiceToolTests", false);
+        }
+
+        private void Idle()
+        {
+            Application.DoEvents();
+            Application.RaiseIdle(EventArgs.Empty);
+        }
+
+        private void Until(Func<bool> done)
+        {
+            Assert.True(SpinWait.SpinUntil(() => { Idle(); return done(); }, 10000));
+        }
+
+        private int Devices()
+        {
+            view.SelectAllButton.PerformClick();
+            return view.ViewMainenance.MasterGridView.GetSelectedRows().Count(h => h >= 0);
+        }
+
+        private void Open()
+        {
+            DialogDriver.Answering(view.OpenButton.PerformClick, DialogDriver.FileDialog("Open", site));
+            Until(() => view.Cursor != Cursors.WaitCursor);
+        }
+
+        private static Tuple<string, Action<Form>> Pressing(string title, string button)
+        {
+            return DialogDriver.Answer(title, dialog => DialogDriver.Controls(dialog).OfType<Button>().First(b => b.Text == button).PerformClick());
+        }
+
+        private ToolStripItem RibbonItem(string text)
+        {
+            return DialogDriver.Controls(view.RibbonControl).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).First(item => item.Text == text);
+        }
+
+        /// <summary>A category made with the New Category dialog, picked from the category gallery for all devices.</summary>
+        private void AssignNewCategory()
+        {
+            DialogDriver.Answering(view.NewCategoryButton.PerformClick, DialogDriver.Answer("New Category", dialog =>
+            {
+                ((IViewNewCategory)dialog).TitleTextBox.Text = "Kitchen";
+                Application.RaiseIdle(EventArgs.Empty);
+                ((IViewNewCategory)dialog).OKButton.PerformClick();
+            }));
+            Devices();
+            view.CategoriesGalleryDropDown.ShowPopup(System.Drawing.Point.Empty);
+            ContextMenuStrip strip = (ContextMenuStrip)typeof(PopupMenuBase).GetField("Strip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.CategoriesGalleryDropDown);
+            strip.Items.Cast<ToolStripItem>().First(item => item.Text == "Kitchen").PerformClick();
+            Idle();
+        }
+
+        [Fact]
+        public void TheWindowOpensOnTheDevicesAndNewStartsTheNextUntitledSite()
+        {
+            Assert.Equal("Home", RibbonItem("Home").Text);
+            Assert.IsType<ViewMaintenance>(view.DataPanel.Controls[0]);
+            Assert.Equal("Untitled1", view.DocumentCaption);
+            view.NewButton.PerformClick();
+            Assert.Equal("Untitled2", view.DocumentCaption);
+        }
+
+        [Fact]
+        public void OpeningASiteFillsTheDevicesAndAnInvalidFileIsRefused()
+        {
+            Open();
+            Assert.Equal("site", view.DocumentCaption);
+            Assert.Equal(3, Devices());
+            File.WriteAllText(site, "not a site");
+            DialogDriver.Answering(Open, Pressing("ServiceTool", "OK"));
+            Assert.Equal(0, Devices());
+        }
+
+        [Fact]
+        public void ARecentFileOpensFromTheApplicationMenu()
+        {
+            Open();
+            view.NewButton.PerformClick();
+            Assert.Equal(0, Devices());
+            Control recent = view.MrufPanel.Controls.Cast<Control>().Single(label => (string)label.Tag == site);
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(recent, new object[] { EventArgs.Empty });
+            Until(() => view.Cursor != Cursors.WaitCursor);
+            Assert.Equal(3, Devices());
+        }
+
+        [Fact]
+        public void ACategoryFromTheGalleryDirtiesTheSiteWhichSavesAndSavesAs()
+        {
+            Open();
+            Assert.False(view.SaveButton.Enabled);
+            AssignNewCategory();
+            Assert.True(view.SaveButton.Enabled);
+            view.SaveButton.PerformClick();
+            Until(() => view.Cursor != Cursors.WaitCursor);
+            Assert.DoesNotContain(Guid.Empty.ToString(), File.ReadAllText(site));
+            Assert.False(view.SaveButton.Enabled);
+            string copy = Path.Combine(folder, "copy.sif");
+            DialogDriver.Answering(view.SaveAsButton.PerformClick, DialogDriver.FileDialog("Save As", copy));
+            Until(() => view.Cursor != Cursors.WaitCursor);
+            Assert.Equal("copy", view.DocumentCaption);
+            Assert.Equal(File.ReadAllText(site), File.ReadAllText(copy));
+        }
+
+        [Fact]
+        public void NewAndCloseAskToSaveADirtySite()
+        {
+            Open();
+            AssignNewCategory();
+            DialogDriver.Answering(view.NewButton.PerformClick, Pressing("ServiceTool", "Cancel"));
+            Assert.Equal(3, Devices());
+            DialogDriver.Answering(view.CloseButton.PerformClick, Pressing("ServiceTool", "Cancel"));
+            Assert.True(form.Visible);
+            DialogDriver.Answering(view.NewButton.PerformClick, Pressing("ServiceTool", "No"));
+            Assert.Equal(0, Devices());
+            view.CloseButton.PerformClick();
+            Assert.True(form.IsDisposed || !form.Visible);
+        }
+
+        [Fact]
+        public void AFilterPickedInTheGalleryNarrowsTheDevicesAndUnpickedRestoresThem()
+        {
+            Open();
+            ToolStripDropDownButton gallery = (ToolStripDropDownButton)RibbonItem(view.FiltersGallery.Caption);
+            Func<ToolStripItem> zoneThree = () => { gallery.ShowDropDown(); return gallery.DropDownItems.Cast<ToolStripItem>().First(item => item.Text == "Zone three"); };
+            zoneThree().PerformClick();
+            Assert.Equal(1, Devices());
+            zoneThree().PerformClick();
+            Assert.Equal(3, Devices());
+        }
+
+        [Fact]
+        public void TheSimulationPageShowsTheSimulationView()
+        {
+            RibbonItem("Simulation").PerformClick();
+            Idle();
+            Assert.IsType<ViewSimulation>(view.DataPanel.Controls[0]);
+        }
+
+        [Fact]
+        public void HelpOpensAboutAndTheOptionsButtonOpensOptions()
+        {
+            DialogDriver.Answering(view.HelpButton.PerformClick, DialogDriver.Answer("About", dialog => dialog.Close()));
+            view.ApplicationMenu.ShowPopup(System.Drawing.Point.Empty);
+            DialogDriver.Answering(view.OptionsButton.PerformClick, Pressing("ServiceTool Options", "Cancel"));
+        }
+    }
+}
