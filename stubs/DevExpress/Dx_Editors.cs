@@ -181,7 +181,7 @@ namespace DevExpress.XtraEditors {
     public ListBoxItemCollection Items {get;}
   }
   /// <summary>The control a PopupContainerEdit shows; it knows the properties of the edit that shows it.</summary>
-  public class PopupContainerControl : PanelControl { public RepositoryItemPopupContainerEdit PopupContainerProperties {get; internal set;} = new RepositoryItemPopupContainerEdit(); }
+  public class PopupContainerControl : PanelControl { public PopupContainerControl() { Visible = false; } public RepositoryItemPopupContainerEdit PopupContainerProperties {get; internal set;} = new RepositoryItemPopupContainerEdit(); }
   public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
   public enum ImageAlignToText { None, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom, TopLeft, TopCenter, TopRight, BottomLeft, BottomCenter, BottomRight }
 }
