@@ -41,8 +41,14 @@ namespace ServiceTool.Tests
             return Answer(title, dialog =>
             {
                 Controls(dialog).Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = file;
-                Controls(dialog).OfType<Button>().First(b => b.Text == title.Split(' ')[0]).PerformClick();
+                Press(dialog, title.Split(' ')[0]);
             });
+        }
+
+        /// <summary>Clicks the dialog's button with the given text.</summary>
+        public static void Press(Form dialog, string button)
+        {
+            Controls(dialog).OfType<Button>().First(b => b.Text == button).PerformClick();
         }
 
         public static IEnumerable<Control> Controls(Control parent)

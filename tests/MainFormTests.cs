@@ -55,9 +55,10 @@ namespace ServiceTool.Tests
             Application.RaiseIdle(EventArgs.Empty);
         }
 
-        private void Until(Func<bool> done)
+        /// <summary>Waits until the file being opened or saved is done, as its cursor shows.</summary>
+        private void FileDone()
         {
-            Assert.True(SpinWait.SpinUntil(() => { Idle(); return done(); }, 10000));
+            Assert.True(SpinWait.SpinUntil(() => { Idle(); return view.Cursor != Cursors.WaitCursor; }, 10000));
         }
 
         private int Devices()
@@ -69,12 +70,12 @@ namespace ServiceTool.Tests
         private void Open()
         {
             DialogDriver.Answering(view.OpenButton.PerformClick, DialogDriver.FileDialog("Open", site));
-            Until(() => view.Cursor != Cursors.WaitCursor);
+            FileDone();
         }
 
         private static Tuple<string, Action<Form>> Pressing(string title, string button)
         {
-            return DialogDriver.Answer(title, dialog => DialogDriver.Controls(dialog).OfType<Button>().First(b => b.Text == button).PerformClick());
+            return DialogDriver.Answer(title, dialog => DialogDriver.Press(dialog, button));
         }
 
         private ToolStripItem RibbonItem(string text)
@@ -127,7 +128,7 @@ namespace ServiceTool.Tests
             Assert.Equal(0, Devices());
             Control recent = view.MrufPanel.Controls.Cast<Control>().Single(label => (string)label.Tag == site);
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(recent, new object[] { EventArgs.Empty });
-            Until(() => view.Cursor != Cursors.WaitCursor);
+            FileDone();
             Assert.Equal(3, Devices());
         }
 
@@ -139,12 +140,12 @@ namespace ServiceTool.Tests
             AssignNewCategory();
             Assert.True(view.SaveButton.Enabled);
             view.SaveButton.PerformClick();
-            Until(() => view.Cursor != Cursors.WaitCursor);
+            FileDone();
             Assert.DoesNotContain(Guid.Empty.ToString(), File.ReadAllText(site));
             Assert.False(view.SaveButton.Enabled);
             string copy = Path.Combine(folder, "copy.sif");
             DialogDriver.Answering(view.SaveAsButton.PerformClick, DialogDriver.FileDialog("Save As", copy));
-            Until(() => view.Cursor != Cursors.WaitCursor);
+            FileDone();
             Assert.Equal("copy", view.DocumentCaption);
             Assert.Equal(File.ReadAllText(site), File.ReadAllText(copy));
         }
