@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Advanced.Simulation.Site;
 using DevExpress.XtraBars;
 using ServiceTool.FormFactory;
 using ServiceTool.Presenter;
@@ -177,12 +178,33 @@ namespace ServiceTool.Tests
             Assert.Equal(3, Devices());
         }
 
+        private void ImportNCF(string file)
+        {
+            DialogDriver.Answering(view.ImportNCFButton.PerformClick, DialogDriver.FileDialog("Open", file));
+            FileDone();
+        }
+
         [Fact]
-        public void TheSimulationPageShowsTheSimulationView()
+        public void TheSimulationPageImportsAnNCFIntoItsTreeAndGridAndRefusesABrokenOne()
         {
             RibbonItem("Simulation").PerformClick();
             Idle();
-            Assert.IsType<ViewSimulation>(view.DataPanel.Controls[0]);
+            IViewSimulation simulation = (ViewSimulation)view.DataPanel.Controls[0];
+            string example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf");
+            ImportNCF(example);
+            Assert.Equal(example, simulation.FieNameLabelControl.Text);
+            Assert.Single(view.NCFMrufPopupMenu.ItemLinks);
+            TreeView tree = DialogDriver.Controls(simulation.SiteTreeList).OfType<TreeView>().Single();
+            Assert.Equal(new[] { 2, 2 }, tree.Nodes.Cast<TreeNode>().Select(node => node.Nodes.Count));
+            tree.SelectedNode = tree.Nodes[1].Nodes[1];
+            Idle();
+            simulation.PointsGridView.SelectAll();
+            Assert.Equal(new[] { "Car park ramp", "Car park exit" }, simulation.PointsGridView.GetSelectedRows().Select(row => ((PointDetail)simulation.PointsGridView.GetRow(row)).LocationText));
+
+            string broken = Path.Combine(folder, "broken.ncf");
+            File.WriteAllText(broken, "not a project");
+            DialogDriver.Answering(() => ImportNCF(broken), Pressing("ServiceTool", "OK"));
+            Assert.Equal("", simulation.FieNameLabelControl.Text);
         }
 
         [Fact]

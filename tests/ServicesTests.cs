@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Advanced.Simulation.Site;
 using ServiceTool.Services;
 using ServiceTool.TransferObjects;
 using Xunit;
@@ -104,6 +105,34 @@ namespace ServiceTool.Tests
             Assert.Contains("Galley", File.ReadAllText(services.GetCategoryFilePath()));
             services.DeleteCategory(category);
             Assert.DoesNotContain(services.GetCategories(), c => c.CategoryId == category.CategoryId);
+        }
+
+        private bool Import(string file)
+        {
+            bool ok = false;
+            ManualResetEvent done = new ManualResetEvent(false);
+            services.OnFileLoadComplete += (sender, e) => { ok = e.Ok; done.Set(); };
+            services.OpenNCFFile(file);
+            Assert.True(done.WaitOne(10000));
+            return ok;
+        }
+
+        [Fact]
+        public void TheExampleNCFProjectFillsTheSimulationSiteAndABrokenOneIsRefused()
+        {
+            Assert.True(Import(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf")));
+            List<IndexedItem> items = services.SiteItems.Cast<IndexedItem>().ToList();
+            Assert.Equal(new[] { "PANEL1", "PANEL2" }, items.Where(i => i.Parent == null).Select(i => i.Name));
+            IndexedItem panel1 = items.Single(i => i.Name == "PANEL1");
+            Assert.Equal(new byte[] { 1, 2 }, panel1.Children.Select(loop => loop.Number));
+            Assert.Equal(new[] { "Reception", "Main entrance" }, panel1.Children.First().Points.Cast<PointDetail>().Select(p => p.LocationText));
+            Assert.Equal(new[] { "Ground floor", "First floor" }, panel1.Children.SelectMany(loop => loop.Zones.Cast<ZoneDetail>()).Select(z => z.Name));
+            Assert.Equal(1, items.Single(i => i.Name == "PANEL2").Sector);
+            Assert.Equal(new[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf") }, services.GetNCFMrufList());
+
+            string broken = Path.Combine(folder, "broken.ncf");
+            File.WriteAllText(broken, "not a project");
+            Assert.False(Import(broken));
         }
 
         [Fact]
