@@ -27,6 +27,7 @@ namespace ServiceTool.Tests
 
         public MainFormTests()
         {
+            UiThread.Adopt();
             SynchronizationContext.SetSynchronizationContext(null);
             SupportFiles.Load();
             Directory.CreateDirectory(folder);
@@ -164,6 +165,27 @@ namespace ServiceTool.Tests
             Assert.Equal(0, Devices());
             view.CloseButton.PerformClick();
             Assert.True(form.IsDisposed || !form.Visible);
+        }
+
+        private void Download()
+        {
+            view.DownloadButton.PerformClick();
+            Assert.True(SpinWait.SpinUntil(() => { Idle(); return view.ProgressEditItem.Visibility == BarItemVisibility.Never; }, 30000));
+        }
+
+        [Fact]
+        public void ADownloadFillsTheDevicesAndOneThatReplacesTheNodeKeepsTheirCategory()
+        {
+            using (PanelLine line = new PanelLine(folder, true))
+            {
+                Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\ServiceToolTests\ServiceTool", "ComPort", line.Port);
+                Download();
+                Assert.Equal(3, Devices());
+                AssignNewCategory();
+                DialogDriver.Answering(Download, Pressing("Warning", "OK"));
+                Assert.Equal(3, Devices());
+                Assert.All(view.ViewMainenance.MasterGridView.GetSelectedRows(), row => Assert.NotEqual(Guid.Empty, (Guid)view.ViewMainenance.MasterGridView.GetRowCellValue(row, "CategoryId")));
+            }
         }
 
         [Fact]

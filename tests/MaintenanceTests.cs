@@ -26,6 +26,7 @@ namespace ServiceTool.Tests
 
         public MaintenanceTests()
         {
+            UiThread.Adopt();
             SynchronizationContext.SetSynchronizationContext(null);
             SupportFiles.Load();
             Directory.CreateDirectory(folder);

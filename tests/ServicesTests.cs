@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 using Advanced.Simulation.Site;
 using ServiceTool.Services;
 using ServiceTool.TransferObjects;
@@ -12,7 +13,7 @@ namespace ServiceTool.Tests
 {
     /// <summary>
     /// The services as the program makes them, for a company of the test's own, on a site file of
-    /// two nodes the test writes.
+    /// two nodes the test writes or downloaded from the stand-in panel.
     /// </summary>
     public class ServicesTests : IDisposable
     {
@@ -141,6 +142,63 @@ namespace ServiceTool.Tests
             Assert.Equal("True", services.GetOption("IncludeLogs"));
             services.SetOption("IncludeLogs", "False");
             Assert.Equal("False", services.GetOption("IncludeLogs"));
+        }
+
+        /// <summary>
+        /// Downloads from the stand-in panel, and gives how it ended, as the main window reads it
+        /// when told.
+        /// </summary>
+        private string Download(string port)
+        {
+            string result = null;
+            services.OnCommunicationComplete += () => result = services.CommunicationCompletedOk ? "completed"
+                : services.CommunicationLost() ? "lost" : services.CommunicationUserCancelled() ? "cancelled" : "failed";
+            services.OnIdentityReceived += (sender, e) => services.ResumeDownload();
+            services.SetCurrentComPort(port);
+            Assert.True(services.StartPanelDownload());
+            Assert.True(SpinWait.SpinUntil(() => result != null, 30000));
+            return result;
+        }
+
+        [Fact]
+        public void ThePanelsPointsZonesLogsAndHistoriesAreStored()
+        {
+            using (PanelLine line = new PanelLine(folder, true))
+            {
+                Assert.Equal("completed", Download(line.Port));
+            }
+            Assert.Equal(new[] { "Entrance hall", "Front door", "Kitchen" }, services.GetPointsForSite("").Select(p => p.Description));
+            Assert.Equal("Kitchen wing", services.GetZoneForSite(2).Text);
+            Assert.Equal(new sbyte[] { 12, 127, 35 }, services.GetPointsForSite("").Select(p => p.PercentageDrift));
+            Assert.Equal(new sbyte[] { 5, 127, 3 }, services.GetPointsForSite("").Select(p => p.PrimarySignalStrength));
+            string saved = Path.Combine(folder, "panel.sif");
+            services.SaveToFile(saved);
+            XDocument site = XDocument.Load(saved);
+            Assert.Equal("Reception panel", site.Descendants("Name").Single().Value);
+            Assert.Equal(3, site.Descendants("LogEntry").Count());
+            Assert.Equal(3, site.Descendants("HistoryEntry").Count());
+        }
+
+        [Fact]
+        public void ADownloadCancelledUnderWayStoresNothing()
+        {
+            services.OnDownloadProgressChanged += percent => services.CancelDownload();
+            using (PanelLine line = new PanelLine(folder, true))
+            {
+                Assert.Equal("cancelled", Download(line.Port));
+            }
+            Assert.Equal(0, services.GetPointsCount());
+        }
+
+        [Fact]
+        public void ASilentPortLosesTheLinkAndNoPortCannotStart()
+        {
+            using (PanelLine line = new PanelLine(folder, false))
+            {
+                Assert.Equal("lost", Download(line.Port));
+            }
+            services.SetCurrentComPort("");
+            Assert.False(services.StartPanelDownload());
         }
     }
 }

@@ -41,4 +41,20 @@ namespace ServiceTool.Tests
             }
         }
     }
+
+    /// <summary>
+    /// Mono's WinForms synchronization context posts every completion to one control, made on the
+    /// first thread that used WinForms; xunit may run a later test class on another thread, which
+    /// would then never see its background work complete. Adopt makes that control anew on the
+    /// calling thread.
+    /// </summary>
+    public static class UiThread
+    {
+        public static void Adopt()
+        {
+            System.Windows.Forms.Control control = new System.Windows.Forms.Control();
+            IntPtr handle = control.Handle;
+            typeof(System.Windows.Forms.WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, control);
+        }
+    }
 }

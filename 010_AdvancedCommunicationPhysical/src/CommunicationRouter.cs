@@ -1,7 +1,8 @@
 namespace Advanced.Communication.Physical
 {
     /// <summary>
-    /// Gives the channel of the kind asked for: the USB bulk device, or the serial port named.
+    /// Gives the channel of the kind asked for: the USB bulk device, or the serial port named;
+    /// none where no port is named.
     /// </summary>
     public static class CommunicationRouter
     {
@@ -11,7 +12,7 @@ namespace Advanced.Communication.Physical
             {
                 return new TCommunicationChannelUSBRenrozo();
             }
-            return new TCommunicationChannelRS232(port);
+            return string.IsNullOrEmpty(port) ? null : new TCommunicationChannelRS232(port);
         }
     }
 }

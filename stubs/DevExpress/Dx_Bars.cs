@@ -131,7 +131,7 @@ namespace DevExpress.XtraBars {
   public class BarAndDockingController : Component, ISupportInitialize { void ISupportInitialize.BeginInit(){} void ISupportInitialize.EndInit(){} public BarAndDockingController(IContainer c){} public BarAndDockingController(){} public BarPropertiesBar PropertiesBar {get;} = new BarPropertiesBar(); }
   public class BarPropertiesBar { public bool AllowLinkLighting {get;set;} }
   public class LinkPersistInfo { public LinkPersistInfo(BarItem item) : this(item, false) {} public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; } internal BarItem Item {get;} internal bool BeginGroup {get;} }
-  public class BarShortcut { public BarShortcut(Keys k){} public string DisplayString {get;set;} }
+  public class BarShortcut { public BarShortcut(Keys k){ Key = k; } internal Keys Key {get;} public string DisplayString {get;set;} }
   public class ItemClickEventArgs : EventArgs { public ItemClickEventArgs(BarItem item) { Item = item; } public BarItem Item {get;} }
   public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
   public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
@@ -165,7 +165,13 @@ namespace DevExpress.XtraBars.Ribbon {
     public bool ShowToolbarCustomizeItem {get;set;} public RibbonStatusBar StatusBar {get;set;} public ToolTipController ToolTipController {get;set;} public RibbonQuickAccessToolbar Toolbar {get;} = new RibbonQuickAccessToolbar();
     public DefaultBoolean TransparentEditorsMode {get;set;}
     private void Title() { Form form = FindForm(); if (form != null) form.Text = string.IsNullOrEmpty(documentCaption) ? applicationCaption : documentCaption + " - " + applicationCaption; }
-    protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); Title(); }
+    protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); Title(); Shortcuts(Parent as Form); }
+    // An enabled item's shortcut clicks it wherever the focus is in the ribbon's form.
+    private void Shortcuts(Form form) {
+      if (form == null) return;
+      form.KeyPreview = true;
+      form.KeyDown += (s, k) => { BarItem item = Items.Cast<BarItem>().FirstOrDefault(i => i.ItemShortcut != null && i.ItemShortcut.Key == k.KeyData && i.Enabled); if (item != null) { item.PerformClick(); k.Handled = true; } };
+    }
     private void Build() {
       header.Items.Clear(); body.Items.Clear();
       if (selectedPage == null && Pages.Count > 0) selectedPage = Pages.Cast<RibbonPage>().First();
