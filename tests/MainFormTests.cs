@@ -71,7 +71,13 @@ namespace ServiceTool.Tests
 
         private void Open()
         {
-            DialogDriver.Answering(view.OpenButton.PerformClick, DialogDriver.FileDialog("Open", site));
+            OpenWith(view.OpenButton, site);
+        }
+
+        /// <summary>Names the file in the open dialog the button shows, and waits for the file's work.</summary>
+        private void OpenWith(BarButtonItem button, string file)
+        {
+            DialogDriver.Answering(button.PerformClick, DialogDriver.FileDialog("Open", file));
             FileDone();
         }
 
@@ -200,12 +206,6 @@ namespace ServiceTool.Tests
             Assert.Equal(3, Devices());
         }
 
-        private void ImportNCF(string file)
-        {
-            DialogDriver.Answering(view.ImportNCFButton.PerformClick, DialogDriver.FileDialog("Open", file));
-            FileDone();
-        }
-
         [Fact]
         public void TheSimulationPageImportsAnNCFIntoItsTreeAndGridAndRefusesABrokenOne()
         {
@@ -213,7 +213,7 @@ namespace ServiceTool.Tests
             Idle();
             IViewSimulation simulation = (ViewSimulation)view.DataPanel.Controls[0];
             string example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf");
-            ImportNCF(example);
+            OpenWith(view.ImportNCFButton, example);
             Assert.Equal(example, simulation.FieNameLabelControl.Text);
             Assert.Single(view.NCFMrufPopupMenu.ItemLinks);
             TreeView tree = DialogDriver.Controls(simulation.SiteTreeList).OfType<TreeView>().Single();
@@ -225,7 +225,7 @@ namespace ServiceTool.Tests
 
             string broken = Path.Combine(folder, "broken.ncf");
             File.WriteAllText(broken, "not a project");
-            DialogDriver.Answering(() => ImportNCF(broken), Pressing("ServiceTool", "OK"));
+            DialogDriver.Answering(() => OpenWith(view.ImportNCFButton, broken), Pressing("ServiceTool", "OK"));
             Assert.Equal("", simulation.FieNameLabelControl.Text);
         }
 

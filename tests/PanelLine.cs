@@ -16,7 +16,6 @@ namespace ServiceTool.Tests
         private readonly Process socat;
         private readonly FileStream panelEnd;
         public readonly string Port;
-        public readonly Panel Panel;
 
         public PanelLine(string folder, bool answering)
         {
@@ -27,8 +26,7 @@ namespace ServiceTool.Tests
             if (answering)
             {
                 panelEnd = new FileStream(panelPath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
-                Panel = new Panel(panelEnd);
-                new Thread(Panel.Run) { IsBackground = true }.Start();
+                new Thread(new Panel(panelEnd).Run) { IsBackground = true }.Start();
             }
         }
 

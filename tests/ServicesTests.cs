@@ -108,20 +108,11 @@ namespace ServiceTool.Tests
             Assert.DoesNotContain(services.GetCategories(), c => c.CategoryId == category.CategoryId);
         }
 
-        private bool Import(string file)
-        {
-            bool ok = false;
-            ManualResetEvent done = new ManualResetEvent(false);
-            services.OnFileLoadComplete += (sender, e) => { ok = e.Ok; done.Set(); };
-            services.OpenNCFFile(file);
-            Assert.True(done.WaitOne(10000));
-            return ok;
-        }
-
         [Fact]
         public void TheExampleNCFProjectFillsTheSimulationSiteAndABrokenOneIsRefused()
         {
-            Assert.True(Import(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf")));
+            string example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf");
+            Assert.True(SiteFiles.Loaded(services, () => services.OpenNCFFile(example)));
             List<IndexedItem> items = services.SiteItems.Cast<IndexedItem>().ToList();
             Assert.Equal(new[] { "PANEL1", "PANEL2" }, items.Where(i => i.Parent == null).Select(i => i.Name));
             IndexedItem panel1 = items.Single(i => i.Name == "PANEL1");
@@ -129,11 +120,11 @@ namespace ServiceTool.Tests
             Assert.Equal(new[] { "Reception", "Main entrance" }, panel1.Children.First().Points.Cast<PointDetail>().Select(p => p.LocationText));
             Assert.Equal(new[] { "Ground floor", "First floor" }, panel1.Children.SelectMany(loop => loop.Zones.Cast<ZoneDetail>()).Select(z => z.Name));
             Assert.Equal(1, items.Single(i => i.Name == "PANEL2").Sector);
-            Assert.Equal(new[] { Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf") }, services.GetNCFMrufList());
+            Assert.Equal(new[] { example }, services.GetNCFMrufList());
 
             string broken = Path.Combine(folder, "broken.ncf");
             File.WriteAllText(broken, "not a project");
-            Assert.False(Import(broken));
+            Assert.False(SiteFiles.Loaded(services, () => services.OpenNCFFile(broken)));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using ServiceTool.Services;
@@ -40,11 +41,17 @@ namespace ServiceTool.Tests
 
         public static bool Open(ServiceToolServices services, string file)
         {
+            return Loaded(services, () => services.OpenFile(file));
+        }
+
+        /// <summary>Starts the services' file load, and gives whether it ended well.</summary>
+        public static bool Loaded(ServiceToolServices services, Action open)
+        {
             bool ok = false;
             ManualResetEvent done = new ManualResetEvent(false);
             FileLoadCompleteEventHandler handler = (sender, e) => { ok = e.Ok; done.Set(); };
             services.OnFileLoadComplete += handler;
-            services.OpenFile(file);
+            open();
             // The window's events go on while the file loads, as the program's own loop runs them.
             Assert.True(SpinWait.SpinUntil(() => { System.Windows.Forms.Application.DoEvents(); return done.WaitOne(10); }, 10000));
             services.OnFileLoadComplete -= handler;
