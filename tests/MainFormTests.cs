@@ -206,20 +206,33 @@ namespace ServiceTool.Tests
             Assert.Equal(3, Devices());
         }
 
-        [Fact]
-        public void TheSimulationPageImportsAnNCFIntoItsTreeAndGridAndRefusesABrokenOne()
+        /// <summary>The Simulation page with the example NCF imported, showing a loop the tree gives.</summary>
+        private IViewSimulation SimulationPage(Func<TreeView, TreeNode> loop)
         {
             RibbonItem("Simulation").PerformClick();
             Idle();
             IViewSimulation simulation = (ViewSimulation)view.DataPanel.Controls[0];
-            string example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf");
-            OpenWith(view.ImportNCFButton, example);
-            Assert.Equal(example, simulation.FieNameLabelControl.Text);
-            Assert.Single(view.NCFMrufPopupMenu.ItemLinks);
+            OpenWith(view.ImportNCFButton, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf"));
             TreeView tree = DialogDriver.Controls(simulation.SiteTreeList).OfType<TreeView>().Single();
             Assert.Equal(new[] { 2, 2 }, tree.Nodes.Cast<TreeNode>().Select(node => node.Nodes.Count));
-            tree.SelectedNode = tree.Nodes[1].Nodes[1];
+            tree.SelectedNode = loop(tree);
             Idle();
+            return simulation;
+        }
+
+        /// <summary>Clicks a ribbon button once it is enabled.</summary>
+        private void Press(BarButtonItem button)
+        {
+            Assert.True(SpinWait.SpinUntil(() => { Idle(); return button.Enabled; }, 10000));
+            button.PerformClick();
+        }
+
+        [Fact]
+        public void TheSimulationPageImportsAnNCFIntoItsTreeAndGridAndRefusesABrokenOne()
+        {
+            IViewSimulation simulation = SimulationPage(tree => tree.Nodes[1].Nodes[1]);
+            Assert.Equal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf"), simulation.FieNameLabelControl.Text);
+            Assert.Single(view.NCFMrufPopupMenu.ItemLinks);
             simulation.PointsGridView.SelectAll();
             Assert.Equal(new[] { "Car park ramp", "Car park exit" }, simulation.PointsGridView.GetSelectedRows().Select(row => ((PointDetail)simulation.PointsGridView.GetRow(row)).LocationText));
 
@@ -227,6 +240,27 @@ namespace ServiceTool.Tests
             File.WriteAllText(broken, "not a project");
             DialogDriver.Answering(() => OpenWith(view.ImportNCFButton, broken), Pressing("ServiceTool", "OK"));
             Assert.Equal("", simulation.FieNameLabelControl.Text);
+        }
+
+        [Fact]
+        public void TheSimulationPageConnectsActivatesClearsAndDisconnects()
+        {
+            IViewSimulation simulation = SimulationPage(tree => tree.Nodes[0].Nodes[0]);
+            using (PanelLine line = new PanelLine(folder, true))
+            {
+                Environment.SetEnvironmentVariable("USBBULK_PORT", line.Port);
+                Press(view.ConnectSimulationButton);
+                Assert.True(SpinWait.SpinUntil(() => { Idle(); return view.DisconnectSimulationButton.Enabled; }, 10000));
+                simulation.PointsGridView.SelectAll();
+                Press(view.ActivateStateButton);
+                Func<object> state = () => simulation.PointsGridView.GetRowCellValue(0, "VisibleState");
+                Assert.NotEqual((byte)Advanced.Domain.Point.VisibleState.Normal, state());
+                Assert.True(SpinWait.SpinUntil(() => { lock (line.Panel.Received) return line.Panel.Received.Any(m => m.Item2[0] == 236); }, 10000));
+                Press(view.ClearAllButton);
+                Assert.Equal((byte)Advanced.Domain.Point.VisibleState.Normal, state());
+                Press(view.DisconnectSimulationButton);
+                Assert.True(SpinWait.SpinUntil(() => { Idle(); return view.ConnectSimulationButton.Enabled; }, 10000));
+            }
         }
 
         [Fact]

@@ -16,6 +16,7 @@ namespace ServiceTool.Tests
         private readonly Process socat;
         private readonly FileStream panelEnd;
         public readonly string Port;
+        public readonly Panel Panel;
 
         public PanelLine(string folder, bool answering)
         {
@@ -26,7 +27,8 @@ namespace ServiceTool.Tests
             if (answering)
             {
                 panelEnd = new FileStream(panelPath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1);
-                new Thread(new Panel(panelEnd).Run) { IsBackground = true }.Start();
+                Panel = new Panel(panelEnd);
+                new Thread(Panel.Run) { IsBackground = true }.Start();
             }
         }
 

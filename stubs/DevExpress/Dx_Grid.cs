@@ -58,7 +58,8 @@ namespace DevExpress.XtraGrid {
     internal void Reload() {
       if (reloading) return; reloading = true;
       try {
-        ColumnView view = View; Data = owner.Rows();
+        ColumnView view = View; IBindingList bound = Data as IBindingList; if (bound != null) bound.ListChanged -= DataChanged;
+        Data = owner.Rows(); bound = Data as IBindingList; if (bound != null) bound.ListChanged += DataChanged;
         GridColumn[] shown = Shown();
         if (Columns.Count != shown.Length || Columns.Cast<DataGridViewColumn>().Where((c, i) => c.Tag != shown[i]).Any()) {
           Columns.Clear();
@@ -82,6 +83,8 @@ namespace DevExpress.XtraGrid {
         Invalidate();
       } finally { reloading = false; }
     }
+    /// <summary>A row changed, maybe on another thread: the table is drawn anew.</summary>
+    private void DataChanged(object sender, ListChangedEventArgs e) { if (IsHandleCreated) BeginInvoke((MethodInvoker)Invalidate); }
     internal int RowOf(int handle) { return Handles.IndexOf(handle); }
     protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e) {
       base.OnCellValueNeeded(e);

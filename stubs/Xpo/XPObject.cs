@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 
@@ -46,7 +47,8 @@ namespace DevExpress.Xpo
 
     /// <summary>
     /// A persistent object with an Oid given on its first Save. Saving and deleting reach the
-    /// objects in its aggregated collections too.
+    /// objects in its aggregated collections too; a saved object is reported as changed by the
+    /// collections at the other end of its associations.
     /// </summary>
     public class XPObject : XPLiteObject
     {
@@ -69,6 +71,10 @@ namespace DevExpress.Xpo
             foreach (XPObject item in Aggregated())
             {
                 item.Save();
+            }
+            foreach (XPCollection holder in Holders())
+            {
+                holder.ItemChanged(this);
             }
         }
 
@@ -115,6 +121,26 @@ namespace DevExpress.Xpo
             return (XPCollection<T>)GetCollection(propertyName);
         }
 
+        /// <summary>The collections of the objects this one refers to by an association.</summary>
+        private IEnumerable<XPCollection> Holders()
+        {
+            foreach (MemberInfo member in GetType().GetMembers())
+            {
+                AssociationAttribute attribute = member.GetCustomAttribute<AssociationAttribute>();
+                if (attribute != null && (member is FieldInfo || member is PropertyInfo))
+                {
+                    XPObject owner = (member is FieldInfo ? ((FieldInfo)member).GetValue(this) : ((PropertyInfo)member).GetValue(this, null)) as XPObject;
+                    if (owner != null)
+                    {
+                        foreach (XPCollection collection in owner.collections.Values.Where(c => c.OwnerProperty.GetCustomAttribute<AssociationAttribute>().Name == attribute.Name))
+                        {
+                            yield return collection;
+                        }
+                    }
+                }
+            }
+        }
+
         private List<XPObject> Aggregated()
         {
             return collections.Values.Where(c => c.OwnerProperty.IsDefined(typeof(AggregatedAttribute), true))
@@ -125,9 +151,10 @@ namespace DevExpress.Xpo
     /// <summary>
     /// The saved objects of a type in a session, or the objects of one end of an association.
     /// Adding to an association sets the other end on the added object: its reference to the
-    /// owner, or, many to many, its own collection.
+    /// owner, or, many to many, its own collection. A bound control hears of a held object's
+    /// change through ListChanged.
     /// </summary>
-    public class XPCollection : CollectionBase
+    public class XPCollection : CollectionBase, IBindingList
     {
         private readonly Session session;
         private readonly Type objectType;
@@ -155,10 +182,40 @@ namespace DevExpress.Xpo
             }
         }
 
+        /// <summary>Not through List, which is this collection itself as a binding list.</summary>
         public int Add(object item)
         {
-            return List.Add(item);
+            int index = InnerList.Add(item);
+            OnInsertComplete(index, item);
+            return index;
         }
+
+        public event ListChangedEventHandler ListChanged;
+
+        internal void ItemChanged(object item)
+        {
+            int index = InnerList.IndexOf(item);
+            if (index >= 0 && ListChanged != null)
+            {
+                ListChanged(this, new ListChangedEventArgs(ListChangedType.ItemChanged, index));
+            }
+        }
+
+        bool IBindingList.AllowEdit { get { return true; } }
+        bool IBindingList.AllowNew { get { return false; } }
+        bool IBindingList.AllowRemove { get { return true; } }
+        bool IBindingList.IsSorted { get { return false; } }
+        ListSortDirection IBindingList.SortDirection { get { return ListSortDirection.Ascending; } }
+        PropertyDescriptor IBindingList.SortProperty { get { return null; } }
+        bool IBindingList.SupportsChangeNotification { get { return true; } }
+        bool IBindingList.SupportsSearching { get { return false; } }
+        bool IBindingList.SupportsSorting { get { return false; } }
+        void IBindingList.AddIndex(PropertyDescriptor property) { }
+        object IBindingList.AddNew() { throw new NotSupportedException(); }
+        void IBindingList.ApplySort(PropertyDescriptor property, ListSortDirection direction) { throw new NotSupportedException(); }
+        int IBindingList.Find(PropertyDescriptor property, object key) { throw new NotSupportedException(); }
+        void IBindingList.RemoveIndex(PropertyDescriptor property) { }
+        void IBindingList.RemoveSort() { }
 
         protected override void OnInsertComplete(int index, object item)
         {
