@@ -132,7 +132,7 @@ namespace DevExpress.Xpo
                     XPObject owner = (member is FieldInfo ? ((FieldInfo)member).GetValue(this) : ((PropertyInfo)member).GetValue(this, null)) as XPObject;
                     if (owner != null)
                     {
-                        foreach (XPCollection collection in owner.collections.Values.Where(c => c.OwnerProperty.GetCustomAttribute<AssociationAttribute>().Name == attribute.Name))
+                        foreach (XPCollection collection in owner.collections.Values.Where(c => c.OwnerProperty.GetCustomAttribute<AssociationAttribute>()?.Name == attribute.Name))
                         {
                             yield return collection;
                         }
