@@ -220,10 +220,16 @@ namespace ServiceTool.Tests
             return simulation;
         }
 
+        /// <summary>Waits until the window's idle updates enable a ribbon button.</summary>
+        private void Enabled(BarButtonItem button)
+        {
+            Assert.True(SpinWait.SpinUntil(() => { Idle(); return button.Enabled; }, 10000));
+        }
+
         /// <summary>Clicks a ribbon button once it is enabled.</summary>
         private void Press(BarButtonItem button)
         {
-            Assert.True(SpinWait.SpinUntil(() => { Idle(); return button.Enabled; }, 10000));
+            Enabled(button);
             button.PerformClick();
         }
 
@@ -250,16 +256,16 @@ namespace ServiceTool.Tests
             {
                 Environment.SetEnvironmentVariable("USBBULK_PORT", line.Port);
                 Press(view.ConnectSimulationButton);
-                Assert.True(SpinWait.SpinUntil(() => { Idle(); return view.DisconnectSimulationButton.Enabled; }, 10000));
+                Enabled(view.DisconnectSimulationButton);
                 simulation.PointsGridView.SelectAll();
                 Press(view.ActivateStateButton);
                 Func<object> state = () => simulation.PointsGridView.GetRowCellValue(0, "VisibleState");
                 Assert.NotEqual((byte)Advanced.Domain.Point.VisibleState.Normal, state());
-                Assert.True(SpinWait.SpinUntil(() => { lock (line.Panel.Received) return line.Panel.Received.Any(m => m.Item2[0] == 236); }, 10000));
+                line.Received(1, 236, alarm => true);
                 Press(view.ClearAllButton);
                 Assert.Equal((byte)Advanced.Domain.Point.VisibleState.Normal, state());
                 Press(view.DisconnectSimulationButton);
-                Assert.True(SpinWait.SpinUntil(() => { Idle(); return view.ConnectSimulationButton.Enabled; }, 10000));
+                Enabled(view.ConnectSimulationButton);
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using ServiceTool.PanelStandIn;
 using Xunit;
@@ -30,6 +31,17 @@ namespace ServiceTool.Tests
                 Panel = new Panel(panelEnd);
                 new Thread(Panel.Run) { IsBackground = true }.Start();
             }
+        }
+
+        /// <summary>
+        /// Waits for the panel to have received a message of this id from a node that fits, and
+        /// gives it.
+        /// </summary>
+        public byte[] Received(byte node, byte id, Func<byte[], bool> fits)
+        {
+            byte[] found = null;
+            Assert.True(SpinWait.SpinUntil(() => { lock (Panel.Received) return (found = Panel.Received.Where(m => m.Item1 == node && m.Item2[0] == id).Select(m => m.Item2).FirstOrDefault(fits)) != null; }, 10000));
+            return found;
         }
 
         public void Dispose()

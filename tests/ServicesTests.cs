@@ -181,17 +181,6 @@ namespace ServiceTool.Tests
             Assert.Equal(0, services.GetPointsCount());
         }
 
-        /// <summary>
-        /// Waits for the stand-in panel to have received a message of this id from a node that
-        /// fits, and gives it.
-        /// </summary>
-        private static byte[] Received(PanelLine line, byte node, byte id, Func<byte[], bool> fits)
-        {
-            byte[] found = null;
-            Assert.True(SpinWait.SpinUntil(() => { lock (line.Panel.Received) return (found = line.Panel.Received.Where(m => m.Item1 == node && m.Item2[0] == id).Select(m => m.Item2).FirstOrDefault(fits)) != null; }, 10000));
-            return found;
-        }
-
         [Fact]
         public void TheExampleSiteIsSimulatedTowardsThePanelOverUSBAndNoDeviceFailsToConnect()
         {
@@ -204,14 +193,14 @@ namespace ServiceTool.Tests
                 services.ConnectSimulation();
                 Assert.True(SpinWait.SpinUntil(() => services.SimulationRunning, 10000));
                 Assert.True(services.IsConnectedNode(2));
-                Received(line, 1, 225, zone => zone[2] == 2);
-                byte[] text = Received(line, 1, 226, zone => zone[2] == 1);
+                line.Received(1, 225, zone => zone[2] == 2);
+                byte[] text = line.Received(1, 226, zone => zone[2] == 1);
                 Assert.StartsWith("Ground floor\0", System.Text.Encoding.ASCII.GetString(text, 4, text.Length - 4));
 
                 PointDetail reception = services.SiteItems.Cast<IndexedItem>().SelectMany(i => i.Points.Cast<PointDetail>()).Single(p => p.LocationText == "Reception");
                 services.SimulateActivate(new List<int> { reception.Oid });
-                Assert.Equal(reception.PointIndex, Received(line, 1, 236, alarm => true)[2]);
-                uint alarmState = BitConverter.ToUInt32(Received(line, 1, 225, zone => zone[2] == 1 && BitConverter.ToUInt32(zone, 4) != 0x6000), 4);
+                Assert.Equal(reception.PointIndex, line.Received(1, 236, alarm => true)[2]);
+                uint alarmState = BitConverter.ToUInt32(line.Received(1, 225, zone => zone[2] == 1 && BitConverter.ToUInt32(zone, 4) != 0x6000), 4);
 
                 services.SimulateClearAll();
                 Assert.True(SpinWait.SpinUntil(() => { lock (line.Panel.Received) return BitConverter.ToUInt32(line.Panel.Received.Last(m => m.Item2[0] == 225 && m.Item2[2] == 1).Item2, 4) != alarmState; }, 10000));
