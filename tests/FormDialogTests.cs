@@ -229,6 +229,7 @@ namespace ServiceTool.Tests
             string exported = Path.Combine(folder, "Exported.ssf");
             DialogDriver.Answering(manager.ExportButton.PerformClick, DialogDriver.FileDialog("Save As", exported));
             Assert.Contains("<Title>Hall</Title>", File.ReadAllText(exported));
+            Pick<TransferObjects.CategoryTO>(manager.DataGrid, c => c.Title == "Hall");
             ((Form)manager).Close();
             Directory.Delete(folder, true);
         }

@@ -91,6 +91,15 @@ namespace ServiceTool.Tests
             return DialogDriver.Controls(view.RibbonControl).OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>()).First(item => item.Text == text);
         }
 
+        /// <summary>Clicks the arrow of a ribbon button, and gives the items of the control it drops down.</summary>
+        private ToolStripItemCollection DropDown(BarButtonItem button)
+        {
+            ToolStripItem item = RibbonItem(button.Caption);
+            typeof(ToolStripItem).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { new MouseEventArgs(MouseButtons.Left, 1, item.Bounds.Right - 2, item.Bounds.Top + 2, 0) });
+            Idle();
+            return ((ContextMenuStrip)typeof(PopupMenuBase).GetField("Strip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(button.DropDownControl)).Items;
+        }
+
         /// <summary>A category made with the New Category dialog, picked from the category gallery for all devices.</summary>
         private void AssignNewCategory()
         {
@@ -101,9 +110,7 @@ namespace ServiceTool.Tests
                 ((IViewNewCategory)dialog).OKButton.PerformClick();
             }));
             Devices();
-            view.CategoriesGalleryDropDown.ShowPopup(System.Drawing.Point.Empty);
-            ContextMenuStrip strip = (ContextMenuStrip)typeof(PopupMenuBase).GetField("Strip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.CategoriesGalleryDropDown);
-            strip.Items.Cast<ToolStripItem>().First(item => item.Text == "Kitchen").PerformClick();
+            DropDown(view.AssignCategoriesButton).Cast<ToolStripItem>().First(item => item.Text == "Kitchen").PerformClick();
             Idle();
         }
 
@@ -238,7 +245,10 @@ namespace ServiceTool.Tests
         {
             IViewSimulation simulation = SimulationPage(tree => tree.Nodes[1].Nodes[1]);
             Assert.Equal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf"), simulation.FieNameLabelControl.Text);
-            Assert.Single(view.NCFMrufPopupMenu.ItemLinks);
+            simulation.FieNameLabelControl.Text = "";
+            DropDown(view.ImportNCFButton).Cast<ToolStripItem>().Single().PerformClick();
+            FileDone();
+            Assert.Equal(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Example.ncf"), simulation.FieNameLabelControl.Text);
             simulation.PointsGridView.SelectAll();
             Assert.Equal(new[] { "Car park ramp", "Car park exit" }, simulation.PointsGridView.GetSelectedRows().Select(row => ((PointDetail)simulation.PointsGridView.GetRow(row)).LocationText));
 
@@ -267,6 +277,15 @@ namespace ServiceTool.Tests
                 Press(view.DisconnectSimulationButton);
                 Enabled(view.ConnectSimulationButton);
             }
+        }
+
+        [Fact]
+        public void AMovedAndResizedWindowIsKeptForTheNextStart()
+        {
+            form.Bounds = new System.Drawing.Rectangle(40, 30, 900, 700);
+            string file = Path.Combine(data, "ServiceTool", "Store", "main.xml");
+            Assert.True(SpinWait.SpinUntil(() => { Idle(); return File.Exists(file) && Advanced.Layout.Layout.Load(file).Size == form.Size; }, 5000));
+            Assert.Equal(form.Location, Advanced.Layout.Layout.Load(file).Location);
         }
 
         [Fact]

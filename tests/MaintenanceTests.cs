@@ -97,6 +97,8 @@ namespace ServiceTool.Tests
         {
             presenter.ApplyFilterQueryToGrids("([Zone] >= 2 AND [Description] NOT LIKE 'Off%')");
             Assert.Equal(1, SelectedDevices());
+            presenter.ApplyFilterQueryToGrids("([BaseMeasurement] LIKE '1' AND [Zone] = 3 AND [CategoryId] NOT LIKE '" + Guid.NewGuid() + "')");
+            Assert.Equal(1, SelectedDevices());
             presenter.ApplyFilterQueryToGrids("");
             Assert.Equal(3, SelectedDevices());
         }
@@ -156,6 +158,35 @@ namespace ServiceTool.Tests
             presenter.SendToPrinter(" All");
             Assert.True(File.Exists(printed));
             File.Delete(printed);
+        }
+
+        [Fact]
+        public void AnExportedFileGoesToTheDesktopsOpenerAndOneNoneCanOpenIsTold()
+        {
+            string path = Environment.GetEnvironmentVariable("PATH");
+            string opener = Path.Combine(folder, "xdg-open");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            try
+            {
+                File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" > " + opener + ".log\nexit $(cat " + opener + ".rc)\n");
+                File.WriteAllText(opener + ".rc", "0");
+                System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
+                string html = Export(presenter.SaveAsHtml, ".html");
+                Assert.True(SpinWait.SpinUntil(() => File.Exists(opener + ".log"), 5000));
+                Assert.Equal(html, File.ReadAllText(opener + ".log").Trim());
+
+                File.WriteAllText(opener + ".rc", "3");
+                bool told = false;
+                DialogDriver.Answering(() =>
+                {
+                    Export(presenter.SaveAsHtml, ".htm");
+                    Assert.True(SpinWait.SpinUntil(() => { Application.DoEvents(); return told; }, 5000));
+                }, DialogDriver.Answer("ServiceTool", dialog => { told = true; DialogDriver.Press(dialog, "OK"); }));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
         }
 
         [Fact]

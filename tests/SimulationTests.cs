@@ -173,6 +173,7 @@ namespace ServiceTool.Tests
             Assert.Equal((byte)Advanced.Domain.Point.PointState.Fire, Find("Office").State);
             byte[] alarm = panel.AwaitMessage(2, networkMessageId.contains_NEW_POINT_ALARM);
             Assert.Equal(office.PointIndex, alarm[2]);
+            Assert.Equal(office.SubAddress + 1, alarm[14]);
             panel.AwaitMessage(2, networkMessageId.contains_ZONE_STATE);
 
             simulation.SimulateFault(new List<int> { Find("Store").Oid });
@@ -183,6 +184,7 @@ namespace ServiceTool.Tests
             byte[] cv = panel.AwaitMessage(2, networkMessageId.contains_POINT_CV);
             Assert.Equal(Find("Lab").PointIndex, cv[2]);
             Assert.Equal(1, cv[21]);
+            Assert.Equal(Find("Lab").SubAddress, cv[14]);
             simulation.SimulateEnable(new List<int> { Find("Lab").Oid });
             Assert.True(Find("Lab").Enabled);
 
@@ -199,9 +201,13 @@ namespace ServiceTool.Tests
             byte[] zoneText = panel.AwaitMessage(2, networkMessageId.contains_ZONE_TEXT);
             Assert.Equal("East wing", Encoding.ASCII.GetString(zoneText, 4, 9));
 
-            panel.Receive(header.Concat(new byte[] { 229, 13, 134, 6, 0, 1, 0, 0, 0, 0, 0, 0, 0 }).ToArray());
-            byte[] answer = panel.AwaitMessage(2, networkMessageId.contains_ANSWER_TO_SEARCH_INDEX);
-            Assert.Equal(6, answer[2]);
+            panel.Receive(header.Concat(new byte[] { 229, 13, 134, 6, 0, 1, 0, 255, 255, 0, 0, 255, 0 }).ToArray());
+            Func<NetworkFrame, IEnumerable<byte[]>> messages = f => f.Items[0].Items.Select(m => m.ToMemoryStream().ToArray());
+            NetworkFrame answered = panel.Await<NetworkFrame>(f => f.NodeId == 2 && messages(f).Any(m => m[0] == (byte)networkMessageId.contains_ANSWER_TO_SEARCH_INDEX));
+            Assert.Equal(6, messages(answered).First(m => m[0] == (byte)networkMessageId.contains_ANSWER_TO_SEARCH_INDEX)[2]);
+            // The found point's CV goes once, with the answer.
+            Thread.Sleep(1500);
+            lock (panel.Sent) Assert.Single(panel.Sent.OfType<NetworkFrame>().Concat(new[] { answered }).SelectMany(messages), m => m[0] == (byte)networkMessageId.contains_POINT_CV);
         }
     }
 }

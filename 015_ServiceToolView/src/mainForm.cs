@@ -1013,7 +1013,7 @@ namespace ServiceTool.View
             // assignCategoryButtonItem
             // 
             resources.ApplyResources(this.assignCategoryButtonItem, "assignCategoryButtonItem");
-            this.assignCategoryButtonItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.assignCategoryButtonItem.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.DropDown;
             this.assignCategoryButtonItem.DropDownControl = this.categoriesGalleryDropdown;
             this.assignCategoryButtonItem.GroupIndex = 1;
             this.assignCategoryButtonItem.Id = 63;
@@ -1229,7 +1229,7 @@ namespace ServiceTool.View
             // importNCFButton
             // 
             resources.ApplyResources(this.importNCFButton, "importNCFButton");
-            this.importNCFButton.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.Check;
+            this.importNCFButton.ButtonStyle = DevExpress.XtraBars.BarButtonStyle.DropDown;
             this.importNCFButton.DropDownControl = this.ncfMrufPopupMenu;
             this.importNCFButton.Id = 102;
             this.importNCFButton.ImageOptions.LargeImageIndex = ((int)(resources.GetObject("importNCFButton.ImageOptions.LargeImageIndex")));

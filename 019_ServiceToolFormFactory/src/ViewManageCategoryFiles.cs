@@ -19,11 +19,13 @@ namespace ServiceTool.FormFactory
 
         protected override void Dispose(bool disposing)
         {
+            // The grid goes first: disposing it raises its selection change, which needs the
+            // presenter's services.
+            base.Dispose(disposing);
             if (disposing && presenter != null)
             {
                 presenter.Dispose();
             }
-            base.Dispose(disposing);
         }
     }
 

@@ -13,6 +13,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Resources;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace ServiceTool.Presenter
@@ -457,7 +458,9 @@ namespace ServiceTool.Presenter
                 {
                     try
                     {
-                        rows.RowFilter = query;
+                        // DataView compares text alone with LIKE: a keyed column (a number, a
+                        // GUID) is compared as its text.
+                        rows.RowFilter = Regex.Replace(query, @"(\[[^\]]+\])(\s+(NOT\s+)?LIKE\s)", "Convert($1, 'System.String')$2");
                     }
                     catch (EvaluateException)
                     {
@@ -511,8 +514,32 @@ namespace ServiceTool.Presenter
                 view.MasterGridView.Columns["CategoryId"].Visible = true;
                 if (Option("OpenFileAfterExport"))
                 {
-                    Process.Start(dialog.FileName);
+                    Open(dialog.FileName);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Hands a file to the desktop's opener (xdg-open on Unix, where a document cannot be
+        /// started itself); where none can open it, the user is told.
+        /// </summary>
+        void Open(string file)
+        {
+            Action failed = () => MessageBox.Show(view.Parent, resourceManager.GetString("Str_Cannot_Open_File") + "\n\n" + file, resourceManager.GetString("Str_App_Name"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+            try
+            {
+                if (Environment.OSVersion.Platform != PlatformID.Unix)
+                {
+                    Process.Start(file);
+                    return;
+                }
+                Process opener = new Process { StartInfo = new ProcessStartInfo("xdg-open", "\"" + file + "\"") { UseShellExecute = false }, EnableRaisingEvents = true, SynchronizingObject = view.Parent as ISynchronizeInvoke };
+                opener.Exited += (sender, e) => { if (opener.ExitCode != 0) failed(); };
+                opener.Start();
+            }
+            catch (Win32Exception)
+            {
+                failed();
             }
         }
 

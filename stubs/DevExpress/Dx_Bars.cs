@@ -40,8 +40,14 @@ namespace DevExpress.XtraBars {
     public BarButtonStyle ButtonStyle {get;set;} public PopupControl DropDownControl {get;set;}
     protected override ToolStripItem NewView() {
       if (ButtonStyle != BarButtonStyle.DropDown) return base.NewView();
-      ToolStripDropDownButton button = new ToolStripDropDownButton { DropDown = new ToolStripDropDownMenu() };
-      button.DropDown.Opening += (s, e) => { e.Cancel = true; PopupMenuBase menu = DropDownControl as PopupMenuBase; if (menu != null) menu.ShowPopup(button.Owner.PointToScreen(new Point(button.Bounds.Left, button.Bounds.Bottom))); };
+      // The button raises ItemClick; its arrow drops the control down, once the click is over (it
+      // closes a menu the button stands in). Mono mistakes the arrow's place in a menu, so the
+      // point's X (in the owner's space, as Mono gives it) tells them apart.
+      ToolStripSplitButton button = new ToolStripSplitButton();
+      button.MouseUp += (s, e) => {
+        PopupMenuBase menu = DropDownControl as PopupMenuBase; Point at = button.Owner.PointToScreen(new Point(button.Bounds.Left, button.Bounds.Bottom));
+        if (e.Button != MouseButtons.Left) return; if (e.X < button.ButtonBounds.Right) OnClick(); else if (menu != null) button.Owner.BeginInvoke((Action)(() => menu.ShowPopup(at)));
+      };
       return button;
     }
     protected override void OnClick() {
@@ -141,7 +147,16 @@ namespace DevExpress.XtraBars {
 }
 namespace DevExpress.XtraBars.Ribbon {
   using DevExpress.XtraBars;
-  public class RibbonForm : Form { public DefaultBoolean AllowFormGlass {get;set;} public FormIconOptions IconOptions {get;} = new FormIconOptions(); public RibbonControl Ribbon {get;set;} public RibbonStatusBar StatusBar {get;set;} }
+  /// <summary>A form with a ribbon. Mono's X11 driver never raises ResizeEnd: here a move or resize of the shown form raises it once the form has rested.</summary>
+  public class RibbonForm : Form {
+    private readonly Timer rest = new Timer { Interval = 500 };
+    public RibbonForm() { rest.Tick += (s, e) => { rest.Stop(); OnResizeEnd(EventArgs.Empty); }; }
+    public DefaultBoolean AllowFormGlass {get;set;} public FormIconOptions IconOptions {get;} = new FormIconOptions(); public RibbonControl Ribbon {get;set;} public RibbonStatusBar StatusBar {get;set;}
+    protected override void OnMove(EventArgs e) { base.OnMove(e); Moved(); }
+    protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); Moved(); }
+    private void Moved() { if (Visible && IsHandleCreated) { rest.Stop(); rest.Start(); } }
+    protected override void Dispose(bool disposing) { if (disposing) rest.Dispose(); base.Dispose(disposing); }
+  }
   public class FormIconOptions { public Icon Icon {get;set;} }
   /// <summary>
   /// The ribbon: a strip of page tabs (with the application menu, the page header items and the

@@ -492,7 +492,7 @@ namespace Advanced.Message.Network
             message.WriteByte(Convert.ToByte((Zone & 0xFF00) >> 8));
             message.WriteByte(Loop);
             message.WriteByte(Address);
-            message.WriteByte(Convert.ToByte(SubAddress + 1));
+            message.WriteByte(SubAddress);
             message.WriteByte(Convert.ToByte(DeviceCount & 0xff));
             message.WriteByte(Convert.ToByte((DeviceCount & 0xff00) >> 8));
             message.WriteByte(VisibleState);

@@ -1544,7 +1544,6 @@ namespace Advanced.Simulation.Site
                         {
                             SendContainsAnswerToSearchIndex(session, pointSearch, pointDetail.NodeId, pointDetail.PointIndex);
                             System.Console.WriteLine("ANSWER request_SEARCH_FOR_INDEX {0}, {1}", pointSearch.Zone, pointDetail.PointIndex);
-                            SendContainsPointCv(session, pointDetail, pointDetail.NodeId);
                         }
                         break;
                     }
