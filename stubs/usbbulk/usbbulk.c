@@ -57,6 +57,8 @@ int USBBULK_Open(unsigned int devIndex)
         cfmakeraw(&settings);
         tcsetattr(fd, TCSANOW, &settings);
     }
+    /* A device starts from an empty line, as a real port's close drops what was left on it. */
+    tcflush(fd, TCIOFLUSH);
     return fd + 1;
 }
 
