@@ -73,7 +73,7 @@ namespace DevExpress.XtraGrid {
           int groupHandle = -1;
           bool collapsed = view is DevExpress.XtraGrid.Views.Grid.GridView && ((DevExpress.XtraGrid.Views.Grid.GridView)view).GroupsCollapsed;
           foreach (var g in Enumerable.Range(0, count).GroupBy(i => Convert.ToString(view.GetRowCellValue(i, group.FieldName)))) {
-            Handles.Add(groupHandle--); GroupTexts.Add((group.Caption ?? group.FieldName) + ": " + g.Key);
+            Handles.Add(groupHandle--); GroupTexts.Add((group.Caption ?? group.FieldName) + ": " + view.DisplayText(group, g.First()));
             if (!collapsed) foreach (int i in g) { Handles.Add(i); GroupTexts.Add(null); }
           }
         }
