@@ -84,8 +84,14 @@ namespace ServiceTool.Tests
             /// </summary>
             public byte[] AwaitMessage(byte node, networkMessageId id)
             {
-                NetworkFrame frame = Await<NetworkFrame>(f => f.NodeId == node && f.Items[0].Items.Any(m => m.ToMemoryStream().ToArray()[0] == (byte)id));
-                return frame.Items[0].Items.Select(m => m.ToMemoryStream().ToArray()).First(m => m[0] == (byte)id);
+                NetworkFrame frame = Await<NetworkFrame>(f => f.NodeId == node && Messages(f).Any(m => m[0] == (byte)id));
+                return Messages(frame).First(m => m[0] == (byte)id);
+            }
+
+            /// <summary>The bytes of each network message a frame holds.</summary>
+            public static IEnumerable<byte[]> Messages(NetworkFrame frame)
+            {
+                return frame.Items[0].Items.Select(m => m.ToMemoryStream().ToArray());
             }
         }
 
@@ -202,12 +208,11 @@ namespace ServiceTool.Tests
             Assert.Equal("East wing", Encoding.ASCII.GetString(zoneText, 4, 9));
 
             panel.Receive(header.Concat(new byte[] { 229, 13, 134, 6, 0, 1, 0, 255, 255, 0, 0, 255, 0 }).ToArray());
-            Func<NetworkFrame, IEnumerable<byte[]>> messages = f => f.Items[0].Items.Select(m => m.ToMemoryStream().ToArray());
-            NetworkFrame answered = panel.Await<NetworkFrame>(f => f.NodeId == 2 && messages(f).Any(m => m[0] == (byte)networkMessageId.contains_ANSWER_TO_SEARCH_INDEX));
-            Assert.Equal(6, messages(answered).First(m => m[0] == (byte)networkMessageId.contains_ANSWER_TO_SEARCH_INDEX)[2]);
+            NetworkFrame answered = panel.Await<NetworkFrame>(f => f.NodeId == 2 && PanelLink.Messages(f).Any(m => m[0] == (byte)networkMessageId.contains_ANSWER_TO_SEARCH_INDEX));
+            Assert.Equal(6, PanelLink.Messages(answered).First(m => m[0] == (byte)networkMessageId.contains_ANSWER_TO_SEARCH_INDEX)[2]);
             // The found point's CV goes once, with the answer.
             Thread.Sleep(1500);
-            lock (panel.Sent) Assert.Single(panel.Sent.OfType<NetworkFrame>().Concat(new[] { answered }).SelectMany(messages), m => m[0] == (byte)networkMessageId.contains_POINT_CV);
+            lock (panel.Sent) Assert.Single(panel.Sent.OfType<NetworkFrame>().Concat(new[] { answered }).SelectMany(PanelLink.Messages), m => m[0] == (byte)networkMessageId.contains_POINT_CV);
         }
     }
 }

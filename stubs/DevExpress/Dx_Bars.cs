@@ -45,8 +45,9 @@ namespace DevExpress.XtraBars {
       // point's X (in the owner's space, as Mono gives it) tells them apart.
       ToolStripSplitButton button = new ToolStripSplitButton();
       button.MouseUp += (s, e) => {
+        if (e.Button != MouseButtons.Left) return; if (e.X < button.ButtonBounds.Right) { OnClick(); return; }
         PopupMenuBase menu = DropDownControl as PopupMenuBase; Point at = button.Owner.PointToScreen(new Point(button.Bounds.Left, button.Bounds.Bottom));
-        if (e.Button != MouseButtons.Left) return; if (e.X < button.ButtonBounds.Right) OnClick(); else if (menu != null) button.Owner.BeginInvoke((Action)(() => menu.ShowPopup(at)));
+        if (menu != null) button.Owner.BeginInvoke((Action)(() => menu.ShowPopup(at)));
       };
       return button;
     }
