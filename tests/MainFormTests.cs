@@ -180,6 +180,20 @@ namespace ServiceTool.Tests
             Assert.True(form.IsDisposed || !form.Visible);
         }
 
+        [Fact]
+        public void DevicesCollapsedByZoneShowTheirZonesAndLeaveTheWindowIdle()
+        {
+            Open();
+            view.ViewByZoneButton.PerformClick();
+            view.CollapseAllButton.PerformClick();
+            Idle();
+            System.Diagnostics.Stopwatch idle = System.Diagnostics.Stopwatch.StartNew();
+            Idle();
+            Assert.InRange(idle.ElapsedMilliseconds, 0, 500);
+            view.SelectAllButton.PerformClick();
+            Assert.Equal(new[] { -1, -2, -3 }, view.ViewMainenance.MasterGridView.GetSelectedRows());
+        }
+
         private void Download()
         {
             view.DownloadButton.PerformClick();

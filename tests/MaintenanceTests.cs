@@ -1,8 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.Advanced;
+using PdfSharp.Pdf.Content;
+using PdfSharp.Pdf.Content.Objects;
 using ServiceTool.Presenter;
 using ServiceTool.Services;
 using ServiceTool.TransferObjects;
@@ -129,6 +137,21 @@ namespace ServiceTool.Tests
             return file;
         }
 
+        /// <summary>The texts a PDF's pages draw, read back through their fonts' maps to Unicode.</summary>
+        private static IEnumerable<string> PdfTexts(PdfDocument pdf)
+        {
+            foreach (PdfPage page in pdf.Pages)
+            {
+                Dictionary<int, char> map = page.Resources.Elements.GetDictionary("/Font").Elements.Values
+                    .SelectMany(font => Regex.Matches(Encoding.ASCII.GetString(((PdfDictionary)((PdfReference)font).Value).Elements.GetDictionary("/ToUnicode").Stream.UnfilteredValue), "<(\\w{4})><\\w{4}><(\\w{4})>").Cast<Match>())
+                    .GroupBy(m => Convert.ToInt32(m.Groups[1].Value, 16)).ToDictionary(g => g.Key, g => (char)Convert.ToInt32(g.First().Groups[2].Value, 16));
+                foreach (CString text in ContentReader.ReadContent(page).OfType<COperator>().Where(op => op.OpCode.Name == "Tj").Select(op => op.Operands[0]).OfType<CString>())
+                {
+                    yield return new string(Enumerable.Range(0, text.Value.Length / 2).Select(i => map[text.Value[2 * i] << 8 | text.Value[2 * i + 1]]).ToArray());
+                }
+            }
+        }
+
         [Fact]
         public void ExportsWriteTheDevicesLogsAndHistoriesAndPrintsRunToTheirEnd()
         {
@@ -148,7 +171,8 @@ namespace ServiceTool.Tests
 
             using (var pdf = PdfSharp.Pdf.IO.PdfReader.Open(Export(presenter.SaveAsPdf, ".pdf"), PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
             {
-                Assert.True(pdf.PageCount >= 1);
+                Assert.True(pdf.Pages[0].Width > pdf.Pages[0].Height);
+                Assert.Empty(Regex.Matches(html, "<td>([^<]+)</td>").Cast<Match>().Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).Except(PdfTexts(pdf)));
             }
 
             string printed = view.PrintingSystem.PrintFileName;

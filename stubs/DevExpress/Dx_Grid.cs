@@ -48,6 +48,7 @@ namespace DevExpress.XtraGrid {
     internal readonly List<int> Handles = new List<int>();
     internal readonly List<string> GroupTexts = new List<string>();
     internal IList Data;
+    private int loaded;
     private bool reloading;
     internal GridTable(GridControl owner) {
       this.owner = owner; VirtualMode = true; ReadOnly = true; AllowUserToAddRows = false; AllowUserToDeleteRows = false; AutoGenerateColumns = false;
@@ -67,7 +68,7 @@ namespace DevExpress.XtraGrid {
         }
         Handles.Clear(); GroupTexts.Clear();
         GridColumn group = view == null ? null : view.Columns.Cast<GridColumn>().Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).FirstOrDefault();
-        int count = Data == null ? 0 : Data.Count;
+        int count = loaded = Data == null ? 0 : Data.Count;
         if (group == null) { for (int i = 0; i < count; i++) { Handles.Add(i); GroupTexts.Add(null); } }
         else {
           int groupHandle = -1;
@@ -102,7 +103,7 @@ namespace DevExpress.XtraGrid {
     }
     protected override void OnPaint(PaintEventArgs e) {
       IList now = owner.Rows(); int count = now == null ? 0 : now.Count;
-      if (!reloading && (now != Data || Handles.Count(h => h >= 0) != count)) BeginInvoke((MethodInvoker)Reload);
+      if (!reloading && (now != Data || loaded != count)) BeginInvoke((MethodInvoker)Reload);
       base.OnPaint(e);
     }
     protected override void OnSelectionChanged(EventArgs e) { base.OnSelectionChanged(e); if (!reloading && View != null) View.RaiseSelectionChanged(); }

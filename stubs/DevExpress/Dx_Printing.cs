@@ -51,15 +51,18 @@ namespace DevExpress.XtraPrinting {
         }
       }
     }
+    /// <summary>Landscape where the grids' links ask for it.</summary>
+    private bool Landscape { get { return Links.OfType<PrintableComponentLink>().Any(link => link.Landscape); } }
     public void ExportToPdf(string path) {
       if (Environment.OSVersion.Platform == PlatformID.Unix && PdfSharp.Fonts.GlobalFontSettings.FontResolver == null) PdfSharp.Fonts.GlobalFontSettings.FontResolver = new SystemFontResolver();
       PdfDocument pdf = new PdfDocument(); pdf.Info.Title = Document.Name ?? "";
-      foreach (List<Line> page in Pages(new SizeF(595, 842))) {
-        PdfPage pdfPage = pdf.AddPage();
-        using (XGraphics graphics = XGraphics.FromPdfPage(pdfPage)) {
-          XFont regular = new XFont("Sans", 8), bold = new XFont("Sans", 8, XFontStyle.Bold);
+      SizeF size = Landscape ? new SizeF(842, 595) : new SizeF(595, 842);
+      XFont regular = new XFont("Sans", 8), bold = new XFont("Sans", 8, XFontStyle.Bold);
+      using (XGraphics measure = XGraphics.CreateMeasureContext(new XSize(size.Width, size.Height), XGraphicsUnit.Point, XPageDirection.Downwards))
+      foreach (List<Line> page in Pages(size, (text, strong) => (float)measure.MeasureString(text, strong ? bold : regular).Width)) {
+        PdfPage pdfPage = pdf.AddPage(); pdfPage.Width = size.Width; pdfPage.Height = size.Height;
+        using (XGraphics graphics = XGraphics.FromPdfPage(pdfPage))
           foreach (Line line in page) foreach (var cell in line.Cells) graphics.DrawString(cell.Item2, line.Bold ? bold : regular, XBrushes.Black, cell.Item1, line.Y);
-        }
       }
       pdf.Save(path);
     }
@@ -77,30 +80,55 @@ namespace DevExpress.XtraPrinting {
     private void PrintToFile() { ExportToPdf(PrintFileName); }
     private PrintDocument PrintDocument() {
       PrintDocument document = new PrintDocument { DocumentName = Document.Name ?? "" };
+      document.DefaultPageSettings.Landscape = Landscape;
+      Font regular = new Font(FontFamily.GenericSansSerif, 7), bold = new Font(FontFamily.GenericSansSerif, 7, FontStyle.Bold);
+      document.Disposed += (s, e) => { regular.Dispose(); bold.Dispose(); };
       List<List<Line>> pages = null; int next = 0;
       document.PrintPage += (s, e) => {
-        if (pages == null) pages = Pages(new SizeF(e.MarginBounds.Width + 2 * 40, e.MarginBounds.Height + 2 * 40));
-        using (Font regular = new Font(FontFamily.GenericSansSerif, 7), bold = new Font(FontFamily.GenericSansSerif, 7, FontStyle.Bold))
-          if (next < pages.Count) foreach (Line line in pages[next]) foreach (var cell in line.Cells) e.Graphics.DrawString(cell.Item2, line.Bold ? bold : regular, Brushes.Black, cell.Item1, line.Y);
+        if (pages == null) pages = Pages(new SizeF(e.MarginBounds.Width + 2 * 40, e.MarginBounds.Height + 2 * 40), (text, strong) => e.Graphics.MeasureString(text, strong ? bold : regular).Width);
+        if (next < pages.Count) foreach (Line line in pages[next]) foreach (var cell in line.Cells) e.Graphics.DrawString(cell.Item2, line.Bold ? bold : regular, Brushes.Black, cell.Item1, line.Y);
         next++; e.HasMorePages = next < pages.Count;
       };
       return document;
     }
     private class Line { public float Y; public bool Bold; public List<Tuple<float, string>> Cells = new List<Tuple<float, string>>(); }
-    /// <summary>The document's lines laid on pages of the given size: headings, captions, then rows in equal columns.</summary>
-    private List<List<Line>> Pages(SizeF size) {
-      const float margin = 40, height = 12;
-      List<List<Line>> pages = new List<List<Line>>(); List<Line> page = null; float y = 0;
-      Action<bool, string[]> add = (bold, values) => {
-        if (page == null || y + height > size.Height - margin) { page = new List<Line>(); pages.Add(page); y = margin; }
-        float width = (size.Width - 2 * margin) / Math.Max(1, values.Length); int chars = Math.Max(3, (int)(width / 5));
-        Line line = new Line { Y = y, Bold = bold };
-        for (int i = 0; i < values.Length; i++) line.Cells.Add(Tuple.Create(margin + i * width, (values[i] ?? "").Length > chars ? values[i].Substring(0, chars) : values[i] ?? ""));
-        page.Add(line); y += height;
+    /// <summary>
+    /// The document's lines laid on pages of the given size: the title, then each grid's heading,
+    /// captions and rows. A column is as wide as its widest text; where the columns do not fit,
+    /// the narrow ones keep their width and the wide ones share the rest, their texts wrapped.
+    /// </summary>
+    private List<List<Line>> Pages(SizeF size, Func<string, bool, float> measure) {
+      const float margin = 40, height = 12, gap = 6;
+      List<List<Line>> pages = new List<List<Line>>(); List<Line> page = null; float y = 0, room = size.Width - 2 * margin;
+      Action<bool, float[], string[]> add = (bold, widths, values) => {
+        string[][] cells = values.Select((v, i) => Wrap(v ?? "", widths[i] - gap, bold, measure)).ToArray();
+        int count = cells.Select(c => c.Length).DefaultIfEmpty(1).Max();
+        if (page == null || y + count * height > size.Height - margin) { page = new List<Line>(); pages.Add(page); y = margin; }
+        for (int k = 0; k < count; k++, y += height) {
+          Line line = new Line { Y = y, Bold = bold }; float x = margin;
+          for (int i = 0; i < cells.Length; x += widths[i], i++) if (k < cells[i].Length) line.Cells.Add(Tuple.Create(x, cells[i][k]));
+          page.Add(line);
+        }
       };
-      add(true, new[] { Document.Name ?? "" });
-      foreach (Section section in Sections()) { add(true, new[] { section.Heading }); add(true, section.Headers); foreach (string[] row in section.Rows) add(false, row); }
+      add(true, new[] { room }, new[] { Document.Name ?? "" });
+      foreach (Section section in Sections()) {
+        float[] widths = section.Headers.Select((h, i) => section.Rows.Select(r => measure(r[i] ?? "", false)).Concat(new[] { measure(h ?? "", true) }).Max() + gap).ToArray();
+        float left = room; int[] order = Enumerable.Range(0, widths.Length).OrderBy(i => widths[i]).ToArray();
+        for (int k = 0; k < order.Length; k++) { widths[order[k]] = Math.Min(widths[order[k]], left / (order.Length - k)); left -= widths[order[k]]; }
+        add(true, new[] { room }, new[] { section.Heading }); add(true, widths, section.Headers); foreach (string[] row in section.Rows) add(false, widths, row);
+      }
       return pages;
+    }
+    /// <summary>A text in lines no wider than the width, broken between words, and within a word too long for a line.</summary>
+    private static string[] Wrap(string text, float width, bool bold, Func<string, bool, float> measure) {
+      List<string> lines = new List<string>(); string line = "";
+      foreach (string word in text.Split(' ')) {
+        string longer = line.Length == 0 ? word : line + " " + word;
+        if (measure(longer, bold) <= width) { line = longer; continue; }
+        if (line.Length > 0) lines.Add(line);
+        for (line = word; line.Length > 1 && measure(line, bold) > width; ) { int n = line.Length - 1; while (n > 1 && measure(line.Substring(0, n), bold) > width) n--; lines.Add(line.Substring(0, n)); line = line.Substring(n); }
+      }
+      lines.Add(line); return lines.ToArray();
     }
     /// <summary>Where Windows' fonts are not at hand, every font is the first TrueType sans font of the system.</summary>
     private class SystemFontResolver : PdfSharp.Fonts.IFontResolver {
