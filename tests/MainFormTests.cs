@@ -141,10 +141,23 @@ namespace ServiceTool.Tests
             Open();
             view.NewButton.PerformClick();
             Assert.Equal(0, Devices());
+            view.ApplicationMenu.ShowPopup(System.Drawing.Point.Empty);
+            Idle();
             Control recent = view.MrufPanel.Controls.Cast<Control>().Single(label => (string)label.Tag == site);
+            Assert.True(recent.Visible && view.MrufPanel.ClientRectangle.Contains(recent.Bounds));
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(recent, new object[] { EventArgs.Empty });
             FileDone();
             Assert.Equal(3, Devices());
+        }
+
+        [Fact]
+        public void TheHomePagesItemsShowOnceApartAndWhole()
+        {
+            ToolStrip body = RibbonItem(view.ViewByZoneButton.Caption).Owner;
+            ToolStripItem[] items = body.Items.Cast<ToolStripItem>().Where(item => item.Available).ToArray();
+            Assert.All(items, item => Assert.True(item.Placement == ToolStripItemPlacement.Main && body.ClientRectangle.Contains(item.Bounds) && items.All(other => other == item || !other.Bounds.IntersectsWith(item.Bounds))));
+            Control check = items.OfType<ToolStripControlHost>().Select(host => host.Control).OfType<CheckBox>().Single();
+            Assert.True(TextRenderer.MeasureText(check.Text, check.Font).Width < check.Width);
         }
 
         [Fact]

@@ -85,7 +85,7 @@ namespace DevExpress.XtraBars {
       var combo = Edit as DevExpress.XtraEditors.Repository.RepositoryItemComboBox;
       if (combo != null) { ToolStripComboBox box = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList }; box.DropDown += (s, e) => { box.Items.Clear(); foreach (object item in combo.Items) box.Items.Add(item); }; box.SelectedIndexChanged += (s, e) => EditValue = box.SelectedItem; return box; }
       if (Edit is DevExpress.XtraEditors.Repository.RepositoryItemProgressBar) return new ToolStripProgressBar();
-      if (Edit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit) { CheckBox check = new CheckBox { BackColor = Color.Transparent }; check.CheckedChanged += (s, e) => EditValue = check.Checked; return new ToolStripControlHost(check); }
+      if (Edit is DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit) { CheckBox check = new CheckBox { BackColor = Color.Transparent, AutoSize = true }; check.ParentChanged += (s, e) => check.Size = check.PreferredSize; check.CheckedChanged += (s, e) => EditValue = check.Checked; return new ToolStripControlHost(check); }
       return new ToolStripLabel();
     }
     protected override void Show(ToolStripItem view) {
@@ -166,7 +166,7 @@ namespace DevExpress.XtraBars.Ribbon {
   public class RibbonControl : Control, ISupportInitialize {
     void ISupportInitialize.BeginInit(){} void ISupportInitialize.EndInit(){ Build(); }
     private readonly ToolStrip header = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
-    private readonly ToolStrip body = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden, AutoSize = false };
+    private readonly ToolStrip body = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden, AutoSize = false, LayoutStyle = ToolStripLayoutStyle.Flow };
     private RibbonPage selectedPage; private string applicationCaption, documentCaption;
     public RibbonControl() { Dock = DockStyle.Top; Height = 90; Controls.Add(body); Controls.Add(header); Pages.Changed += (s, e) => Build(); PageHeaderItemLinks.Changed += (s, e) => Build(); QuickToolbarItemLinks.Changed += (s, e) => Build(); }
     public PopupControl ApplicationButtonDropDownControl {get;set;} public RibbonApplicationButtonImageOptions ApplicationButtonImageOptions {get;} = new RibbonApplicationButtonImageOptions(); public string ApplicationButtonKeyTip {get;set;}
@@ -180,6 +180,8 @@ namespace DevExpress.XtraBars.Ribbon {
     public event EventHandler SelectedPageChanged; public event RibbonCustomizationMenuEventHandler ShowCustomizationMenu;
     public bool ShowToolbarCustomizeItem {get;set;} public RibbonStatusBar StatusBar {get;set;} public ToolTipController ToolTipController {get;set;} public RibbonQuickAccessToolbar Toolbar {get;} = new RibbonQuickAccessToolbar();
     public DefaultBoolean TransparentEditorsMode {get;set;}
+    /// <summary>The page's items wrap into as many rows as the ribbon's width needs (Mono draws items that overflow a strip over the others).</summary>
+    protected override void OnLayout(LayoutEventArgs e) { base.OnLayout(e); int height = Math.Max(90, header.Height + body.GetPreferredSize(Size.Empty).Height); if (height != Height) Height = height; }
     private void Title() { Form form = FindForm(); if (form != null) form.Text = string.IsNullOrEmpty(documentCaption) ? applicationCaption : documentCaption + " - " + applicationCaption; }
     protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); Title(); Shortcuts(Parent as Form); }
     // An enabled item's shortcut clicks it wherever the focus is in the ribbon's form.
@@ -244,7 +246,13 @@ namespace DevExpress.XtraBars.Ribbon {
     public PopupControlContainer BottomPaneControlContainer {get;set;} public PopupControlContainer RightPaneControlContainer {get;set;} public bool ShowRightPane {get;set;} public MenuAppearance MenuAppearance {get;} = new MenuAppearance();
     protected override void Fill(ToolStripItemCollection items) {
       base.Fill(items);
-      foreach (PopupControlContainer pane in new[] { ShowRightPane ? RightPaneControlContainer : null, BottomPaneControlContainer }) if (pane != null) { items.Add(new ToolStripSeparator()); items.Add(new ToolStripControlHost(pane) { AutoSize = false, Size = pane.Size }); pane.Visible = true; }
+      foreach (PopupControlContainer pane in new[] { ShowRightPane ? RightPaneControlContainer : null, BottomPaneControlContainer }) if (pane != null) { items.Add(new ToolStripSeparator()); items.Add(new PaneHost(pane)); pane.Visible = true; }
+    }
+    /// <summary>A pane in the menu at its designed size, which Mono's menu layout asks of the item.</summary>
+    private class PaneHost : ToolStripControlHost {
+      private readonly Size size;
+      internal PaneHost(Control pane) : base(pane) { size = pane.Size; AutoSize = false; Size = size; }
+      public override Size GetPreferredSize(Size constrainingSize) { return size; }
     }
   }
   /// <summary>A drop-down of a gallery's items; picking one raises GalleryItemClick.</summary>
