@@ -167,8 +167,9 @@ namespace DevExpress.XtraBars.Ribbon {
     void ISupportInitialize.BeginInit(){} void ISupportInitialize.EndInit(){ Build(); }
     private readonly ToolStrip header = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
     private readonly ToolStrip body = new ToolStrip { Dock = DockStyle.Fill, GripStyle = ToolStripGripStyle.Hidden, AutoSize = false, LayoutStyle = ToolStripLayoutStyle.Flow };
+    private const int DesignedHeight = 90;
     private RibbonPage selectedPage; private string applicationCaption, documentCaption;
-    public RibbonControl() { Dock = DockStyle.Top; Height = 90; Controls.Add(body); Controls.Add(header); Pages.Changed += (s, e) => Build(); PageHeaderItemLinks.Changed += (s, e) => Build(); QuickToolbarItemLinks.Changed += (s, e) => Build(); }
+    public RibbonControl() { Dock = DockStyle.Top; Height = DesignedHeight; Controls.Add(body); Controls.Add(header); Pages.Changed += (s, e) => Build(); PageHeaderItemLinks.Changed += (s, e) => Build(); QuickToolbarItemLinks.Changed += (s, e) => Build(); }
     public PopupControl ApplicationButtonDropDownControl {get;set;} public RibbonApplicationButtonImageOptions ApplicationButtonImageOptions {get;} = new RibbonApplicationButtonImageOptions(); public string ApplicationButtonKeyTip {get;set;}
     public string ApplicationCaption { get { return applicationCaption; } set { applicationCaption = value; Title(); } }
     public string ApplicationDocumentCaption { get { return documentCaption; } set { documentCaption = value; Title(); } }
@@ -181,7 +182,7 @@ namespace DevExpress.XtraBars.Ribbon {
     public bool ShowToolbarCustomizeItem {get;set;} public RibbonStatusBar StatusBar {get;set;} public ToolTipController ToolTipController {get;set;} public RibbonQuickAccessToolbar Toolbar {get;} = new RibbonQuickAccessToolbar();
     public DefaultBoolean TransparentEditorsMode {get;set;}
     /// <summary>The page's items wrap into as many rows as the ribbon's width needs (Mono draws items that overflow a strip over the others).</summary>
-    protected override void OnLayout(LayoutEventArgs e) { base.OnLayout(e); int height = Math.Max(90, header.Height + body.GetPreferredSize(Size.Empty).Height); if (height != Height) Height = height; }
+    protected override void OnLayout(LayoutEventArgs e) { base.OnLayout(e); int height = Math.Max(DesignedHeight, header.Height + body.GetPreferredSize(Size.Empty).Height); if (height != Height) Height = height; }
     private void Title() { Form form = FindForm(); if (form != null) form.Text = string.IsNullOrEmpty(documentCaption) ? applicationCaption : documentCaption + " - " + applicationCaption; }
     protected override void OnParentChanged(EventArgs e) { base.OnParentChanged(e); Title(); Shortcuts(Parent as Form); }
     // An enabled item's shortcut clicks it wherever the focus is in the ribbon's form.
