@@ -69,7 +69,11 @@ namespace Advanced.Communication.Physical
                 if (open == true)
                 {
                     // The handler is attached before Open so no early DataReceived event is
-                    // missed. A second open=true attaches it a second time.
+                    // missed. A second open=true leaves the already open port as it is.
+                    if (serial_port.IsOpen)
+                    {
+                        return;
+                    }
                     serial_port.DataReceived += new SerialDataReceivedEventHandler(SerialDataReceived);
                     serial_port.Open();
                 }
@@ -104,6 +108,7 @@ namespace Advanced.Communication.Physical
 
         private void SetPortName(string port_name)
         {
+            string old_port_name = serial_port.PortName;
             try
             {
                 serial_port.PortName = port_name;
@@ -111,7 +116,10 @@ namespace Advanced.Communication.Physical
             catch
             {
                 //failed to set null string
-                serial_port.PortName = "";
+                if (!serial_port.IsOpen)
+                {
+                    serial_port.PortName = old_port_name;
+                }
             }
         }
 
