@@ -175,18 +175,21 @@ namespace Advanced.Communication.Service
         }
 
         /// <summary>
-        /// Clearing connected ends both the ProcessInQueue loop and the Simulate loop. comms is set
-        /// to null here.
+        /// Clearing connected ends both the ProcessInQueue loop and the Simulate loop. comms is closed
+        /// here and kept for the next Connect.
         /// </summary>
         public void Disconnect()
         {
             panelGateway.OnMessageReceived -= PanelMessageReceived;
             panelGateway.Disconnect();
             panelGateway.Dispose();
-            messageInQueue.Clear();
+            lock (inQueueLock)
+            {
+                messageInQueue.Clear();
+            }
             messageOutQueue.Clear();
 
-            comms = null;
+            comms.Open = false;
 
             connected = false;
         }
@@ -238,10 +241,10 @@ namespace Advanced.Communication.Service
                 {
                     lock (inQueueLock)
                     {
-                        msg = messageInQueue.Dequeue();
+                        msg = messageInQueue.Count() > 0 ? messageInQueue.Dequeue() : null;
                     }
 
-                    if (OnProcessMessage != null)
+                    if (msg != null && OnProcessMessage != null)
                         OnProcessMessage(this, msg);
                 }
 
