@@ -177,7 +177,7 @@ namespace Advanced.Data
             string measurementString = "";
             try
             {
-                measurementString = ((MeasurementTypeTO)Data.measurements[measurement]).Type;                
+                measurementString = ((MeasurementTypeTO)Data.measurements[Convert.ToInt32(measurement)]).Type;                
             }
             catch { }
 
