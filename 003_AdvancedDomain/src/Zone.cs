@@ -218,154 +218,179 @@ namespace Advanced.Domain
 
 		private void SetInFire( bool value )
 		{
-			inFire = true;
-			state |= (uint)ZoneCondition.FireCondition;
+			inFire = value;
+			if ( value ) state |= (uint)ZoneCondition.FireCondition;
+			else state &= ~(uint)ZoneCondition.FireCondition;
 		}
 
 		private void SetInDoubleKnockFire( bool value )
 		{
-			inDoubleKnockFire = true;
-			state |= (uint)ZoneCondition.DKFireCondition;
+			inDoubleKnockFire = value;
+			if ( value ) state |= (uint)ZoneCondition.DKFireCondition;
+			else state &= ~(uint)ZoneCondition.DKFireCondition;
 		}
 
 		private void SetInPlantAlarm( bool value )
 		{
-			inPlantAlarm = true;
-			state |= (uint)ZoneCondition.PlantAlarmCondition;
+			inPlantAlarm = value;
+			if ( value ) state |= (uint)ZoneCondition.PlantAlarmCondition;
+			else state &= ~(uint)ZoneCondition.PlantAlarmCondition;
 		}
 
 		private void SetInPreAlarm( bool value )
 		{
-			inPreAlarm = true;
-			state |= (uint)ZoneCondition.PreAlarmCondition;
+			inPreAlarm = value;
+			if ( value ) state |= (uint)ZoneCondition.PreAlarmCondition;
+			else state &= ~(uint)ZoneCondition.PreAlarmCondition;
 		}
 
 		private void SetInFault( bool value )
 		{
-			inFault = true;
-			state |= (uint)ZoneCondition.FaultCondition;
+			inFault = value;
+			if ( value ) state |= (uint)ZoneCondition.FaultCondition;
+			else state &= ~(uint)ZoneCondition.FaultCondition;
 		}
 
 		private void SetAnyInputsDisabled( bool value )
 		{
-			anyInputsDisabled = true;
-			state |= (uint)ZoneCondition.InputDisablementCondition;
+			anyInputsDisabled = value;
+			if ( value ) state |= (uint)ZoneCondition.InputDisablementCondition;
+			else state &= ~(uint)ZoneCondition.InputDisablementCondition;
 		}
 
 		private void SetAnyOutputsDisabled( bool value )
 		{
-			anyOutputsDisabled = true;
-			state |= (uint)ZoneCondition.OutputDisablementCondition;
+			anyOutputsDisabled = value;
+			if ( value ) state |= (uint)ZoneCondition.OutputDisablementCondition;
+			else state &= ~(uint)ZoneCondition.OutputDisablementCondition;
 		}
 
 		private void SetInActiveControl( bool value )
 		{
-			inActiveControl = true;
+			inActiveControl = value;
 			// Active control, test state, "not disabled", sounder and fire-routing bits have no
 			// ZoneCondition entry, so their setters use the private masks directly.
-			state |= inActiveControlMask;
+			if ( value ) state |= inActiveControlMask;
+			else state &= ~inActiveControlMask;
 		}
 
 		private void SetCategoryAFire( bool value )
 		{
-			categoryAFire = true;
-			state |= (uint)ZoneCondition.CategoryAFireCondition;
+			categoryAFire = value;
+			if ( value ) state |= (uint)ZoneCondition.CategoryAFireCondition;
+			else state &= ~(uint)ZoneCondition.CategoryAFireCondition;
 		}
 
 		private void SetCategoryBFire( bool value )
 		{
-			categoryBFire = true;
-			state |= (uint)ZoneCondition.CategoryBFireCondition;
+			categoryBFire = value;
+			if ( value ) state |= (uint)ZoneCondition.CategoryBFireCondition;
+			else state &= ~(uint)ZoneCondition.CategoryBFireCondition;
 		}
 
 		private void SetUnacknowledgedCondition( bool value )
 		{
-			unacknowledgedCondition = true;
-			state |= (uint)ZoneCondition.UnacknowledgedCondition;
+			unacknowledgedCondition = value;
+			if ( value ) state |= (uint)ZoneCondition.UnacknowledgedCondition;
+			else state &= ~(uint)ZoneCondition.UnacknowledgedCondition;
 		}
 
 		private void SetInTestAlarm( bool value )
 		{
-			inTestAlarm = true;
-			state |= (uint)ZoneCondition.TestAlarmCondition;
+			inTestAlarm = value;
+			if ( value ) state |= (uint)ZoneCondition.TestAlarmCondition;
+			else state &= ~(uint)ZoneCondition.TestAlarmCondition;
 		}
 
 		private void SetInTestState( bool value )
 		{
-			inTestState = true;
-			state |= inTestStateMask;
+			inTestState = value;
+			if ( value ) state |= inTestStateMask;
+			else state &= ~inTestStateMask;
 		}
 
 		private void SetAnyInputsNotDisabled( bool value )
 		{
-			anyInputsNotDisabled = true;
-			state |= anyInputsNotDisabledMask;
+			anyInputsNotDisabled = value;
+			if ( value ) state |= anyInputsNotDisabledMask;
+			else state &= ~anyInputsNotDisabledMask;
 		}
 
 		private void SetAnyOutputsNotDisabled( bool value )
 		{
-			anyOutputsNotDisabled = true;
-			state |= anyOutputsNotDisabledMask;
+			anyOutputsNotDisabled = value;
+			if ( value ) state |= anyOutputsNotDisabledMask;
+			else state &= ~anyOutputsNotDisabledMask;
 		}
 
 		private void SetInSupervisoryAlarm( bool value )
 		{
-			inSupervisoryAlarm = true;
-			state |= (uint)ZoneCondition.SupervisoryCondition;
+			inSupervisoryAlarm = value;
+			if ( value ) state |= (uint)ZoneCondition.SupervisoryCondition;
+			else state &= ~(uint)ZoneCondition.SupervisoryCondition;
 		}
 
 		private void SetViewablePanelPointInZone( bool value )
 		{
-			viewablePanelPointInZone = true;
-			state |= (uint)ZoneCondition.ViewablePanelPointCondition;
+			viewablePanelPointInZone = value;
+			if ( value ) state |= (uint)ZoneCondition.ViewablePanelPointCondition;
+			else state &= ~(uint)ZoneCondition.ViewablePanelPointCondition;
 		}
 
 		private void SetMaintenanceWarning( bool value )
 		{
-			maintenanceWarning = true;
-			state |= (uint)ZoneCondition.WarningCondition;
+			maintenanceWarning = value;
+			if ( value ) state |= (uint)ZoneCondition.WarningCondition;
+			else state &= ~(uint)ZoneCondition.WarningCondition;
 		}
 
 		private void SetSounderSilencedInZone( bool value )
 		{
-			sounderSilencedInZone = true;
-			state |= sounderSilencedInZoneMask;
+			sounderSilencedInZone = value;
+			if ( value ) state |= sounderSilencedInZoneMask;
+			else state &= ~sounderSilencedInZoneMask;
 		}
 
 		private void SetSounderFaultInZone( bool value )
 		{
-			sounderFaultInZone = true;
-			state |= sounderFaultInZoneMask;
+			sounderFaultInZone = value;
+			if ( value ) state |= sounderFaultInZoneMask;
+			else state &= ~sounderFaultInZoneMask;
 		}
 
 		private void SetSounderDisabledInZone( bool value )
 		{
-			sounderDisabledInZone = true;
-			state |= sounderDisabledInZoneMask;
+			sounderDisabledInZone = value;
+			if ( value ) state |= sounderDisabledInZoneMask;
+			else state &= ~sounderDisabledInZoneMask;
 		}
 
 		private void SetFireProtectionActivatedInZone( bool value )
 		{
-			fireProtectionActivatedInZone = true;
-			state |= fireProtectionActivatedInZoneMask;
+			fireProtectionActivatedInZone = value;
+			if ( value ) state |= fireProtectionActivatedInZoneMask;
+			else state &= ~fireProtectionActivatedInZoneMask;
 		}
 
 		private void SetFireRoutingActivatedInZone( bool value )
 		{
-			fireRoutingActivatedInZone = true;
-			state |= fireRoutingActivatedInZoneMask;
+			fireRoutingActivatedInZone = value;
+			if ( value ) state |= fireRoutingActivatedInZoneMask;
+			else state &= ~fireRoutingActivatedInZoneMask;
 		}
 
 		private void SetFireRoutingFaultInZone( bool value )
 		{
-			fireRoutingFaultInZone = true;
-			state |= fireRoutingFaultInZoneMask;
+			fireRoutingFaultInZone = value;
+			if ( value ) state |= fireRoutingFaultInZoneMask;
+			else state &= ~fireRoutingFaultInZoneMask;
 		}
 
 		private void SetFireRoutingDisabledInZone( bool value )
 		{
-			fireRoutingDisabledInZone = true;
-			state |= fireRoutingDisabledInZoneMask;
+			fireRoutingDisabledInZone = value;
+			if ( value ) state |= fireRoutingDisabledInZoneMask;
+			else state &= ~fireRoutingDisabledInZoneMask;
 		}
 
 		private bool inFire = false;
