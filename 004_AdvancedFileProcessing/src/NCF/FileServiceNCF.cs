@@ -176,6 +176,7 @@ namespace Advanced.FileProcessing.NCF
                         }
                     }
                     CloseRecordFile(fileHandle);
+                    fileHandle = -1;
                     // Each node's records come from "<NodeName>.pcf" in the temp folder, for
                     // example node "PANEL1" reads PANEL1.pcf.
                     foreach (FileNode node in ncfFile.Nodes)
@@ -201,10 +202,13 @@ namespace Advanced.FileProcessing.NCF
                             }                                                        
                         }
                         CloseRecordFile(fileHandle);
+                        fileHandle = -1;
                     }
                 }
                 catch
                 {
+                    if (fileHandle > 0)
+                        CloseRecordFile(fileHandle);
                     // Any failure, including a native or JSON error, discards the partial result.
                     ncfFile = null;
                 }
