@@ -61,10 +61,12 @@ namespace Advanced.Layout
                 {
                     // Read in layout from file
                     XmlSerializer xmls = new XmlSerializer(typeof(Layout));
-                    FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                    // Deserialize blob
-                    h = (Layout)xmls.Deserialize(fileStream);
-                    fileStream.Close();
+                    using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                    {
+                        // Deserialize blob
+                        h = (Layout)xmls.Deserialize(fileStream);
+                        fileStream.Close();
+                    }
                 }
                 catch { }
             }
