@@ -45,6 +45,7 @@ namespace Advanced.Message.BMS
         public void Receive(MemoryStream data)
         {
             byte[] data_bytes = data.ToArray();
+            this.sequence_number = data_bytes[2];
             this.packet_ok = Convert.ToBoolean(data_bytes[3]);
         }
     }
