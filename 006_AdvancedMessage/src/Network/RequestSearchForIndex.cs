@@ -303,6 +303,7 @@ namespace Advanced.Message.Network
         /// The messageData.
         /// </param>
         public RequestSearchForIndex(MemoryStream messageData)
+            : this()
         {
             var raw = messageData.ToArray();
             this.Zone = Convert.ToUInt16((raw[2] << 8) + raw[1]);
@@ -323,7 +324,7 @@ namespace Advanced.Message.Network
         /// </returns>
         private uint GetCondition()
         {
-            return Convert.ToUInt32(ConditionByte1 + (ConditionByte2 << 8) + (ConditionByte3 << 16) + (ConditionByte4 << 24));
+            return Convert.ToUInt32((uint)ConditionByte1 + ((uint)ConditionByte2 << 8) + ((uint)ConditionByte3 << 16) + ((uint)ConditionByte4 << 24));
         }
     }
 }
