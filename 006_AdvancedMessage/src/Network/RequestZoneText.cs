@@ -165,6 +165,7 @@ namespace Advanced.Message.Network
         /// The messageData.
         /// </param>
         public RequestZoneText(MemoryStream messageData)
+            : this()
         {
             var raw = messageData.ToArray();
             this.Zone = Convert.ToUInt16((raw[2] << 8) + raw[1]);
