@@ -452,7 +452,7 @@ namespace Advanced.Message.Network
         }
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
-        [System.ComponentModel.DefaultValueAttribute(typeof(byte), "59")]
+        [System.ComponentModel.DefaultValueAttribute(typeof(byte), "58")]
         public byte Length
         {
             get
@@ -506,7 +506,7 @@ namespace Advanced.Message.Network
 
             for (n = 0; n < 26; n++)
             {
-                if (n < Text.Length)
+                if (Text != null && n < Text.Length)
                 {
                     message.WriteByte(Convert.ToByte(Text[n]));
                 }
@@ -971,11 +971,17 @@ namespace Advanced.Message.Network
             frame.WriteByte(SectorId);
             frame.WriteByte(NodeId);
             frame.WriteByte(TransmitSequenceNumber);
-            foreach (NetworkMessage tx_message in this.Items[0].Items)
+            if (this.Items != null)
             {
-                MemoryStream message = tx_message.ToMemoryStream();
-                frame.Write(message.GetBuffer(), 0, (int)message.Length);
+                foreach (NetworkMessages tx_group in this.Items)
+                {
+                    foreach (NetworkMessage tx_message in tx_group.Items)
+                    {
+                        MemoryStream message = tx_message.ToMemoryStream();
+                        frame.Write(message.GetBuffer(), 0, (int)message.Length);
 
+                    }
+                }
             }
 
             return frame;
