@@ -105,6 +105,7 @@ namespace Advanced.Message.PC
         {
             this.start_index = start_index;
             this.application_id = application_id;
+            this.capabilities = new MemoryStream();
         }
         /// <summary>
         /// Initializes a new instance of the <see cref="PanelCapability"/> class.
