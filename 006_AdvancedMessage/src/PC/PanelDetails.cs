@@ -258,7 +258,7 @@ namespace Advanced.Message.PC
             this.max_output_rules = Convert.ToUInt16((raw[16] << 8) + raw[15]);
             this.output_rules_in_use = Convert.ToUInt16((raw[18] << 8) + raw[17]);
             this.max_users = raw[19];
-            this.config_checksum = Convert.ToUInt32((raw[23] << 24) + (raw[22] << 16) + (raw[21] << 8) + raw[20]);
+            this.config_checksum = Convert.ToUInt32(((uint)raw[23] << 24) + ((uint)raw[22] << 16) + ((uint)raw[21] << 8) + raw[20]);
             this.panel_software_version = "";
             for (i = 24; i < 39 && terminator == false; i++)
             {
