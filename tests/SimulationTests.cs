@@ -184,6 +184,10 @@ namespace ServiceTool.Tests
 
             simulation.SimulateFault(new List<int> { Find("Store").Oid });
             Assert.Equal((byte)Advanced.Domain.Point.PointState.Fault, Find("Store").State);
+            byte[] zone = null;
+            panel.Await<NetworkFrame>(f => (zone = PanelLink.Messages(f).FirstOrDefault(m => m[0] == (byte)networkMessageId.contains_ZONE_STATE && m[2] == 5
+                && (BitConverter.ToUInt32(m, 4) & (uint)Advanced.Domain.Zone.ZoneCondition.FaultCondition) != 0)) != null);
+            Assert.Equal(0u, BitConverter.ToUInt32(zone, 4) & (uint)Advanced.Domain.Zone.ZoneCondition.DKFireCondition);
 
             simulation.SimulateDisable(new List<int> { Find("Lab").Oid });
             Assert.False(Find("Lab").Enabled);

@@ -70,6 +70,7 @@ namespace Advanced.Simulation.Site
         private bool receivedMessageFromPanel;
         private uint receivedMessageQuietCount;
         private SequenceNumber transmitSequenceNumber = new SequenceNumber((byte)250);
+        private object sequenceLock = new object();
 
         private Node connectedNode;
 
@@ -315,10 +316,10 @@ namespace Advanced.Simulation.Site
                     switch ((Domain.Point.PointState) point.State)
                     {
                         // A second fire in a zone that is already in fire marks a double-knock
-                        // fire. zone.State is the value saved before this recalculation.
+                        // fire. calculatedZone holds the fires already counted in this recalculation.
                         case Domain.Point.PointState.Fire:
                             {
-                                if (!calculatedZone.IsInFire(zone.State))
+                                if (!calculatedZone.IsInFire(calculatedZone.State))
                                 {
                                     calculatedZone.InFire = true;
                                 }
@@ -516,14 +517,14 @@ namespace Advanced.Simulation.Site
                             panelMessage = new AdvancedPcMessage();
                             PanelCapability panelCapability = new PanelCapability(0, 0);
                             panelCapability.PrepareToSend(ref panelMessage);
-                            communication.AddOutMessage(panelMessage);
                             // The lock orders this write against the callback that moves
-                            // WaitForCapability on. Without it the panel's reply could arrive and
-                            // be overwritten.
+                            // WaitForCapability on. It is set before sending so the panel's reply
+                            // always finds the waiting state.
                             lock (stateLock)
                             {
                                 state = SimulationState.WaitForCapability;
                             }
+                            communication.AddOutMessage(panelMessage);
                             break;
                         }
                     case SimulationState.ProcessCapability:
@@ -573,7 +574,6 @@ namespace Advanced.Simulation.Site
                             panelMessage = new AdvancedPcMessage();
                             StartSimulation simulation = new StartSimulation();
                             simulation.PrepareToSend(ref panelMessage);
-                            communication.AddOutMessage(panelMessage);
                             // The 1 s tick starts here, but TickTimerElapsed only sends while the
                             // state is Running.
                             tickTimer.Enabled = true;
@@ -581,14 +581,11 @@ namespace Advanced.Simulation.Site
                             {
                                 state = SimulationState.WaitForSimulationStarted;
                             }
+                            communication.AddOutMessage(panelMessage);
                             break;
                         }
                     case SimulationState.ProcessSimulationStarted:
                         {
-                            if (SimulationStarted != null)
-                            {
-                                SimulationStarted(this, new EventArgs());
-                            }
                             // connectedNode is set from the simulation-started reply. Its id is
                             // later excluded from every outgoing frame and from the clear
                             // operations.
@@ -597,6 +594,10 @@ namespace Advanced.Simulation.Site
                             result = connectedNode.ProcessMessage(advancedMessage);
                             if (result == Node.MessageStatus.Ok)
                             {
+                                if (SimulationStarted != null)
+                                {
+                                    SimulationStarted(this, new EventArgs());
+                                }
                                 state = SimulationState.ChangeToNetworkProtocol;
                             }
                             else
@@ -1257,10 +1258,9 @@ namespace Advanced.Simulation.Site
                         messageItem.Item = containsNoMoreMessages;
                         Array.Resize(ref messageList, count + 1);
                         messageList[count] = messageItem;
-                        // Resetting count starts the next frame's list, but messageList and
-                        // networkMessages are reused. The next Array.Resize truncates the old
-                        // array to one element and copies it, so the new frame begins from the
-                        // previous array's first slot being overwritten.
+                        // Resetting count starts the next frame's list. The next Array.Resize
+                        // makes a new one-element array whose first slot is then overwritten,
+                        // and a new networkMessages is created, so queued frames keep their contents.
                         count = 0;
                         networkMessages.Items = messageList;
                         networkFrame.Items = new NetworkMessages[1];
@@ -1269,6 +1269,7 @@ namespace Advanced.Simulation.Site
                         {
                             messageOutQueue.Enqueue(networkFrame);
                         }
+                        networkMessages = new NetworkMessages();
                         networkFrame = CreateNetworkFrame(sendingNodeId, sectorId);
                         // Pauses between split frames so that a long burst does not flood the
                         // out-queue all at once.
@@ -1318,7 +1319,10 @@ namespace Advanced.Simulation.Site
             result.NodeId = Convert.ToByte(sendingNodeId);
             // Post-increment stamps the current value, then advances the shared counter. The
             // wrap-around behaviour belongs to SequenceNumber.
-            result.TransmitSequenceNumber = transmitSequenceNumber++.Value;
+            lock (sequenceLock)
+            {
+                result.TransmitSequenceNumber = transmitSequenceNumber++.Value;
+            }
 
             return result;
         }
@@ -1342,7 +1346,10 @@ namespace Advanced.Simulation.Site
             }
             else if (state == SimulationState.WaitForCapability)
             {
-                state = SimulationState.ProcessCapability;
+                lock (stateLock)
+                {
+                    state = SimulationState.ProcessCapability;
+                }
             }
             else if (state == SimulationState.WaitForSimulationStarted)
             {
@@ -1574,7 +1581,7 @@ namespace Advanced.Simulation.Site
             {
                 FileLoadedEventArgs args = new FileLoadedEventArgs();
                 args.Cancelled = e.Cancelled;
-                args.Success = true;
+                args.Success = e.Error == null;
                 args.FileName = ncfFile.Name;
                 LoadFileComplete(this, args);
             }
