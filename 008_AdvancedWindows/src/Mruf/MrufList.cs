@@ -44,6 +44,8 @@ namespace Advanced.Windows.Mruf {
                 object value = registry_services.GetValue(id + "MRUF" + Convert.ToString(index));
                 if (value != null) {
                     mruf_list.Insert(index, Convert.ToString(value));
+                } else {
+                    continue_reading = false;
                 }
             }
 
