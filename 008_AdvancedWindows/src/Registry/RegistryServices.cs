@@ -15,6 +15,9 @@ namespace Advanced.Windows.Registry {
         // Create A Sub Key:
 
         public void CreateSubKey(string sub_key) {
+            if (this.sub_key != null) {
+                this.sub_key.Close();
+            }
             this.sub_key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(sub_key);
         }
         // Open A Sub Key:
@@ -23,6 +26,9 @@ namespace Advanced.Windows.Registry {
             bool results = false;
             // Opened writable so SetValue and DeleteValue can change it; returns false when the
             // subkey does not exist.
+            if (this.sub_key != null) {
+                this.sub_key.Close();
+            }
             this.sub_key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(sub_key, true);
             if (this.sub_key != null) {
                 results = true;
