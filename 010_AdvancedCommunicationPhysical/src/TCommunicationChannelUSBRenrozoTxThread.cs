@@ -110,6 +110,7 @@ namespace Advanced.Communication.Physical
 
         public void Start ()
         {
+            ChannelClosed = false;
             background_worker.RunWorkerAsync();
         }
 
