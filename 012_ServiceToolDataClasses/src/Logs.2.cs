@@ -2,7 +2,7 @@ using DevExpress.Xpo;
 
 namespace ServiceTool.DataClasses
 {
-    public class Logs : XPLiteObject
+    public partial class Logs : XPLiteObject
     {
         public Logs() : base()
         {
