@@ -110,6 +110,7 @@ namespace Advanced.Debug
                         {
                             ToFile(item);
                         }
+                        MessageQueue.Clear();
                     }
                 }
             }
