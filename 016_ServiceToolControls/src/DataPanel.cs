@@ -196,8 +196,9 @@ namespace ServiceTool.Controls
 			grid_container.MinimumSize = new Size(0, 50);
 			grid_container.AutoSize = true;
 			grid_container.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-			// Hidden until the block is expanded through the collapse button.
-			grid_container.Visible = false;
+			// Hidden until the block is expanded through the collapse button; shown from the start
+			// when the block has no collapse button.
+			grid_container.Visible = !collapsable;
 
 			data_grid = new DataGridView();
 			data_grid.AutoSize = true;
@@ -229,6 +230,7 @@ namespace ServiceTool.Controls
 			}
 
 			this.collapsable = collapsable;
+			expanded = !collapsable;
 			if (collapsable)
 			{
 				// Blocks start collapsed, matching the hidden grid container set above.
@@ -278,7 +280,7 @@ namespace ServiceTool.Controls
 
 		/// <summary>
 		/// The grid container is shown only while expanded. Without a collapse button the
-		/// visibility still follows the expanded flag, which starts false.
+		/// visibility still follows the expanded flag, which then starts true.
 		/// </summary>
 		private void ExpandCollapse()
 		{
@@ -340,8 +342,8 @@ namespace ServiceTool.Controls
 			}
 			set
 			{
-				// Only the container is docked; the stored dock value returned by the getter stays
-				// None.
+				// The container is docked and the stored dock value returned by the getter follows it.
+				dock = value;
 				container.Dock = value;
 			}
 		}
@@ -424,7 +426,7 @@ namespace ServiceTool.Controls
 		/// <summary>
 		/// Builds a block with the panel's current collapsable flag, images and image indexes.
 		/// Images are set before the indexes so the button image resolves as soon as the state is
-		/// applied. The block is placed in the scrolling container but is not added to Blocks.
+		/// applied. The block is placed in the scrolling container and added to Blocks.
 		/// </summary>
 		public DataPanelBlock Add()
 		{
@@ -434,6 +436,7 @@ namespace ServiceTool.Controls
 			block.CollapseIndex = collapse_index;
 			block.Header.BackColor = Color.FromArgb(198, 219, 247);
 			block.Parent = container;
+			panel_blocks.Add(block);
 
 			return block;
 		}
