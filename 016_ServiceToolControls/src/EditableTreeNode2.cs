@@ -169,7 +169,7 @@ namespace ServiceTool.Controls
                 // previous sibling or, for an only or first child, to the parent.
                 if (GetIndex() == 0 && parent_node.Nodes.Count > 1)
                 {
-                    FocusNextNode();
+                    parent_node.Nodes[1].FocusFirst();
                 }
                 else
                 {
@@ -376,9 +376,15 @@ namespace ServiceTool.Controls
                     }
                     else
                     {
-                        // Climbs only one level; the parent's next sibling is null when the parent
-                        // is itself last, and FocusFirst would then fail.
-                        EditableTreeNode2 n = parent_node.GetNextNode();
+                        // Climbs until an ancestor has a next sibling; at the root the last row
+                        // wraps to the first.
+                        EditableTreeNode2 p = parent_node;
+                        EditableTreeNode2 n = p.GetNextNode();
+                        while (n == null)
+                        {
+                            p = p.parent_node;
+                            n = p.GetNextNode();
+                        }
                         n.FocusFirst();
                     }
                 }
@@ -413,14 +419,20 @@ namespace ServiceTool.Controls
                 }
                 else
                 {
+                    EditableTreeNode2 lastnode = ParentNode.Nodes[index - 1].GetLastChild();
+                    if (lastnode == null)
+                    {
+                        lastnode = ParentNode.Nodes[index - 1];
+                    }
+
                     if (start_at_end)
                     {
-                        ParentNode.Nodes[index - 1].FocusLast();
+                        lastnode.FocusLast();
                     }
 
                     else
                     {
-                        ParentNode.Nodes[index - 1].FocusFirst();
+                        lastnode.FocusFirst();
                     }
                 }
             }
