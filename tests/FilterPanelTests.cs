@@ -71,7 +71,7 @@ namespace ServiceTool.Tests
             panel.AddFilter(filter);
 
             Assert.Equal("([Zone] >= 5 AND [Description] NOT LIKE 'O''Neil' AND [PercentageDrift] > 10 AND [PercentageDrift] <> '127')"
-                + " OR ([BaseMeasurement] LIKE '5' OR [UnitlessValue] < 2.5 OR [Enabled] = False OR [Date]  >=  '" + logged + "')",
+                + " OR ([BaseMeasurement] LIKE '5' OR [UnitlessValue] < 2.5 OR [Enabled] = False OR [Date]  >=  '2026-03-01T00:00:00')",
                 panel.GenerateFilterQuery());
         }
     }

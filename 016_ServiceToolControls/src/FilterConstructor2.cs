@@ -11,6 +11,7 @@ using System.ComponentModel;
 using Advanced.Types;
 using System.Resources;
 using System.Reflection;
+using System.Globalization;
 
 namespace ServiceTool.Controls
 {
@@ -72,6 +73,7 @@ namespace ServiceTool.Controls
         }
 
         private FilterEdit text_label = new FilterEdit();
+        private Font hover_font;
 
         private ValueType value_type;
 
@@ -242,12 +244,21 @@ namespace ServiceTool.Controls
 
         private void TextLabelMouseLeave(object sender, EventArgs e)
         {
-            text_label.Font = new Font(text_label.Font, FontStyle.Regular);
+            SetHoverFont(FontStyle.Regular);
         }
 
         private void TextLabelMouseEnter(object sender, EventArgs e)
         {
-            text_label.Font = new Font(text_label.Font, FontStyle.Underline);
+            SetHoverFont(FontStyle.Underline);
+        }
+
+        private void SetHoverFont(FontStyle style)
+        {
+            Font old_font = hover_font;
+            hover_font = new Font(text_label.Font, style);
+            text_label.Font = hover_font;
+            if (old_font != null)
+                old_font.Dispose();
         }
 
         /// <summary>
@@ -403,9 +414,8 @@ namespace ServiceTool.Controls
                 }
                 else
                 {
-                    // On cancel the label shows the plain string form of the initial value.
-                    text_label.Text = Convert.ToString(initial_edit_value);
-                    edit_value = initial_edit_value;
+                    // On cancel the label shows the initial value formatted for its type.
+                    SetEditValue(initial_edit_value);
                 }
 
                 Controls.Remove(current_edit);
@@ -701,8 +711,8 @@ namespace ServiceTool.Controls
 
         /// <summary>
         /// Builds a literal for a query. Strings and list values are quoted and escaped, and Int32
-        /// values are returned as the raw stored string. Dates are quoted using the current
-        /// culture's default DateTime format.
+        /// values are returned as the raw stored string. Dates are quoted in the
+        /// culture-independent ISO 8601 format.
         /// </summary>
         private Object GetSqlValue()
         {
@@ -725,7 +735,7 @@ namespace ServiceTool.Controls
             }
             if (value_type == typeof(DateTime))
             {
-                value = "'" + value_date_time + "'";
+                value = "'" + value_date_time.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "'";
             }
             if (value_type == typeof(List<>))
             {
