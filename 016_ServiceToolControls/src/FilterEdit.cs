@@ -19,6 +19,7 @@ namespace ServiceTool.Controls
             get { return is_readonly; }
         }
         private FilterPopupMenu popup_menu;
+        private Font own_font;
 
         public FilterPopupMenu PopupMenu
         {
@@ -49,6 +50,10 @@ namespace ServiceTool.Controls
         /// </summary>
         private void SetPopupMenu(FilterPopupMenu menu)
         {
+            if (popup_menu != null && popup_menu != menu)
+            {
+                popup_menu.SelectionChanged -= new System.EventHandler(MenuSelectionChanged);
+            }
             popup_menu = menu;
             popup_menu.SelectionChanged += new System.EventHandler(MenuSelectionChanged);
             Properties.PopupControl = popup_menu;
@@ -66,7 +71,7 @@ namespace ServiceTool.Controls
             Properties.Appearance.TextOptions.HAlignment = HorzAlignment.Center;
             Properties.Appearance.Options.UseTextOptions = true;
             this.ClosePopup();
-            Font = new Font(Font, FontStyle.Regular);
+            SetFontStyle(FontStyle.Regular);
             // Unsubscribing here means the next selection is not seen unless the menu is assigned
             // again.
             fm.SelectionChanged -= new System.EventHandler(this.MenuSelectionChanged);            
@@ -130,7 +135,7 @@ namespace ServiceTool.Controls
         {
             if (!this.IsPopupOpen)
             {
-                Font = new Font(Font, FontStyle.Underline);
+                SetFontStyle(FontStyle.Underline);
             }
 
             base.OnMouseEnter(e);
@@ -139,9 +144,19 @@ namespace ServiceTool.Controls
         {
             if (!this.IsPopupOpen)
             {
-                Font = new Font(Font, FontStyle.Regular);
+                SetFontStyle(FontStyle.Regular);
             }
             base.OnMouseLeave(e);
+        }
+        private void SetFontStyle(FontStyle style)
+        {
+            Font old = own_font;
+            own_font = new Font(Font, style);
+            Font = own_font;
+            if (old != null)
+            {
+                old.Dispose();
+            }
         }
         protected override void OnKeyDown(KeyEventArgs e)
         {
