@@ -68,7 +68,7 @@ namespace ServiceTool.Controls
         private void ShowValueBox(int index)
         {
             Type type = list_items[index].Type;
-            if (type == typeof(int))
+            if (type == typeof(int) || type == typeof(UInt16))
             {
                 numberSpinner.Maximum = list_items[index].Maximum;
                 numberSpinner.Minimum = list_items[index].Minimum;
