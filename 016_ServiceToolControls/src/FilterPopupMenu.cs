@@ -57,8 +57,8 @@ namespace ServiceTool.Controls
 		}
 
         /// <summary>
-        /// Sets this popup's width to the widest item text, measured in the popup's appearance
-        /// font, ignoring images.
+        /// Sets this popup's width to the widest visible item text, measured in the popup's appearance
+        /// font, plus 18 for items with an image.
         /// </summary>
         private void container_Paint(object sender, PaintEventArgs e)
         {
@@ -68,13 +68,20 @@ namespace ServiceTool.Controls
 
             SizeF sz;
 
-            foreach (Control c in menu_items)
+            foreach (FilterMenuItem c in menu_items)
             {
+                if (c.Text == "" || !c.Visible)
+                {
+                    continue;
+                }
                 sz = e.Graphics.MeasureString(c.Text,
-                    PopupContainerProperties.Appearance.Font);
-                width = System.Math.Max(width, System.Convert.ToInt32(sz.Width));
+                    Appearance.Font);
+                width = System.Math.Max(width, System.Convert.ToInt32(sz.Width) + (c.Image != null ? 18 : 0));
             }
-            this.Width = width;
+            if (this.Width != width)
+            {
+                this.Width = width;
+            }
         }
         private void FilterPopupMenuPaint(object sender, PaintEventArgs e)
         {
@@ -144,10 +151,14 @@ namespace ServiceTool.Controls
 
         /// <summary>
         /// Wraps around: Down past the last entry goes to 0, Up from 0 (or from -1) goes to the
-        /// last. With 4 entries, Up from -1 gives 3. Throws if there are no entries.
+        /// last. With 4 entries, Up from -1 gives 3. Separators and hidden entries are skipped.
+        /// Throws if there are no entries.
         /// </summary>
         public void SelectNextItem(Keys key_code)
         {
+            int tries = 0;
+            do
+            {
             if (key_code == Keys.Down)
             {
                 selected_index++;
@@ -164,6 +175,9 @@ namespace ServiceTool.Controls
                     selected_index = menu_items.Count - 1;
                 }
             }
+            tries++;
+            } while ((menu_items[selected_index].Text == "" || !menu_items[selected_index].Visible)
+                && tries < menu_items.Count);
             selected_item = menu_items[selected_index];
             // Selecting the item gives it focus, which triggers its highlight colours.
             selected_item.Select();
@@ -191,6 +205,13 @@ namespace ServiceTool.Controls
             // calculate width
             int width = 0;
 
+            for (int j = container.Controls.Count - 1; j >= 0; j--)
+            {
+                if (!(container.Controls[j] is FilterMenuItem))
+                {
+                    container.Controls[j].Dispose();
+                }
+            }
             container.Controls.Clear();
             // Walks backwards because every child docks to the top: the last one added sits
             // highest, so adding in reverse leaves the items in list order from top to bottom.
