@@ -264,6 +264,7 @@ namespace ServiceTool.Controls
             // leaves only the second value.
             this.histories.Clear();
             this.histories.Add(value);
+            this.historyGrid.RefreshDataSource();
         }
     }
 }
