@@ -67,10 +67,15 @@ namespace ServiceTool.DataAccess
 				}
 				SqlCeEngine en = new SqlCeEngine( database_connection_string );
 				en.CreateDatabase();      // create new database file
+				en.Dispose();
 			}
 
-			// The connection is only constructed here, not opened, and a second call replaces it
-			// without disposing the old one.
+			// The connection is only constructed here, not opened, and a second call disposes the
+			// old one before replacing it.
+			if( this.connection != null )
+			{
+				this.connection.Dispose();
+			}
 			this.connection = new SqlCeConnection( database_connection_string );
 
 			return ret_value;

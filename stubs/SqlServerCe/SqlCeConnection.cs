@@ -10,7 +10,7 @@ namespace System.Data.SqlServerCe
     /// Creates the empty database file that a connection string names, and its folder where no
     /// installer has made it.
     /// </summary>
-    public class SqlCeEngine
+    public class SqlCeEngine : IDisposable
     {
         private readonly string path;
 
@@ -23,6 +23,11 @@ namespace System.Data.SqlServerCe
         {
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             SqliteConnection.CreateFile(path);
+        }
+
+        /// <summary>The engine holds nothing open once the file is made.</summary>
+        public void Dispose()
+        {
         }
     }
 
