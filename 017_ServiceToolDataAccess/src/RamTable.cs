@@ -156,9 +156,10 @@ namespace ServiceTool.DataAccess
             // from the array, which must match the column order with the key first.
             if (type.GetMethod("ToArray") == null)
             {
-                row = ram_data.Tables[type.Name].Rows.Add();
+                row = ram_data.Tables[type.Name].NewRow();
                 //assign row value
                 AssignRowValues(row, obj, type);
+                ram_data.Tables[type.Name].Rows.Add(row);
                 id = GetPrimaryKeyValue(row, type);
             }
             else
