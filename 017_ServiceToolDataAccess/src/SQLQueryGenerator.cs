@@ -86,15 +86,14 @@ namespace ServiceTool.DataAccess
         }
 
         /// <summary>
-        /// The key parameter is always typed as int whatever the key column's declared type, and it
-        /// is named after the key column while the statement names it after the key property. The
-        /// two match only when the column and property names are equal.
+        /// The key parameter is typed from the key column's declared type and named after the key
+        /// property, as the statement names it.
         /// </summary>
         public SqlCeCommand GetUpdateCommand(Type type, string column)
         {
             SqlCeCommand sqlCommand = new SqlCeCommand(GetUpdateStatement(type, column));
 
-            sqlCommand.Parameters.Add("@" + GetTablePK(type), typeof(int));
+            sqlCommand.Parameters.Add("@" + GetTablePKPropertyName(type), GetColumnType(type, GetTablePK(type)));
             sqlCommand.Parameters.Add("@" + column, GetColumnType(type, column));
 
             return sqlCommand;
@@ -399,10 +398,12 @@ namespace ServiceTool.DataAccess
                             // until the next non-key column resets it.
                             if (IsTablePK(property))
                             {
-                                // A non-identity key gets no PRIMARY KEY text here.
-                                // NON_IDENTITY_PK_STRING is never applied.
+                                // A non-identity key gets PRIMARY KEY text only in column
+                                // definitions.
                                 if (IsTablePKIdentity(type))
                                     pk_string = IDENTITY_PK_STRING;
+                                else if (column_name_type == ColumnNameType.WITH_TYPES)
+                                    pk_string = NON_IDENTITY_PK_STRING;
                             }
                             else
                                 pk_string = "";
@@ -442,9 +443,8 @@ namespace ServiceTool.DataAccess
         }
 
         /// <summary>
-        /// Writes one SET item per attribute on each non-key property, so a property carrying any
-        /// extra attribute is listed twice, and a property with no DBColumn gets an empty column
-        /// name.
+        /// Writes one SET item per DBColumn attribute on each non-key property, so a property with
+        /// no DBColumn is not listed.
         /// </summary>
         private string GetColumnsListForUpdate(Type type)
         {
@@ -459,6 +459,9 @@ namespace ServiceTool.DataAccess
                 {
                     foreach (Attribute attr in property.GetCustomAttributes(false))
                     {
+                        if (!(attr is DBColumn))
+                            continue;
+
                         column_name = GetColumnName(property);                       
 
                         if (appendComma)
