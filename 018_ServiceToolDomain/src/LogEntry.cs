@@ -108,7 +108,7 @@ namespace ServiceTool.Domain
             zone = Convert.ToUInt16((r[5] << 8) + r[4]);
             visible_state = r[6];
             analogue_value = Convert.ToUInt16((r[9] << 8) + r[8]);
-            advanced_date_time = Convert.ToUInt32((r[13] << 24) + (r[12] << 16) + (r[11] << 8) + r[10]);
+            advanced_date_time = Convert.ToUInt32(((uint)r[13] << 24) + ((uint)r[12] << 16) + ((uint)r[11] << 8) + r[10]);
             detector_number = r[14];
 
             if(detector_number < ServiceTool.Domain.DetectorNumber.GetMin() || detector_number > ServiceTool.Domain.DetectorNumber.GetMax()) {
