@@ -54,7 +54,7 @@ namespace ServiceTool.Domain
         }
         public bool IsCurrentStateFinished()
         {
-            return current_state.IsFinished();            
+            return current_state != null && current_state.IsFinished();            
         }
         public int First()
         {
