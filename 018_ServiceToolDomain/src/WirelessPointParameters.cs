@@ -18,10 +18,10 @@ namespace ServiceTool.Domain
             byte[] buffer = data.ToArray();
 
             this.point_index = System.Convert.ToUInt16(point_index);
-            this.primary_signal_strength = System.Convert.ToSByte(buffer[0]);
-            this.backup_signal_strength = System.Convert.ToSByte(buffer[1]);
-            this.battery_level = System.Convert.ToSByte(buffer[2]);
-            this.battery_efficiency = System.Convert.ToSByte(buffer[3]);
+            this.primary_signal_strength = unchecked((sbyte)buffer[0]);
+            this.backup_signal_strength = unchecked((sbyte)buffer[1]);
+            this.battery_level = unchecked((sbyte)buffer[2]);
+            this.battery_efficiency = unchecked((sbyte)buffer[3]);
         }
 
         public ushort NetworkId
