@@ -218,6 +218,7 @@ namespace ServiceTool.FormFactory
                     alertlist.Add(cat.Title);
                 DialogForm dialog2 = dialog_factory.GetDialogForm(str, alertlist);
                 dialog2.ShowDialog();
+                dialog2.Dispose();
                 answer = false;
             }
             else
@@ -258,6 +259,7 @@ namespace ServiceTool.FormFactory
                         answer = true;
                     else
                         answer = false;
+                    dialog2.Dispose();
                 }
             }
 
@@ -331,6 +333,9 @@ namespace ServiceTool.FormFactory
                 e.Graphics.FillRectangle(background_color_box, e.CellBounds);
                 e.Graphics.DrawRectangle(outline_pen, colourarea);
                 e.Graphics.FillRectangle(colour_box, colourarea);
+                outline_pen.Dispose();
+                colour_box.Dispose();
+                background_color_box.Dispose();
                 e.Handled = true;
             }
         }
