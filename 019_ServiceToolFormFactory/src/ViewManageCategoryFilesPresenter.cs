@@ -64,6 +64,10 @@ namespace ServiceTool.FormFactory
         {
 
            command_manager = null;
+           if (services != null)
+           {
+               services.OnCategoryChange -= new CategoryChangeEventHandler(CategoryChanged);
+           }
            services = null;
            dialog_factory = null;
         }
@@ -283,9 +287,10 @@ namespace ServiceTool.FormFactory
             if (e.Column.FieldName == "Colour")
             {
                 Rectangle rect = e.Bounds;
-                Brush brush = new SolidBrush(Color.FromArgb(System.Convert.ToInt32(e.CellValue)));
-
-                e.Graphics.FillRectangle(brush, rect);
+                using (Brush brush = new SolidBrush(Color.FromArgb(System.Convert.ToInt32(e.CellValue))))
+                {
+                    e.Graphics.FillRectangle(brush, rect);
+                }
                 e.Handled = true;
 
             }    
@@ -466,6 +471,7 @@ namespace ServiceTool.FormFactory
                 
                 DialogForm form = dialog_factory.GetDialogForm(title, text_entries);
                 form.ShowDialog();
+                form.Dispose();
 
                 delete = false;
             }
@@ -510,6 +516,7 @@ namespace ServiceTool.FormFactory
                     {
                         delete = false;
                     }
+                    form.Dispose();
                 }
             }
 
