@@ -40,10 +40,12 @@ namespace ServiceTool.FormFactory
 
 		#region Dispose
     /// <summary>
-    /// Drops references only; the handler added to services.OnFilterChange is not removed here.
+    /// Removes the handler added to services.OnFilterChange and drops references.
     /// </summary>
     public void Dispose()
     {
+      if (services != null)
+        services.OnFilterChange -= new FilterChangeEventHandler(FilterChanged);
       command_manager = null;
     	services = null;
 			dialog_factory = null;
@@ -206,7 +208,7 @@ namespace ServiceTool.FormFactory
         // One FilterTO is reused for every selected row, with only its id reset before each delete
         // call. Each delete raises a change event that may remove a row while SelectedRows is
         // being looped over.
-        to.FilterId = Convert.ToInt16(row.Cells[0].Value);
+        to.FilterId = Convert.ToInt32(row.Cells[0].Value);
         services.DeleteFilter(to);
       }
     }
@@ -312,7 +314,7 @@ namespace ServiceTool.FormFactory
     private void DataGridCellDoubleClick(object sender, DataGridViewCellEventArgs e)
     {
       // A double click edits only when exactly one row is selected.
-      if (view.DataGrid.SelectedRows.Count == 1)
+      if (view.DataGrid.SelectedRows.Count == 1 && e.RowIndex >= 0)
       {
         int id = Convert.ToInt32(view.DataGrid.Rows[e.RowIndex].Cells[0].Value);
         EditRow(id);
