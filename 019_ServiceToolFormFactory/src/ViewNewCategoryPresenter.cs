@@ -142,7 +142,7 @@ namespace ServiceTool.FormFactory
             category.Description = view.DescriptionTextBox.Text;
             // The colour is stored as a 32-bit ARGB integer, read back with Color.FromArgb.
             category.Colour = view.ColourPanel.BackColor.ToArgb();
-            category.Filename = resourceManager.GetString("Str_Categories");
+            category.Filename = view.CategoryFileCombo.SelectedItem.ToString();
 
             // An empty Guid marks an unsaved category to be inserted.
             if (view.Guid == Guid.Empty)
