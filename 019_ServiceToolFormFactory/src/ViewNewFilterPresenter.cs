@@ -228,8 +228,8 @@ namespace ServiceTool.FormFactory
             filterto.FilterId = view.Id;
 			filterto.Title = view.TitleTextBox.Text;
 			filterto.Description = view.DescriptionTextBox.Text;
-            // Every save goes to the default filters file, whatever the combo shows.
-            filterto.Filename = resourceManager.GetString("Str_Filters");
+            // The filter is saved into the file chosen in the combo, or the default filters file if none is chosen.
+            filterto.Filename = view.FilterFileCombo.SelectedItem as string ?? resourceManager.GetString("Str_Filters");
             filterto.Query = filter_panel.GenerateFilterQuery();
 
             // Set up filter groups
