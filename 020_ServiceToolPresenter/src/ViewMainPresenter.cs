@@ -353,10 +353,16 @@ namespace ServiceTool.Presenter
             {
                 command_manager.Commands["Mruf"].CommandInstances.Remove(control);
             }
+            Control[] old_labels = new Control[view.MrufPanel.Controls.Count];
+            view.MrufPanel.Controls.CopyTo(old_labels, 0);
             view.MrufPanel.Controls.Clear();            
             filepath_list.Reverse();
             counter = filepath_list.Count;
             view.ToolTip.RemoveAll();
+            foreach (Control old_label in old_labels)
+            {
+                old_label.Dispose();
+            }
             foreach (string filepath in filepath_list)
             {
                 appmenu_label = new AppMenuFileLabel();
@@ -410,8 +416,10 @@ namespace ServiceTool.Presenter
             Color borderColor = Color.FromArgb(155, 171, 190);
             Brush backBrush = new System.Drawing.Drawing2D.LinearGradientBrush(e.Bounds, Color.White, backgroundGradientBegin, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
             e.Graphics.FillRectangle(backBrush, e.Bounds);            
+            backBrush.Dispose();
             Pen borderPen = new Pen(borderColor);
             e.Graphics.DrawRectangle(borderPen, e.Bounds.X, e.Bounds.Y, e.Bounds.Width - 1, e.Bounds.Height - 1);
+            borderPen.Dispose();
             using(StringFormat format = new StringFormat())
             {
                 format.Alignment = StringAlignment.Center;
@@ -423,6 +431,7 @@ namespace ServiceTool.Presenter
                     RectangleF layoutRectangle = e.Bounds;
                     layoutRectangle.Offset(0, (e.Bounds.Height - e.Graphics.MeasureString(e.ToolTipText, tooltipFont).Height) / 2);
                     e.Graphics.DrawString(e.ToolTipText, tooltipFont, foreBrush, layoutRectangle, format);        
+                    foreBrush.Dispose();
                 }
             }
         }
@@ -1183,7 +1192,14 @@ namespace ServiceTool.Presenter
 
         private void DownloadProgressChanged(int percent)
         {            
-            view.ProgressEditItem.EditValue = percent;            
+            if (view.RibbonStatusBar.InvokeRequired)
+            {
+                view.Invoke(new MethodInvoker(delegate() { DownloadProgressChanged(percent); }));
+            }
+            else
+            {
+                view.ProgressEditItem.EditValue = percent;
+            }
         }
 
         /// <summary>
@@ -1523,6 +1539,11 @@ namespace ServiceTool.Presenter
 
         private void FileLoadComplete(object sender, FileCompleteEventArgs e)
         {
+            if (view.RibbonStatusBar.InvokeRequired)
+            {
+                view.Invoke(new MethodInvoker(delegate() { FileLoadComplete(sender, e); }));
+                return;
+            }
             view.ProgressEditItem.Visibility = BarItemVisibility.Never;
             view.ProgressEditItem.EditValue = 0;            
             services.OnFileProgressChanged -= FileLoadProgressChanged;
@@ -1601,7 +1622,7 @@ namespace ServiceTool.Presenter
 
             if (services.IsDirty || services.HasBeenSaved == false)
             {
-                result = view.ShowYesNoDialog(resource_manager.GetString("Str_App_Name"), resource_manager.GetString("Str_Save_Exisiting"));
+                result = view.ShowYesNoDialog(resource_manager.GetString("Str_App_Name"), resource_manager.GetString("Str_Save_Existing"));
                 if (result == DialogResult.Yes)
                 {
                     result = SaveToFile(false);                    

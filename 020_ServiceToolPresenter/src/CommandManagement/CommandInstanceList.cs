@@ -43,7 +43,9 @@ namespace ServiceTool.CommandManagement
             Component component = instance as Component;
             if (component != null)
             {
-                component.Disposed += (sender, e) => Disposed = true;
+                EventHandler disposed = (sender, e) => Disposed = true;
+                component.Disposed += disposed;
+                unhook[instance] += () => component.Disposed -= disposed;
             }
             Enable(instance, command.Enabled);
         }
