@@ -474,9 +474,9 @@ namespace ServiceTool.Presenter
 
         public void BeginUpdate()
         {
+            FreezeGrid();
             view.SiteTreeList.DataSource = null;
             view.PointsGridControl.DataSource = null;
-            FreezeGrid();
             view.PointsGridView.BeginDataUpdate();
             view.SiteTreeList.BeginUpdate();
         }
@@ -640,6 +640,7 @@ namespace ServiceTool.Presenter
         void UnfreezeGrid()
         {
             view.PointsGridControl.Paint -= gridControl_Paint;
+            gridControlBuffer?.Dispose();
             gridControlBuffer = null;
         }
 
