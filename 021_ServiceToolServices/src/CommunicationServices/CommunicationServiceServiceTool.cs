@@ -175,14 +175,16 @@ namespace ServiceTool.Services.CommunicationServices
             node.Reset();
             message_status = Node.MessageStatus.Ok;
 
+            try
+            {
             while (nextAction != DownloadActions.FINISHED)
             {
                 switch (nextAction)
                 {
                     case DownloadActions.GET_IDENTITY:
                         message = node.GetIdentityRequest();
-                        panelGateway.AddOutMessage(message);
                         nextAction = DownloadActions.WAIT_FOR_IDENTITY;
+                        panelGateway.AddOutMessage(message);
                         break;
 
                     case DownloadActions.PROCESS_IDENTITY:
@@ -208,8 +210,8 @@ namespace ServiceTool.Services.CommunicationServices
                         message = node.GetNextRequest(ref more_messages);
                         if (message != null)
                         {
-                            panelGateway.AddOutMessage(message);
                             nextAction = DownloadActions.WAIT_FOR_RESPONSE;
+                            panelGateway.AddOutMessage(message);
                         }
                         else
                         {
@@ -268,7 +270,11 @@ namespace ServiceTool.Services.CommunicationServices
                     nextAction = DownloadActions.FINISHED;
             }
 
-            panelGateway.Disconnect();
+            }
+            finally
+            {
+                panelGateway.Disconnect();
+            }
         }
 
         public void ResumeDownload()
@@ -283,7 +289,7 @@ namespace ServiceTool.Services.CommunicationServices
             IList<object> p2pp_points = new List<object>();
             DateTimeServices date_time_services = new DateTimeServices();
 
-            communicationCompletedOk = !e.Cancelled;
+            communicationCompletedOk = !e.Cancelled && e.Error == null;
             isDownloading = false;
             AdvancedDebug.Start();
 
