@@ -97,6 +97,8 @@ namespace ServiceTool.Tests
             IList<PointTO> points = services.GetPointsForSite("").Where(p => p.Node == 1).ToList();
             services.AssignCategory(category, points, false);
             Assert.True(services.IsCategoryAssigned(category.CategoryId));
+            services.UnAssignCategory(new List<PointTO>(), false);
+            Assert.True(services.IsCategoryAssigned(category.CategoryId));
 
             services.UnAssignCategory(points, false);
             Assert.False(services.IsCategoryAssigned(category.CategoryId));

@@ -1077,13 +1077,13 @@ namespace ServiceTool.Services
                 }
                 catch
                 {
+                    file_state = FileState.OPENED;
                     if (OnFileLoadComplete != null)
                     {
                         FileCompleteEventArgs args = new FileCompleteEventArgs();
                         args.Ok = false;
                         args.Filename = filename;
 
-                        file_state = FileState.OPENED;
                         OnFileLoadComplete(this, args);
                     }
                 }
@@ -1097,7 +1097,20 @@ namespace ServiceTool.Services
         /// <param name="e">Arguments associated with the background thread call.</param>
         private void LoadFileCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Cancelled == false)
+            if (e.Cancelled == false && e.Error != null)
+            {
+                this.file_state = FileState.OPENED;
+
+                if (OnFileLoadComplete != null)
+                {
+                    FileCompleteEventArgs args = new FileCompleteEventArgs();
+                    args.Ok = false;
+                    args.Filename = pending_filename;
+
+                    OnFileLoadComplete(this, args);
+                }
+            }
+            else if (e.Cancelled == false)
             {
                 this.file_state = FileState.OPENED;
                 this.has_been_saved = true;
@@ -1129,7 +1142,10 @@ namespace ServiceTool.Services
                 this.file_state = FileState.EMPTY;
                 OpenFile(pending_filename);
             }
-            this.background_worker = null;
+            if (this.background_worker == sender)
+            {
+                this.background_worker = null;
+            }
         }
 
         /// <summary>
@@ -1139,6 +1155,18 @@ namespace ServiceTool.Services
         /// <param name="e">Arguments associated with the background thread call.</param>
         private void SaveFileCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                if (OnFileSaveComplete != null)
+                {
+                    FileCompleteEventArgs error_args = new FileCompleteEventArgs();
+                    error_args.Ok = false;
+                    error_args.Filename = pending_filename;
+
+                    OnFileSaveComplete(this, error_args);
+                }
+                return;
+            }
             site.Dirty = false;
             repository.Update(site, typeof(Site));
             
@@ -2673,7 +2701,7 @@ namespace ServiceTool.Services
                 // Re read the database into the available views
                 ReloadData();
             }
-            else
+            else if (selected_all)
             {
                 sql = "UPDATE POINTS SET CategoryId = '" + Guid.Empty.ToString() + "'";
                 repository.SqlQuery(sql);
@@ -2734,7 +2762,7 @@ namespace ServiceTool.Services
                                 OnTitleExists(this, title_exists_args);
                             }
                         }
-                        if (CategoryTitleExists("categories", categoryto.Title, out id) == false)
+                        if (CategoryTitleExists(resource_manager.GetString("Str_Categories"), categoryto.Title, out id) == false)
                         {
                             categoryfileto.Categories.Add(categoryto);
                         }
@@ -3189,7 +3217,7 @@ namespace ServiceTool.Services
                 {
                     if (Convert.ToString(data_row["Filename"]) == resource_manager.GetString("Str_Filters"))
                     {
-                        id = Convert.ToInt32(data_set.Tables[0].Rows[0]["FilterId"]);
+                        id = Convert.ToInt32(data_row["FilterId"]);
                     }
                 }
             }
@@ -3449,6 +3477,10 @@ namespace ServiceTool.Services
         /// <returns>true if the last communications session was completed OK.</returns>
         private bool GetCommunicationCompletedOk()
         {
+            if (communicationService == null)
+            {
+                return communicationCompletedOk;
+            }
             return communicationService.CommunicationCompletedOk;
         }
 		#endregion Communications
