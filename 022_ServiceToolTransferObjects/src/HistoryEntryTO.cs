@@ -13,6 +13,8 @@ namespace ServiceTool.TransferObjects
 		{
             created_date = zero_date_time;
             last_activated_date = zero_date_time;
+            last_input_activated = zero_date_time;
+            last_output_activated = zero_date_time;
         }
         #endregion
 
