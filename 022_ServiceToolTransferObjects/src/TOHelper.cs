@@ -123,7 +123,11 @@ namespace ServiceTool.TransferObjects
                 PropertyInfo TOProportyInfo = TOInstance.GetType().GetProperty(column.ColumnName);
                 if (TOProportyInfo != null)
                 {
-                    if (column.DataType == typeof(byte[]))
+                    if (row.IsNull(column))
+                    {
+                        value = null;
+                    }
+                    else if (column.DataType == typeof(byte[]))
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
                         MemoryStream ms = new MemoryStream((byte[])row[column]);
