@@ -81,7 +81,7 @@ namespace Advanced.Message.BMS
 
 		public bool GetEntry(ref MemoryStream entry_data, int index)
 		{
-			bool valid = true;
+			bool valid = index < count;
 			byte[] temp = entries.ToArray();
 
 			if (index < count)
