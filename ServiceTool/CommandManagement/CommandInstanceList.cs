@@ -112,7 +112,7 @@ namespace ServiceTool.CommandManagement
             BarBaseButtonItem button = instance as BarBaseButtonItem;
             if (button != null)
             {
-                ItemClickEventHandler click = (sender, e) => command.Execute(button is BarButtonItem && ((BarButtonItem)button).ButtonStyle == BarButtonStyle.Check ? (object)button.Down : e.Item.Tag);
+                ItemClickEventHandler click = (sender, e) => command.Execute(button is BarButtonItem && ((BarButtonItem)button).ButtonStyle == BarButtonStyle.Check ? button.Down : e.Item.Tag);
                 button.ItemClick += click;
                 return () => button.ItemClick -= click;
             }

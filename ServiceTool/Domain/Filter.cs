@@ -110,7 +110,7 @@ namespace ServiceTool.Domain
                 int index = this.groups.FindIndex(
                     delegate(Group next_group)
                     {
-                        return (object)next_group == (object)selected_group;
+                        return next_group == selected_group;
                     });
 
                 this.groups.Insert(index + 1, group);
@@ -128,7 +128,7 @@ namespace ServiceTool.Domain
                 int index = this.groups.FindIndex(
                     delegate(Group next_group)
                     {
-                        return (object)next_group == (object)selected_group;
+                        return next_group == selected_group;
                     });
 
                 this.operands.Insert(index, operand);

@@ -560,7 +560,7 @@ namespace ServiceTool.Domain
                 case DownloadStates.GET_WIRELESS_POINT:
                     if (next_wireless_index <= quantity_of_points)
                     {
-                        bms_wireless_point = new BmsWirelessPointParameters((ushort)(byte)network_id, (ushort)next_wireless_index);
+                        bms_wireless_point = new BmsWirelessPointParameters((byte)network_id, (ushort)next_wireless_index);
                         bms_wireless_point.PrepareToSend(ref request);
                     }
                     break;
@@ -695,7 +695,7 @@ namespace ServiceTool.Domain
 
                 case StartSimulation.ResponseId:
                     parameters = new StartSimulation(message.Data);
-                    this.userLevel = (byte)((StartSimulation)parameters).UserLevel;
+                    this.userLevel = ((StartSimulation)parameters).UserLevel;
                     if (((StartSimulation)parameters).OK == false)
                     {
                         return_value = MessageStatus.MessageNotRecognised; //An error occurred; we ignore it
@@ -779,7 +779,7 @@ namespace ServiceTool.Domain
                 case BmsNodeOverview.ResponseId:
                     parameters = new BmsNodeOverview(message.Data);
                     network_id = ((BmsNodeOverview)parameters).NodeId;
-                    quantity_of_points.Value = (int)((BmsNodeOverview)parameters).QuantityPointsInUse;
+                    quantity_of_points.Value = ((BmsNodeOverview)parameters).QuantityPointsInUse;
                     product_code = ((BmsNodeOverview)parameters).ProductCode;
                     break;
                 case BmsProductVersion.ResponseId:
@@ -808,7 +808,7 @@ namespace ServiceTool.Domain
 
                     /* Process the log details */
                     bms_event_log_slots = (BmsEventLogSlots)parameters;
-                    log_size = (ushort)bms_event_log_slots.LogSize;
+                    log_size = bms_event_log_slots.LogSize;
                     elapsed_log_events.Value = bms_event_log_slots.ElapsedEvents;
 
                     if (got_log_details)
@@ -1088,7 +1088,7 @@ namespace ServiceTool.Domain
         /// <param name="capability_level"></param>
         private void ApplyCapability(Capability capability, Int32 capability_level)
         {
-            application_capability.Capabilities.Find(next_capability => next_capability.Id == capability.Id).Apply((Int32)capability_level);
+            application_capability.Capabilities.Find(next_capability => next_capability.Id == capability.Id).Apply(capability_level);
         }
 
         private void ApplyDeviceCapabilityLevel(Int32 capability_level)

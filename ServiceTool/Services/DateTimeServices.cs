@@ -76,7 +76,7 @@ namespace ServiceTool.Services
         //Convert seconds32 to date
         private void ConvertSeconds32ToTimeDateStruct(ref TimeDate time_date_struct, uint seconds32)
         {
-            ushort total_days_since_y2000 = Convert.ToUInt16((seconds32 / (uint)SECONDS_IN_DAY) + 1);
+            ushort total_days_since_y2000 = Convert.ToUInt16((seconds32 / SECONDS_IN_DAY) + 1);
             byte years, years_since_leap_year, month = 0, date, hours, minutes, seconds;
             ushort total_days_in_year, day_of_year;
             uint remaining_seconds = seconds32 % SECONDS_IN_DAY;

@@ -823,7 +823,7 @@ namespace ServiceTool.Services
         /// <returns>The measurement string</returns>
         public string GetMeasurementText(int value)
         {
-            return (string)((MeasurementTypeTO)Advanced.Data.Data.Measurements[value]).Text;
+            return ((MeasurementTypeTO)Advanced.Data.Data.Measurements[value]).Text;
         }
 
         /// <summary>
@@ -1273,7 +1273,7 @@ namespace ServiceTool.Services
             }
             if (total > 0)
             {
-                worker.ReportProgress((int)(((decimal)done / total) * 100));
+                worker.ReportProgress((int)((done / total) * 100));
             }
             else
             {
@@ -2625,8 +2625,8 @@ namespace ServiceTool.Services
                     // Which will update points with id's 4 and 5 with the CategoryId '[00000000-0000-0000-0000-000000000000]'
                     foreach (List<PointTO> current_point_list in point_lists)
                     {
-                        current_start_element = (PointTO)current_point_list[0];
-                        current_end_element = (PointTO)current_point_list[current_point_list.Count - 1];
+                        current_start_element = current_point_list[0];
+                        current_end_element = current_point_list[current_point_list.Count - 1];
                         sql = "UPDATE POINTS SET CategoryId = '" + categoryto.CategoryId.ToString() + "' WHERE PointId BETWEEN " + current_start_element.PointId.ToString() + " AND " + current_end_element.PointId.ToString();
                         repository.SqlQuery(sql);
                     }
@@ -2692,8 +2692,8 @@ namespace ServiceTool.Services
                 // Which will update points with id's 4 and 5 with the CategoryId '[00000000-0000-0000-0000-000000000000]'
                 foreach (List<PointTO> current_point_list in point_lists)
                 {
-                    current_start_element = (PointTO)current_point_list[0];
-                    current_end_element = (PointTO)current_point_list[current_point_list.Count - 1];
+                    current_start_element = current_point_list[0];
+                    current_end_element = current_point_list[current_point_list.Count - 1];
                     sql = "UPDATE POINTS SET CategoryId = '" + Guid.Empty.ToString() + "' WHERE PointId BETWEEN " + current_start_element.PointId.ToString() + " AND " + current_end_element.PointId.ToString();
                     repository.SqlQuery(sql);
                 }

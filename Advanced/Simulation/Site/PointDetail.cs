@@ -59,7 +59,7 @@ namespace Advanced.Simulation.Site
             equivalentZoneCondition = value;
             // Masking after the signed cast keeps the result in 0..65535 even when the value
             // exceeds Int32.MaxValue.
-            EquivalentZoneConditionLowerWord = (Int32)value & (Int32)0x0000ffff;
+            EquivalentZoneConditionLowerWord = (Int32)value & 0x0000ffff;
             // The shift runs on the unsigned value, so the upper word also stays in 0..65535.
             EquivalentZoneConditionUpperWord = (Int32)((value & 0xffff0000) >> 16);
         }

@@ -69,7 +69,7 @@ namespace Advanced.Simulation.Site
         private object stateLock;
         private bool receivedMessageFromPanel;
         private uint receivedMessageQuietCount;
-        private SequenceNumber transmitSequenceNumber = new SequenceNumber((byte)250);
+        private SequenceNumber transmitSequenceNumber = new SequenceNumber(250);
         private object sequenceLock = new object();
 
         private Node connectedNode;
@@ -551,7 +551,7 @@ namespace Advanced.Simulation.Site
                                     {
                                         AdvancedErrorEventArgs error = new AdvancedErrorEventArgs();
                                         error.Reason = AdvancedErrorReason.Incompatible;
-                                        error.UserLevel = (byte)0;
+                                        error.UserLevel = 0;
                                         SimulationFailed(this, error);
                                     }
                                 }
@@ -1202,7 +1202,7 @@ namespace Advanced.Simulation.Site
             }
 
             ContainsControlKeys containsControlKeys = new ContainsControlKeys();
-            containsControlKeys.TargetNode = (byte)0;
+            containsControlKeys.TargetNode = 0;
             containsControlKeys.Keys = (byte)ControlKey.GetKey((Advanced.Domain.Point.VisibleState)pointDetail.VisibleState);
             containsControlKeys.HomeZone = panelZone;
             SendMessage(session, nodeId, containsControlKeys);

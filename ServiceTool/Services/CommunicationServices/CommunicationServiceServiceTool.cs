@@ -195,7 +195,7 @@ namespace ServiceTool.Services.CommunicationServices
                         if (message_status == Node.MessageStatus.Ok)
                         {
                             IdentityReceivedEventArgs e = new IdentityReceivedEventArgs();
-                            e.NetworkId = (int)node.NetworkId;
+                            e.NetworkId = node.NetworkId;
                             OnIdentityReceived(this, e);
                         }
                         else
@@ -319,7 +319,7 @@ namespace ServiceTool.Services.CommunicationServices
                     AdvancedDebug.Add(string.Format("Zone {0} {1} {2}", zone.Number, zone.Text, zone.NetworkId));
                     zone.SiteId = site.SiteId;
                     zone.NodeId = node.NodeId;
-                    zone.NetworkId = (int)node.NetworkId;
+                    zone.NetworkId = node.NetworkId;
                     p2pp_points.Add(zone);
                 }
 
