@@ -37,14 +37,14 @@ namespace Advanced.Debug
             if (Enabled)
             {
                 // Generate the message
-                Assembly callingAssemby;
+                Assembly callingAssembly;
                 // GetCallingAssembly names the assembly of the method that called Add, so every
                 // entry shows which component logged it.
-                callingAssemby = Assembly.GetCallingAssembly();
-                String tempTable = callingAssemby.FullName;
+                callingAssembly = Assembly.GetCallingAssembly();
+                String assemblyName = callingAssembly.FullName;
                 // Each entry starts with the stopwatch's elapsed milliseconds. They stay at 0
                 // until some caller starts StopWatch.
-                String data = string.Format("{0} - {1} Message: {2} \r\n", StopWatch.ElapsedMilliseconds.ToString(), tempTable, message);
+                String data = string.Format("{0} - {1} Message: {2} \r\n", StopWatch.ElapsedMilliseconds.ToString(), assemblyName, message);
 
                 lock (queueLock)
                 {
@@ -57,13 +57,13 @@ namespace Advanced.Debug
         {
             if (Enabled)
             {
-                Assembly callingAssemby;
-                callingAssemby = Assembly.GetCallingAssembly();
-                String tempTable = callingAssemby.FullName;
+                Assembly callingAssembly;
+                callingAssembly = Assembly.GetCallingAssembly();
+                String assemblyName = callingAssembly.FullName;
 
                 StackFrame frame = new StackFrame(1);
                 frame.GetMethod();
-                Console.WriteLine("Assembly: {0} Message: {1}", tempTable, message);
+                Console.WriteLine("Assembly: {0} Message: {1}", assemblyName, message);
             }
         }
 
