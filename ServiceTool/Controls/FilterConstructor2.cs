@@ -73,7 +73,6 @@ namespace ServiceTool.Controls
         }
 
         private FilterEdit text_label = new FilterEdit();
-        private Font hover_font;
 
         private ValueType value_type;
 
@@ -244,21 +243,12 @@ namespace ServiceTool.Controls
 
         private void TextLabelMouseLeave(object sender, EventArgs e)
         {
-            SetHoverFont(FontStyle.Regular);
+            text_label.SetFontStyle(FontStyle.Regular);
         }
 
         private void TextLabelMouseEnter(object sender, EventArgs e)
         {
-            SetHoverFont(FontStyle.Underline);
-        }
-
-        private void SetHoverFont(FontStyle style)
-        {
-            Font old_font = hover_font;
-            hover_font = new Font(text_label.Font, style);
-            text_label.Font = hover_font;
-            if (old_font != null)
-                old_font.Dispose();
+            text_label.SetFontStyle(FontStyle.Underline);
         }
 
         /// <summary>

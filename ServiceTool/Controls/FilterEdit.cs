@@ -148,7 +148,7 @@ namespace ServiceTool.Controls
             }
             base.OnMouseLeave(e);
         }
-        private void SetFontStyle(FontStyle style)
+        internal void SetFontStyle(FontStyle style)
         {
             Font old = own_font;
             own_font = new Font(Font, style);
