@@ -79,13 +79,14 @@ namespace ServiceTool.Tests
             }
 
             /// <summary>
-            /// Waits for a network frame from a node holding a message with this id, and gives the
-            /// bytes of that message.
+            /// Waits for a network frame from a node holding a message with this id (and that fits,
+            /// where the test says what fits), and gives the bytes of that message.
             /// </summary>
-            public byte[] AwaitMessage(byte node, networkMessageId id)
+            public byte[] AwaitMessage(byte node, networkMessageId id, Func<byte[], bool> fits = null)
             {
-                NetworkFrame frame = Await<NetworkFrame>(f => f.NodeId == node && Messages(f).Any(m => m[0] == (byte)id));
-                return Messages(frame).First(m => m[0] == (byte)id);
+                Func<byte[], bool> wanted = m => m[0] == (byte)id && (fits == null || fits(m));
+                NetworkFrame frame = Await<NetworkFrame>(f => f.NodeId == node && Messages(f).Any(wanted));
+                return Messages(frame).First(wanted);
             }
 
             /// <summary>The bytes of each network message a frame holds.</summary>
@@ -184,9 +185,8 @@ namespace ServiceTool.Tests
 
             simulation.SimulateFault(new List<int> { Find("Store").Oid });
             Assert.Equal((byte)Advanced.Domain.Point.PointState.Fault, Find("Store").State);
-            byte[] zone = null;
-            panel.Await<NetworkFrame>(f => (zone = PanelLink.Messages(f).FirstOrDefault(m => m[0] == (byte)networkMessageId.contains_ZONE_STATE && m[2] == 5
-                && (BitConverter.ToUInt32(m, 4) & (uint)Advanced.Domain.Zone.ZoneCondition.FaultCondition) != 0)) != null);
+            byte[] zone = panel.AwaitMessage(2, networkMessageId.contains_ZONE_STATE,
+                m => m[2] == 5 && (BitConverter.ToUInt32(m, 4) & (uint)Advanced.Domain.Zone.ZoneCondition.FaultCondition) != 0);
             Assert.Equal(0u, BitConverter.ToUInt32(zone, 4) & (uint)Advanced.Domain.Zone.ZoneCondition.DKFireCondition);
 
             simulation.SimulateDisable(new List<int> { Find("Lab").Oid });
