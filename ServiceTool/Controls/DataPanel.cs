@@ -230,12 +230,11 @@ namespace ServiceTool.Controls
 			}
 
 			this.collapsable = collapsable;
+			// Blocks with a collapse button start collapsed, matching the hidden grid container set
+			// above.
 			expanded = !collapsable;
 			if (collapsable)
 			{
-				// Blocks start collapsed, matching the hidden grid container set above.
-				expanded = false;
-
 				collapse_button = new Button();
 				collapse_button.Parent = header;
 				collapse_button.Size = new Size(16, 16);
