@@ -108,18 +108,13 @@ namespace Advanced.Communication.Physical
 
         private void SetPortName(string port_name)
         {
-            string old_port_name = serial_port.PortName;
             try
             {
                 serial_port.PortName = port_name;
             }
             catch
             {
-                //failed to set null string
-                if (!serial_port.IsOpen)
-                {
-                    serial_port.PortName = old_port_name;
-                }
+                //failed to set null string: a refused name leaves the previous one in place
             }
         }
 
