@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using ServiceTool.DataAccess;
 using ServiceTool.Domain;
+using ServiceTool.TransferObjects;
 using Xunit;
 
 namespace ServiceTool.Tests
@@ -76,8 +79,38 @@ namespace ServiceTool.Tests
 
             repository.QueryUpdateColumn(typeof(Category), "Title", "CategoryId = '" + red + "'", "Green");
             Assert.Equal(1, repository.Query(typeof(Category), "Title = 'Green'").Tables[0].Rows.Count);
+            repository.BulkUpdate("SELECT * FROM Categories ORDER BY Title", "Description", new List<object> { "first", "second" });
+            Assert.Equal("first", repository.Query(typeof(Category), "Title = 'Blue'").Tables[0].Rows[0]["Description"]);
+            Assert.Equal("second", repository.Query(typeof(Category), "Title = 'Green'").Tables[0].Rows[0]["Description"]);
             repository.SqlQuery("DELETE Nodes");
             Assert.Equal(0, repository.GetTable(typeof(Node)).Rows.Count);
+        }
+
+        [Fact]
+        public void ABinaryColumnKeepsItsWholeValueAndMakesOnlyItsPropertysType()
+        {
+            repository.CreateTable(typeof(Note));
+            string text = new string('x', 200);
+            repository.BulkInsert(new List<object> { new Note { Value = text } }, typeof(Note));
+            DataTable notes = repository.GetTable(typeof(Note));
+            Note note = new Note();
+            TOHelper.UpdateTOFromDataSet(note, notes.Columns, notes.Rows[0]);
+            Assert.Equal(text, note.Value);
+
+            MemoryStream other = new MemoryStream();
+            new BinaryFormatter().Serialize(other, new Version(1, 2));
+            notes.Rows[0]["Value"] = other.ToArray();
+            Assert.Throws<SerializationException>(() => TOHelper.UpdateTOFromDataSet(note, notes.Columns, notes.Rows[0]));
+        }
+
+        [DBTable("Notes", "dbo")]
+        public class Note
+        {
+            [DBColumn("NoteId", SqlDbType.Int, true, true, false)]
+            public int NoteId { get; set; }
+
+            [DBColumn("Value", SqlDbType.Binary, true)]
+            public object Value { get; set; }
         }
     }
 }

@@ -409,7 +409,7 @@ namespace ServiceTool.DataAccess
                                         // The property value is serialized with BinaryFormatter,
                                         // so its type must be serializable or Serialize throws.
                                         formatter.Serialize(mem_stream, value);
-                                        record.SetBytes(result_set.GetOrdinal(dbcol.ColumnName), 0, mem_stream.ToArray(), 0, 100);
+                                        record.SetBytes(result_set.GetOrdinal(dbcol.ColumnName), 0, mem_stream.ToArray(), 0, (int)mem_stream.Length);
                                         break;
                                     case SqlDbType.Bit:
                                         record.SetBoolean(result_set.GetOrdinal(dbcol.ColumnName), Convert.ToBoolean(prop.GetValue(obj, null)));
@@ -446,7 +446,7 @@ namespace ServiceTool.DataAccess
                     }
 
                     // 4. add results to result_set to bottom of table
-                    result_set.Insert(record, DbInsertOptions.KeepCurrentPosition);
+                    result_set.Insert(record, DbInsertOptions.PositionOnInsertedRow);
                     // Never null when called from the two-argument overload; a caller passing null
                     // by ref skips collecting identities.
                     if (identities != null)
@@ -500,7 +500,7 @@ namespace ServiceTool.DataAccess
                                         BinaryFormatter formatter = new BinaryFormatter();
                                         MemoryStream mem_stream = new MemoryStream();
                                         formatter.Serialize(mem_stream, value);
-                                        record.SetBytes(result_set.GetOrdinal(dbcol.ColumnName), 0, mem_stream.ToArray(), 0, 100);
+                                        record.SetBytes(result_set.GetOrdinal(dbcol.ColumnName), 0, mem_stream.ToArray(), 0, (int)mem_stream.Length);
                                         break;
                                     case SqlDbType.Bit:
                                         record.SetBoolean(result_set.GetOrdinal(dbcol.ColumnName), Convert.ToBoolean(prop.GetValue(obj, null)));
@@ -538,7 +538,7 @@ namespace ServiceTool.DataAccess
                         // An insert that throws is passed over and its Guid is not added, so
                         // identities can end up shorter than objects and stop lining up with them
                         // by index.
-                        result_set.Insert(record, DbInsertOptions.KeepCurrentPosition);
+                        result_set.Insert(record, DbInsertOptions.PositionOnInsertedRow);
                         if (identities != null)
                             identities.Add(result_set.GetGuid(0));
                     }
@@ -612,9 +612,9 @@ namespace ServiceTool.DataAccess
         // no attachment of parameters
         public void BulkUpdate(string source_query, string column_name, IList<Object> objects)
         {
-            // For every row of source_query, assigns each object in turn to column_name and then
-            // saves, so only the last object's value remains: objects [5, 7] leave 7 in every row,
-            // and an empty list saves each row unchanged.
+            // For every row of source_query, assigns the object at the row's place in objects to
+            // column_name and then saves: objects [5, 7] leave 5 in the first row and 7 in the
+            // second, and a row past the end of the list is saved unchanged.
             lock (data_lock)
             {                          
                 // create command
@@ -627,12 +627,12 @@ namespace ServiceTool.DataAccess
 
                 // create result set
                 SqlCeResultSet result_set = command.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable);
+                int row = 0;
                 while (result_set.Read())
                 {
-                    foreach (Object obj in objects)
-                    {
-                        result_set.SetValue(result_set.GetOrdinal(column_name), obj);
-                    }
+                    if (row < objects.Count)
+                        result_set.SetValue(result_set.GetOrdinal(column_name), objects[row]);
+                    ++row;
                     result_set.Update();
                 }
                 connection.Close();
@@ -648,21 +648,24 @@ namespace ServiceTool.DataAccess
             // query is passed to GetSelectCommand as its condition and no parameter values are
             // attached; every row returned then gets value in column_name and is saved one at a
             // time.
-            SqlCeCommand sqlCommand = sql_generator.GetSelectCommand(type, query);
-
-            if (!connection.IsOpen())                                                 // should not be required, but ensures connection open before attempting data operation
-                connection.Open();
-
-            sqlCommand.Connection = connection.Connection;
-            SqlCeResultSet result_set = sqlCommand.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable);
-
-            while (result_set.Read())
+            lock (data_lock)
             {
-                result_set.SetValue(result_set.GetOrdinal(column_name), value);
-                result_set.Update();
+                SqlCeCommand sqlCommand = sql_generator.GetSelectCommand(type, query);
+
+                if (!connection.IsOpen())                                                 // should not be required, but ensures connection open before attempting data operation
+                    connection.Open();
+
+                sqlCommand.Connection = connection.Connection;
+                SqlCeResultSet result_set = sqlCommand.ExecuteResultSet(ResultSetOptions.Updatable | ResultSetOptions.Scrollable);
+
+                while (result_set.Read())
+                {
+                    result_set.SetValue(result_set.GetOrdinal(column_name), value);
+                    result_set.Update();
+                }
+                // Closes whether or not KeepConnectionOpen is set.
+                connection.Close();
             }
-            // Closes whether or not KeepConnectionOpen is set.
-            connection.Close();
         }
 
         // designed for splits

@@ -5,6 +5,7 @@ using System.IO;
 using ServiceTool.DataAccess;
 using System.Data;
 using System.Data.SqlClient;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace ServiceTool.TransferObjects
@@ -130,6 +131,7 @@ namespace ServiceTool.TransferObjects
                     else if (column.DataType == typeof(byte[]))
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new PropertyTypeBinder(TOProportyInfo.PropertyType);
                         MemoryStream ms = new MemoryStream((byte[])row[column]);
                         ms.Position = 0;
                         value = formatter.Deserialize(ms);
@@ -140,6 +142,26 @@ namespace ServiceTool.TransferObjects
                     }
                     TOProportyInfo.SetValue(TOInstance, value, null);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Lets the formatter make no type but that of the property a binary column fills.
+        /// </summary>
+        private class PropertyTypeBinder : SerializationBinder
+        {
+            private readonly Type property_type;
+
+            public PropertyTypeBinder(Type property_type)
+            {
+                this.property_type = property_type;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName != property_type.FullName)
+                    throw new SerializationException(typeName);
+                return property_type;
             }
         }
     }

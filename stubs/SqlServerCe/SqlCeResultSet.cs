@@ -127,6 +127,9 @@ namespace System.Data.SqlServerCe
         {
             Execute("INSERT INTO [" + table + "] (" + string.Join(", ", record.Values.Keys.Select(o => "[" + columns[o] + "]"))
                 + ") VALUES (" + string.Join(", ", record.Values.Keys.Select(o => "@p" + o)) + ")", record.Values, null);
+            // KeepCurrentPosition leaves the cursor where it was.
+            if (options != DbInsertOptions.PositionOnInsertedRow)
+                return;
             using (SqliteCommand select = new SqliteCommand("SELECT rowid, * FROM [" + table + "] WHERE rowid = last_insert_rowid()", connection.Inner))
             using (SqliteDataReader reader = select.ExecuteReader())
             {
