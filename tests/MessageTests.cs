@@ -48,6 +48,14 @@ namespace ServiceTool.Tests
         }
 
         [Fact]
+        public void StartSimulationRequestCarriesItsNetwork()
+        {
+            AdvancedPcMessage request = new AdvancedPcMessage();
+            new StartSimulation { NetworkId = 2 }.PrepareToSend(ref request);
+            Assert.Equal(new byte[] { StartSimulation.MessageId, 0, 0, 0, 2 }, request.ToArray());
+        }
+
+        [Fact]
         public void NetworkMessagesLayDownTheirLength()
         {
             foreach (object item in new object[] {

@@ -63,7 +63,7 @@ namespace Advanced.Message.PC
             message.Id = StartSimulation.MessageId;
             message.ToAddress = (ushort)ToAddress.PANEL;
             message.SubCommand = (byte)SubCommand.NONE;
-
+            message.Data.WriteByte(this.NetworkId);
         }
         /// <summary>
         /// Instructs the class to extract what it needs from the returned message.
