@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -76,24 +77,33 @@ namespace ServiceTool.Tests
             Assert.Equal(Node.MessageStatus.Ok, node.ProcessMessage(Received(Answer(node.GetIdentityRequest().ToArray()))));
             Assert.Equal(3, node.NetworkId);
 
-            bool more = true;
-            int requests = 0;
-            while (more && requests++ < 100)
+            Func<int> download = () =>
             {
-                IAdvancedMessage request = node.GetNextRequest(ref more);
-                if (request != null)
+                bool more = true;
+                int requests = 0;
+                while (more && requests++ < 100)
                 {
-                    Assert.Equal(Node.MessageStatus.Ok, node.ProcessMessage(Received(Answer(request.ToArray()))));
+                    IAdvancedMessage request = node.GetNextRequest(ref more);
+                    if (request != null)
+                    {
+                        Assert.Equal(Node.MessageStatus.Ok, node.ProcessMessage(Received(Answer(request.ToArray()))));
+                    }
                 }
-            }
+                Assert.False(more);
+                return requests;
+            };
+            int first = download();
 
-            Assert.False(more);
             Assert.Equal("Site A", node.Name);
             Assert.Equal("1.2", node.ProductVersion);
             Assert.Equal(new[] { "Point 1", "Point 2" }, node.Points.Select(p => p.Description));
             Assert.Equal(new[] { "Zone 1", "Zone 2" }, node.Zones.Select(z => z.Text));
             Assert.Equal(2, node.LogEntries.Count);
             Assert.Equal(2, node.HistoryEntries.Count);
+            Assert.Equal(100, node.GetProgress());
+
+            node.Reset();
+            Assert.Equal(first, download());
             Assert.Equal(100, node.GetProgress());
         }
 

@@ -418,6 +418,12 @@ namespace ServiceTool.Domain
         /// </summary>
         public void Reset()
         {
+            state_queue = new StateQueue();
+            info_queue = new StateQueue();
+            progress = new Advanced.Progress.Progress();
+            InitialiseDownloadStates();
+            next_point_index.Value = next_log_index.Value = next_history_index.Value = next_drift_index.Value = next_wireless_index.Value = 1;
+            next_zone_index.Value = 0;
             download_state = (DownloadStates)state_queue.First();
             next_capability_index = 0;
             got_log_details = false;
